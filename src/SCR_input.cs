@@ -1,7 +1,5 @@
 using UnityEngine;
 using System.Collections.Generic;
-using MKSingleton;
-using MKCore;
 
 public class SCR_input : MonoBehaviour
 {

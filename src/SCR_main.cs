@@ -519,7 +519,7 @@ public class SCR_main : MonoBehaviour {
 	public static string[][] GetVehicleSettingStr()
 	{
 		string[][] strReturn = new string[SCR_partData.kartOrder.Length][];
-		string[] catNam = {"vTire_", "vAccessory_", "vColour_"};
+		string[] catNam = {"vHull_", "vTire_", "vAccessory_", "vColour_"};
 
 		for(int i = 0; i < strReturn.Length; i++)
 		{

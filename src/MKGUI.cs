@@ -1,0 +1,5 @@
+public class MKGUI {
+	public enum MENU_PAGE {
+		FIRST_PLAY = 12
+	}
+}

@@ -1,0 +1,8 @@
+using UnityEngine;
+
+public class SCR_editableText : MonoBehaviour {
+	
+	public void StartUp(string text){
+		throw new System.NotImplementedException();
+	}
+}

@@ -1,0 +1,8 @@
+using UnityEngine;
+
+public class SCR_grenadeShell : MonoBehaviour {
+	
+	public void StartUp(int ownerId){
+		throw new System.NotImplementedException();
+	}
+}

@@ -1,0 +1,77 @@
+using System;
+using System.IO;
+using System.Text;
+using UnityEngine;
+using Xunit;
+
+public class ProgressTests : GameTest
+{
+	[Fact]
+	public void FirstRunGetsTheDefaults()
+	{
+		CreateSingletons();
+
+		Assert.Equal(850, Data.Coins);
+		Assert.Equal(4, Data.Nitros);
+		Assert.Equal(new[] { 1, 1, 0, 0 }, Data.PartsOwned[SCR_partData.CATEGORY_TIRE]);
+		Assert.Equal(new[] { 1, 1, 1, 0, 0 }, Data.PartsOwned[SCR_partData.CATEGORY_CHARACTER]);
+		Assert.Equal(float.MaxValue, Data.BestTimes[0][0]);
+	}
+
+	[Fact]
+	public void SaveWritesBase64JsonAndKeepsThePreviousFile()
+	{
+		CreateSingletons();
+		Saver.Save();
+		Data.Coins = 1234;
+		Saver.Save();
+
+		string current = Encoding.UTF8.GetString(Convert.FromBase64String(File.ReadAllText(Path.Combine(dataPath, "GD.bake"))));
+		string backup = Encoding.UTF8.GetString(Convert.FromBase64String(File.ReadAllText(Path.Combine(dataPath, "GD.bakeBACKUP"))));
+		Assert.Contains("\"PROPERTY_COINS\":1234", current);
+		Assert.Contains("\"PROPERTY_COINS\":850", backup);
+	}
+
+	[Fact]
+	public void LoadRestoresEveryField()
+	{
+		CreateSingletons();
+		Data.Coins = 99;
+		Data.Nitros = 7;
+		Data.CoinsMultiplier = 2;
+		Data.TutorialStep = 3;
+		Data.PartsOwned[SCR_partData.CATEGORY_KART][2] = 1;
+		Data.PartsLevels[SCR_partData.CATEGORY_TIRE][1] = 4;
+		Data.BestTimes[1][0] = 61.25f;
+		Data.BestLapTimes[2][1] = 20.5f;
+		Data.ChosenCharacterId = 2;
+		Data.ChosenVehicleId = 3;
+		Data.ChosenCourseId = 1;
+		Data.CoinPurchasesCount = 5;
+		string saved = Data.SerializeToJSON();
+		Saver.Save();
+
+		Engine.Reset();
+		CreateSingletons();
+		Assert.True(Saver.Load());
+
+		Assert.Equal(saved, Data.SerializeToJSON());
+		Assert.Equal(61.25f, Data.BestTimes[1][0]);
+		Assert.Equal(float.MaxValue, Data.BestTimes[0][0]);
+	}
+
+	[Fact]
+	public void AnInvalidFileIsReportedAndLeavesTheData()
+	{
+		CreateSingletons();
+		Data.Coins = 321;
+		File.WriteAllText(Path.Combine(dataPath, "GD.bake"), "not base64 at all!");
+		Exception reported = null;
+		Saver.OnErrorWhileLoading += e => reported = e;
+
+		Assert.False(Saver.Load());
+
+		Assert.NotNull(reported);
+		Assert.Equal(321, Data.Coins);
+	}
+}
