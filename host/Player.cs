@@ -1,0 +1,193 @@
+// The start: plays the Unity player's part for this game, and no more. It creates the first scene's
+// objects, runs frames, creates what each loaded scene holds for the code, draws the screen as text
+// and turns commands into input.
+using System;
+using System.Collections.Generic;
+using System.Globalization;
+using System.Linq;
+using UnityEngine;
+
+public static class Player
+{
+	// What the first scene holds: the tagged singletons and the main object.
+	public static void Boot()
+	{
+		Engine.LevelLoaded += CreateScene;
+		Tagged("MKGameData").AddComponent<MKGameData>();
+		Tagged("MKGameDataSaver").AddComponent<MKGameDataSaver>();
+		GameObject main = Tagged("Main");
+		main.SetActive(false);
+		main.AddComponent<SCR_main>().initialScene = "title";
+		main.AddComponent<SCR_soundControl>();
+		main.AddComponent<SCR_gui>();
+		main.AddComponent<SCR_input>();
+		SwipeDetector swipe = main.AddComponent<SwipeDetector>();
+		swipe.minSwipeDistX = 50;
+		swipe.minSwipeDistY = 50;
+		main.SetActive(true);
+	}
+
+	static GameObject Tagged(string tag)
+	{
+		GameObject go = new GameObject(tag);
+		go.tag = tag;
+		return go;
+	}
+
+	// What each scene holds for the code: its controller, and the named objects the code finds.
+	static void CreateScene(string level)
+	{
+		if (level == "title")
+		{
+			Tagged("GameController").AddComponent<SCR_title>();
+		}
+		if (level == "menu")
+		{
+			Tagged("GameController").AddComponent<SCR_menu>();
+		}
+	}
+
+	public static void Run(float seconds)
+	{
+		for (int i = 0; i < Mathf.Max(1, Mathf.RoundToInt(seconds / Engine.Step)); i++)
+		{
+			Engine.Frame();
+		}
+	}
+
+	// The texts that are on, top of the screen first.
+	public static List<string> Texts()
+	{
+		HashSet<TextMesh> onOptions = new HashSet<TextMesh>(Options().Where(o => o.text).Select(o => o.text.GetComponent<TextMesh>()));
+		return Engine.Objects.Select(o => o.GetComponent<TextMesh>())
+			.Where(t => t != null && !onOptions.Contains(t) && t.color.a > 0.05f && t.text.Trim().Length > 0 && t.renderer.enabled)
+			.OrderByDescending(t => Mathf.Round(t.transform.position.z * 10)).ThenBy(t => t.transform.position.x)
+			.Select(t => t.text.Replace("\n", " ")).ToList();
+	}
+
+	// The options that can be tapped, top of the screen first.
+	public static List<SCR_icon> Options()
+	{
+		return Engine.Objects.Select(o => o.GetComponent<SCR_icon>())
+			.Where(i => i != null && i.collider != null && i.collider.enabled && (i.isActive || i.locked > 0 || i.actionIcon > 0))
+			.OrderByDescending(i => Mathf.Round(i.transform.position.z * 10)).ThenBy(i => i.transform.position.x).ToList();
+	}
+
+	// An option's own text; else what it is, by its icon or by the text nearest to it.
+	public static string Label(SCR_icon option)
+	{
+		string label = option.text ? option.text.GetComponent<TextMesh>().text.Replace("\n", " ") : string.Empty;
+		if (label.Trim().Length == 0 && option.isBackButton) label = "Back";
+		if (label.Trim().Length == 0 && option.icon) label = Name(option.icon.gameObject);
+		if (label.Trim().Length == 0)
+		{
+			TextMesh near = Engine.Objects.Select(o => o.GetComponent<TextMesh>()).Where(t => t != null && t.text.Trim().Length > 0 && t.color.a > 0.05f)
+				.OrderBy(t => Vector3.Distance(t.transform.position, option.transform.position)).FirstOrDefault();
+			label = Name(option.gameObject) + (near != null && Vector3.Distance(near.transform.position, option.transform.position) < 2 ? ": " + near.text : string.Empty);
+		}
+		if (option.locked > 0) label += " (locked)";
+		return label;
+	}
+
+	static string Name(GameObject go) { return go.name.Replace("(Clone)", string.Empty).Replace("OBJ_", string.Empty); }
+
+	public static string Screen()
+	{
+		List<string> lines = new List<string> { "== " + Application.loadedLevelName + " ==" };
+		lines.AddRange(Texts());
+		List<SCR_icon> options = Options();
+		for (int i = 0; i < options.Count; i++)
+		{
+			lines.Add("[" + (i + 1) + "] " + Label(options[i]));
+		}
+		return string.Join("\n", lines);
+	}
+
+	static Vector3 ScreenPoint(SCR_icon option)
+	{
+		return Camera.main.WorldToScreenPoint(option.collider.transform.position);
+	}
+
+	// A touch at a place on screen: down one frame, up the next, as a finger taps.
+	public static void Tap(Vector2 at)
+	{
+		Touch(new UnityEngine.Touch { fingerId = 0, position = at, phase = TouchPhase.Began, tapCount = 1 });
+		Touch(new UnityEngine.Touch { fingerId = 0, position = at, phase = TouchPhase.Ended, tapCount = 1 });
+	}
+
+	public static void Tap(SCR_icon option) { Tap(ScreenPoint(option)); }
+
+	public static void Hold(SCR_icon option)
+	{
+		Touch(new UnityEngine.Touch { fingerId = 1, position = ScreenPoint(option), phase = TouchPhase.Began, tapCount = 1 });
+	}
+
+	public static void Release()
+	{
+		UnityEngine.Touch[] held = Input.touches;
+		for (int i = 0; i < held.Length; i++) held[i].phase = TouchPhase.Ended;
+		Input.SetTouches(held);
+		Engine.Frame();
+	}
+
+	public static void Swipe(int dirX, int dirY)
+	{
+		Vector2 centre = new Vector2(UnityEngine.Screen.width / 2, UnityEngine.Screen.height / 2);
+		Vector2 end = centre + new Vector2(dirX, dirY) * (UnityEngine.Screen.height / 4);
+		Touch(new UnityEngine.Touch { fingerId = 2, position = centre, phase = TouchPhase.Began });
+		Touch(new UnityEngine.Touch { fingerId = 2, position = end, phase = TouchPhase.Ended });
+	}
+
+	static void Touch(UnityEngine.Touch touch)
+	{
+		List<UnityEngine.Touch> all = Input.touches.Where(t => t.fingerId != touch.fingerId).ToList();
+		all.Add(touch);
+		Input.SetTouches(all.ToArray());
+		// A touch is also the mouse, as on a phone.
+		Input.SetMouse(0, touch.phase == TouchPhase.Began, touch.position);
+		Engine.Frame();
+	}
+
+	// One command; false when the session ends.
+	public static bool Command(string line)
+	{
+		string[] w = line.Trim().Split(new[] { ' ' }, StringSplitOptions.RemoveEmptyEntries);
+		if (w.Length == 0 || w[0].StartsWith("#")) return true;
+		List<SCR_icon> options = Options();
+		switch (w[0])
+		{
+			case "tap":
+				if (w.Length == 1) Tap(new Vector2(UnityEngine.Screen.width / 2, UnityEngine.Screen.height / 2));
+				else Tap(options[int.Parse(w[1]) - 1]);
+				break;
+			case "hold": Hold(options[int.Parse(w[1]) - 1]); break;
+			case "release": Release(); break;
+			case "key": Input.SetKey(w[1], w.Length < 3 || w[2] == "down"); break;
+			case "tilt": Input.acceleration = new Vector3(float.Parse(w[1], CultureInfo.InvariantCulture), 0, 0); break;
+			case "swipe": Swipe(w[1] == "left" ? -1 : w[1] == "right" ? 1 : 0, w[1] == "up" ? 1 : w[1] == "down" ? -1 : 0); break;
+			case "wait": Run(float.Parse(w[1], CultureInfo.InvariantCulture)); break;
+			case "quit": return false;
+			default: Console.WriteLine("commands: tap [N], hold N, release, key NAME [down|up], tilt X, swipe left|right|up|down, wait SECONDS, quit"); return true;
+		}
+		if (w[0] != "wait") Run(1.5f);
+		return !Application.quitRequested;
+	}
+
+	public static void Main(string[] args)
+	{
+		for (int i = 0; i + 1 < args.Length; i++)
+		{
+			if (args[i] == "--data") Application.persistentDataPath = args[i + 1];
+		}
+		Boot();
+		Run(2);
+		Console.WriteLine(Screen());
+		string line;
+		while ((line = Console.ReadLine()) != null)
+		{
+			Console.WriteLine("> " + line);
+			if (!Command(line)) break;
+			Console.WriteLine(Screen());
+		}
+	}
+}
