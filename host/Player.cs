@@ -13,8 +13,7 @@ public static class Player
 	public static void Boot()
 	{
 		Engine.LevelLoaded += CreateScene;
-		Tagged("MKGameData").AddComponent<MKGameData>();
-		Tagged("MKGameDataSaver").AddComponent<MKGameDataSaver>();
+		CreateSingletons();
 		GameObject main = Tagged("Main");
 		main.SetActive(false);
 		main.AddComponent<SCR_main>().initialScene = "title";
@@ -25,6 +24,12 @@ public static class Player
 		swipe.minSwipeDistX = 50;
 		swipe.minSwipeDistY = 50;
 		main.SetActive(true);
+	}
+
+	public static void CreateSingletons()
+	{
+		Tagged("MKGameData").AddComponent<MKGameData>();
+		Tagged("MKGameDataSaver").AddComponent<MKGameDataSaver>();
 	}
 
 	static GameObject Tagged(string tag)

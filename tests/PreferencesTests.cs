@@ -37,8 +37,6 @@ public class PreferencesTests : GameTest
 		Assert.Equal(SCR_partData.TIRE_ROUNDED, SCR_customVehicle.vTire[1]);
 		Assert.Equal(SCR_partData.ACCESSORY_GLIDEWING, SCR_customVehicle.vAccessory[1]);
 		Assert.Equal(2, SCR_customVehicle.vColour[1]);
-		SCR_input.controlType = SCR_input.CONTROL_TOUCH;
-		SCR_main.difficulty = 0;
 	}
 
 	[Fact]

@@ -35,6 +35,5 @@ public class RaceRulesTests : GameTest
 		Data.BestTimes[1][0] = 1f;
 		Assert.True(Saver.Load());
 		Assert.Equal(60f, Data.BestTimes[1][0]);
-		SCR_main.track = 0;
 	}
 }
