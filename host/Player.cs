@@ -48,7 +48,14 @@ public static class Player
 		}
 		if (level == "menu")
 		{
-			Tagged("GameController").AddComponent<SCR_menu>();
+			GameObject menu = Tagged("GameController");
+			menu.AddComponent<SCR_menu>();
+			// The characters' voices, one clip each, played when one is chosen.
+			menu.AddComponent<AudioSource>();
+			SCR_sound voice = menu.AddComponent<SCR_sound>();
+			voice.audioClip = SCR_main.characterStr.Select(c => Resources.Load("Sounds/Voice/" + c, typeof(AudioClip)) as AudioClip).ToArray();
+			voice.volMult = voice.audioClip.Select(c => 1f).ToArray();
+			voice.useDist = false;
 		}
 	}
 
@@ -83,15 +90,25 @@ public static class Player
 	{
 		string label = option.text ? option.text.GetComponent<TextMesh>().text.Replace("\n", " ") : string.Empty;
 		if (label.Trim().Length == 0 && option.isBackButton) label = "Back";
-		if (label.Trim().Length == 0 && option.icon) label = Name(option.icon.gameObject);
 		if (label.Trim().Length == 0)
 		{
+			// What it is, and what is drawn by it: a text, or else a picture named after its texture.
 			TextMesh near = Engine.Objects.Select(o => o.GetComponent<TextMesh>()).Where(t => t != null && t.text.Trim().Length > 0 && t.color.a > 0.05f)
-				.OrderBy(t => Vector3.Distance(t.transform.position, option.transform.position)).FirstOrDefault();
-			label = Name(option.gameObject) + (near != null && Vector3.Distance(near.transform.position, option.transform.position) < 2 ? ": " + near.text : string.Empty);
+				.OrderBy(t => Distance(t, option)).FirstOrDefault();
+			SCR_icon picture = Engine.Objects.Select(o => o.GetComponent<SCR_icon>()).Where(i => i != null && i.collider == null && i.renderer.enabled && i.renderer.material.mainTexture != null)
+				.OrderBy(i => Distance(i, option)).FirstOrDefault();
+			label = Name(option.icon ? option.icon.gameObject : option.gameObject);
+			if (near != null && Distance(near, option) < 2.5f) label += ": " + near.text.Replace("\n", " ");
+			else if (picture != null && Distance(picture, option) < 0.5f) label += ": " + picture.renderer.material.mainTexture.name;
 		}
 		if (option.locked > 0) label += " (locked)";
 		return label;
+	}
+
+	static float Distance(Component a, Component b)
+	{
+		Vector3 d = a.transform.position - b.transform.position;
+		return new Vector2(d.x, d.z).magnitude;
 	}
 
 	static string Name(GameObject go) { return go.name.Replace("(Clone)", string.Empty).Replace("OBJ_", string.Empty); }
@@ -100,6 +117,11 @@ public static class Player
 	{
 		List<string> lines = new List<string> { "== " + Application.loadedLevelName + " ==" };
 		lines.AddRange(Texts());
+		foreach (SCR_statBar bar in Engine.Objects.Select(o => o.GetComponent<SCR_statBar>()).Where(b => b != null))
+		{
+			Rect holder = bar.guiTexture.pixelInset, fill = bar.transform.Find("bar").guiTexture.pixelInset;
+			lines.Add("bar " + Mathf.RoundToInt(100 * fill.width / holder.width) + "%");
+		}
 		List<SCR_icon> options = Options();
 		for (int i = 0; i < options.Count; i++)
 		{
