@@ -2,6 +2,8 @@ using System;
 using System.Collections.Generic;
 using System.IO;
 using System.Linq;
+using System.Reflection;
+using System.Runtime.CompilerServices;
 using UnityEngine;
 
 [assembly: Xunit.CollectionBehavior(DisableTestParallelization = true)]
@@ -18,14 +20,25 @@ public abstract class GameTest : IDisposable
 		ResetSettings();
 	}
 
-	// The settings as a new process starts with them.
+	// The game's statics as a new process starts with them.
+	static readonly List<(FieldInfo, object)> initialStatics = typeof(SCR_main).Assembly.GetTypes()
+		.Where(t => !t.ContainsGenericParameters)
+		.SelectMany(t => { RuntimeHelpers.RunClassConstructor(t.TypeHandle); return t.GetFields(BindingFlags.Static | BindingFlags.Public | BindingFlags.NonPublic); })
+		.Where(f => !f.IsInitOnly && !f.IsLiteral)
+		.Select(f => (f, Copy(f.GetValue(null)))).ToList();
+
+	static object Copy(object value)
+	{
+		Array a = value as Array;
+		if (a == null) return value;
+		a = (Array)a.Clone();
+		for (int i = 0; i < a.Length; i++) a.SetValue(Copy(a.GetValue(i)), i);
+		return a;
+	}
+
 	static void ResetSettings()
 	{
-		SCR_soundControl.fxOn = 1;
-		SCR_soundControl.musOn = 1;
-		SCR_input.controlType = SCR_input.CONTROL_TOUCH;
-		SCR_main.difficulty = SCR_main.DIFFICULTY_EASY;
-		SCR_main.track = 0;
+		foreach ((FieldInfo f, object v) in initialStatics) f.SetValue(null, Copy(v));
 	}
 
 	// The tagged singletons, as the start creates them.
@@ -37,6 +50,7 @@ public abstract class GameTest : IDisposable
 		if (tutorialStep > 0)
 		{
 			CreateSingletons();
+			Saver.Load();
 			Data.TutorialStep = tutorialStep;
 			Saver.Save();
 			Engine.Reset();
@@ -61,7 +75,8 @@ public abstract class GameTest : IDisposable
 
 	protected static void Tap(string label)
 	{
-		Player.Tap(Player.Options().First(o => Player.Label(o).StartsWith(label)));
+		List<SCR_icon> options = Player.Options();
+		Player.Tap(options.FirstOrDefault(o => Player.Label(o) == label) ?? options.First(o => Player.Label(o).StartsWith(label)));
 		Player.Run(1.5f);
 	}
 

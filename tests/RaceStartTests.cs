@@ -1,0 +1,127 @@
+using System.Linq;
+using UnityEngine;
+using Xunit;
+
+public class RaceStartTests : GameTest
+{
+	[Fact]
+	public void AFirstRunOpensTheFirstPlayScreenAndItsGoLoadsTheRace()
+	{
+		Start(0);
+		Assert.Contains("Welcome! Let's start with a race.", Player.Texts());
+		Assert.Equal(new[] { "Go!" }, Options);
+
+		Tap("Go!");
+		Player.Run(2);
+
+		Assert.DoesNotContain("Welcome! Let's start with a race.", Player.Texts());
+		Assert.Equal("stage", Application.loadedLevelName);
+	}
+
+	[Fact]
+	public void ALaterRunLoadsTheSavedProgressAndPreferences()
+	{
+		Start(3);
+		Data.Coins = 1234;
+		Saver.Save();
+		Tap("Options");
+		Tap("Controls");
+		Tap("Touch");
+
+		Restart();
+		Player.Tap(new Vector2(Screen.width / 2, Screen.height / 2));
+		Player.Run(3);
+
+		Assert.Contains("1234", Player.Texts());
+		Assert.Equal(SCR_input.CONTROL_TILT, SCR_input.controlType);
+	}
+
+	[Fact]
+	public void AVersusRaceIsChosenUpToTheCourseAndGoesToTheStage()
+	{
+		Start(3);
+		Tap("Single Player");
+		Tap("VS Race");
+		Tap("option_5: troll");
+		Tap("Select and Go");
+		Player.Run(1);
+		Assert.Equal("Select Kart", Player.Texts()[0]);
+		Assert.Equal(5, Player.Screen().Split('\n').Count(l => l.StartsWith("bar ")));
+		Assert.DoesNotContain(Options, o => o.StartsWith("option_6"));
+		Tap("Go!");
+		Player.Run(1);
+
+		Assert.Contains("Grassy Hills", Player.Texts());
+		Player.Swipe(-1, 0);
+		Player.Run(1);
+		Assert.Contains("Food Land", Player.Texts());
+		Tap("menuArrow");
+		Assert.Contains("Grassy Hills", Player.Texts());
+
+		Tap("courseIcon");
+		Player.Run(2);
+		Assert.Equal("stage", Application.loadedLevelName);
+		Assert.Equal(SCR_partData.CHA_TROLL, SCR_main.pCharacter[0]);
+		Assert.Equal(0, SCR_main.track);
+	}
+
+	[Fact]
+	public void KartArrowsShowOnlyWithMoreThanOneKart()
+	{
+		CreateSingletons();
+		Data.PartsOwned[SCR_partData.CATEGORY_KART][2] = 1;
+		Saver.Save();
+		Engine.Reset();
+		Start(3);
+		Tap("Single Player");
+		Tap("VS Race");
+		Tap("Select and Go");
+		Player.Run(1);
+
+		Assert.Equal(2, Options.Count(o => o.StartsWith("option_6")));
+	}
+
+	[Fact]
+	public void TheTimeTrialCourseScreenShowsTheBestTimes()
+	{
+		CreateSingletons();
+		SCR_main.CheckBestTime(0, 61.5f, true);
+		SCR_main.CheckBestTime(1, 20.25f, true);
+		Engine.Reset();
+		Start(3);
+		Tap("Single Player");
+		Tap("Time Trial");
+		Tap("Select and Go");
+		Player.Run(1);
+		Tap("Go!");
+		Player.Run(1);
+
+		Assert.Contains("1.   1:01.50", Player.Texts());
+		Assert.Contains("1.   0:20.25", Player.Texts());
+	}
+
+	[Fact]
+	public void ALockedCharacterIsRefusedWithoutCoinsAndBoughtWithThem()
+	{
+		Start(3);
+		Tap("Single Player");
+		Tap("VS Race");
+		Tap("option_5: businessCat");
+		Assert.Contains("1200", Player.Texts());
+		Tap("Buy");
+		Assert.Contains("More Coins", Options);
+		Assert.Equal(0, Data.PartsOwned[SCR_partData.CATEGORY_CHARACTER][SCR_partData.CHA_BUSINESSCAT]);
+
+		Data.Coins = 2000;
+		Tap("cross");
+		Player.Run(1);
+		Tap("option_5: businessCat");
+		Tap("Buy");
+		Tap("tick");
+		Player.Run(2);
+
+		Assert.Equal(800, Data.Coins);
+		Assert.Equal(1, Data.PartsOwned[SCR_partData.CATEGORY_CHARACTER][SCR_partData.CHA_BUSINESSCAT]);
+		Assert.Contains("Select and Go", Options);
+	}
+}
