@@ -181,6 +181,12 @@ public static class Player
 		string[] w = line.Trim().Split(new[] { ' ' }, StringSplitOptions.RemoveEmptyEntries);
 		if (w.Length == 0 || w[0].StartsWith("#")) return true;
 		List<SCR_icon> options = Options();
+		int n;
+		if ((w[0] == "tap" || w[0] == "hold") && w.Length > 1 && (!int.TryParse(w[1], out n) || n < 1 || n > options.Count))
+		{
+			Console.WriteLine("no option " + w[1]);
+			return true;
+		}
 		switch (w[0])
 		{
 			case "tap":
