@@ -46,6 +46,19 @@ public static class Player
 		{
 			Tagged("GameController").AddComponent<SCR_title>();
 		}
+		if (level == "custom vehicle")
+		{
+			// As in a scene, every object is there before the controller wakes.
+			GameObject vCam = new GameObject("vCam");
+			new GameObject("cam").AddComponent<Camera>().transform.parent = vCam.transform;
+			new GameObject("skyCam").AddComponent<Camera>();
+			GameObject garage = Tagged("GameController");
+			garage.SetActive(false);
+			garage.AddComponent<SCR_customVehicle>();
+			garage.AddComponent<AudioSource>();
+			garage.AddComponent<SCR_sound>().useDist = false;
+			garage.SetActive(true);
+		}
 		if (level == "menu")
 		{
 			GameObject menu = Tagged("GameController");
@@ -89,6 +102,11 @@ public static class Player
 	public static string Label(SCR_icon option)
 	{
 		string label = option.text ? option.text.GetComponent<TextMesh>().text.Replace("\n", " ") : string.Empty;
+		SCR_iconSlider slider = option.GetComponent<SCR_iconSlider>();
+		if (label.Trim().Length == 0 && slider != null && slider.text != null)
+		{
+			label = string.Join(" ", slider.text.Where(t => t).Select(t => t.GetComponent<TextMesh>().text.Replace("\n", " ")));
+		}
 		if (label.Trim().Length == 0 && option.isBackButton) label = "Back";
 		if (label.Trim().Length == 0)
 		{
@@ -97,8 +115,12 @@ public static class Player
 				.OrderBy(t => Distance(t, option)).FirstOrDefault();
 			SCR_icon picture = Engine.Objects.Select(o => o.GetComponent<SCR_icon>()).Where(i => i != null && i.collider == null && i.renderer.enabled && i.renderer.material.mainTexture != null)
 				.OrderBy(i => Distance(i, option)).FirstOrDefault();
+			TextMesh row = Engine.Objects.Select(o => o.GetComponent<TextMesh>()).Where(t => t != null && t.text.Trim().Length > 0 && t.color.a > 0.05f
+				&& !Engine.Objects.Any(o => o.GetComponent<SCR_icon>() != null && o.GetComponent<SCR_icon>().text == t.GetComponent<SCR_text>()) && Mathf.Abs(t.transform.position.z - option.transform.position.z) < 0.3f).OrderBy(t => Distance(t, option)).FirstOrDefault();
 			label = Name(option.icon ? option.icon.gameObject : option.gameObject);
-			if (near != null && Distance(near, option) < 2.5f) label += ": " + near.text.Replace("\n", " ");
+			// An arrow says which way it points and what it changes: the text on its row.
+			if (option.isArrow && option.renderer.enabled && row != null) label += (option.scaleBase[0] < 0 ? " < " : " > ") + row.text.Replace("\n", " ");
+			else if (near != null && Distance(near, option) < 2.5f) label += ": " + near.text.Replace("\n", " ");
 			else if (picture != null && Distance(picture, option) < 0.5f) label += ": " + picture.renderer.material.mainTexture.name;
 		}
 		if (option.locked > 0) label += " (locked)";

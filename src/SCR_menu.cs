@@ -1377,6 +1377,7 @@ public class SCR_menu : MonoBehaviour
 
     public void BuyCoins()
     {
+        Shop.PrepareToOpen();
         FinishMenu();
         menuReady = menuType;
         Shop.BuyCoins();

@@ -21,7 +21,7 @@ public abstract class GameTest : IDisposable
 	}
 
 	// The game's statics as a new process starts with them.
-	static readonly List<(FieldInfo, object)> initialStatics = typeof(SCR_main).Assembly.GetTypes()
+	static readonly List<(FieldInfo, object)> initialStatics = typeof(SCR_main).Assembly.GetTypes().Concat(typeof(BFStore).Assembly.GetTypes())
 		.Where(t => !t.ContainsGenericParameters)
 		.SelectMany(t => { RuntimeHelpers.RunClassConstructor(t.TypeHandle); return t.GetFields(BindingFlags.Static | BindingFlags.Public | BindingFlags.NonPublic); })
 		.Where(f => !f.IsInitOnly && !f.IsLiteral)
@@ -45,13 +45,14 @@ public abstract class GameTest : IDisposable
 	protected static void CreateSingletons() { Player.CreateSingletons(); }
 
 	// The game from its start, past the title.
-	protected static void Start(int tutorialStep)
+	protected static void Start(int tutorialStep, int coins = 850)
 	{
 		if (tutorialStep > 0)
 		{
 			CreateSingletons();
 			Saver.Load();
 			Data.TutorialStep = tutorialStep;
+			Data.Coins = coins;
 			Saver.Save();
 			Engine.Reset();
 		}

@@ -50,7 +50,12 @@ public class BFStore
 	public event Action OnStoreDidRestoreTransactions;
 	public event Action OnStoreDidNotRestoreTransactions;
 
-	public bool IsOnline { get; private set; }
+	// Connected, and the network still there.
+	public bool IsOnline { get { return connected && NetworkAvailable; } }
+	private bool connected;
+
+	// The phone's network; a test's own code may take it away.
+	public bool NetworkAvailable = true;
 
 	public bool AlreadyTriedToConnect { get; private set; }
 
@@ -60,7 +65,7 @@ public class BFStore
 	public void Connect()
 	{
 		AlreadyTriedToConnect = true;
-		IsOnline = ReadCatalogue();
+		connected = NetworkAvailable && ReadCatalogue();
 		if (IsOnline)
 		{
 			Unibiller.Errors = new UnibillError[0];

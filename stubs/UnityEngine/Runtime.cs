@@ -63,6 +63,8 @@ namespace UnityEngine
 		static readonly Dictionary<string, float> axes = new Dictionary<string, float>();
 		static List<Touch> touchList = new List<Touch>();
 		public static Vector3 acceleration;
+		// The characters typed this frame ('\b' a backspace, '\n' the return key).
+		public static string inputString = string.Empty;
 		public static Vector3 mousePosition;
 		static readonly bool[] mouse = new bool[3];
 		static readonly bool[] mouseDown = new bool[3];
@@ -95,6 +97,7 @@ namespace UnityEngine
 
 		internal static void EndFrame()
 		{
+			inputString = string.Empty;
 			keysDown.Clear();
 			Array.Clear(mouseDown, 0, mouseDown.Length);
 			// A touch that began or ended lasts one frame in that phase.
