@@ -46,6 +46,34 @@ public static class Player
 		{
 			Tagged("GameController").AddComponent<SCR_title>();
 		}
+		if (level == "award ceremony")
+		{
+			new GameObject("cam").AddComponent<Camera>();
+			GameObject ceremony = Tagged("GameController");
+			ceremony.SetActive(false);
+			ceremony.AddComponent<SCR_courseData>();
+			ceremony.AddComponent<SCR_courseSetup>();
+			// The fanfares: first place, second or third, and no cup.
+			ceremony.AddComponent<AudioSource>();
+			SCR_sound fanfare = ceremony.AddComponent<SCR_sound>();
+			fanfare.audioClip = new[] { "first", "podium", "fail" }.Select(c => Resources.Load("Sounds/Award/" + c, typeof(AudioClip)) as AudioClip).ToArray();
+			fanfare.volMult = new[] { 1f, 1f, 1f };
+			fanfare.useDist = false;
+			foreach (string name in new[] { "SND_chaChing", "SND_coinCount" })
+			{
+				GameObject sound = new GameObject(name);
+				sound.transform.parent = ceremony.transform;
+				sound.AddComponent<AudioSource>();
+				SCR_sound sfx = sound.AddComponent<SCR_sound>();
+				sfx.audioClip = new[] { Resources.Load("Sounds/Award/" + name, typeof(AudioClip)) as AudioClip };
+				sfx.useDist = false;
+			}
+			SCR_awardCeremony award = ceremony.AddComponent<SCR_awardCeremony>();
+			award.awardStandObj = Resources.Load("Objects/Award/OBJ_awardStand", typeof(GameObject)) as GameObject;
+			award.balloonObj = Resources.Load("Objects/Award/OBJ_balloon", typeof(GameObject)) as GameObject;
+			award.balloonTex = new[] { "red", "yellow", "blue" }.Select(c => Resources.Load("Textures/Award/TEX_balloon_" + c, typeof(Texture)) as Texture).ToArray();
+			ceremony.SetActive(true);
+		}
 		if (level == "custom vehicle")
 		{
 			// As in a scene, every object is there before the controller wakes.
@@ -70,6 +98,14 @@ public static class Player
 			voice.volMult = voice.audioClip.Select(c => 1f).ToArray();
 			voice.useDist = false;
 		}
+		if (level == "stage")
+		{
+			// The course's data and builder are there before the controller wakes and builds the race.
+			GameObject stage = Tagged("GameController");
+			stage.AddComponent<SCR_courseData>();
+			stage.AddComponent<SCR_courseSetup>();
+			stage.AddComponent<SCR_stage>();
+		}
 	}
 
 	public static void Run(float seconds)
@@ -90,11 +126,12 @@ public static class Player
 			.Select(t => t.text.Replace("\n", " ")).ToList();
 	}
 
-	// The options that can be tapped, top of the screen first.
+	// The options that can be tapped, top of the screen first. A race's button that has faded out
+	// (the item button with no item) is not one.
 	public static List<SCR_icon> Options()
 	{
 		return Engine.Objects.Select(o => o.GetComponent<SCR_icon>())
-			.Where(i => i != null && i.collider != null && i.collider.enabled && (i.isActive || i.locked > 0 || i.actionIcon > 0))
+			.Where(i => i != null && i.collider != null && i.collider.enabled && (i.isActive || i.locked > 0))
 			.OrderByDescending(i => Mathf.Round(i.transform.position.z * 10)).ThenBy(i => i.transform.position.x).ToList();
 	}
 
@@ -143,6 +180,14 @@ public static class Player
 		{
 			Rect holder = bar.guiTexture.pixelInset, fill = bar.transform.Find("bar").guiTexture.pixelInset;
 			lines.Add("bar " + Mathf.RoundToInt(100 * fill.width / holder.width) + "%");
+		}
+		// The race's progress bar: each racer's marker, the furthest through the race first.
+		foreach (SCR_progressBar bar in Engine.Objects.Select(o => o.GetComponent<SCR_progressBar>()).Where(b => b != null && b.guiTexture.color.a > 0.05f))
+		{
+			Rect holder = bar.guiTexture.pixelInset;
+			lines.Add("progress " + string.Join(", ", bar.transform.Cast<Transform>().Select(m => m.guiTexture)
+				.Select(m => new { m.name, at = Mathf.RoundToInt(100 * (m.pixelInset.x + m.pixelInset.width / 2 - holder.x) / holder.width) })
+				.OrderByDescending(m => m.at).Select(m => m.name + " " + m.at + "%")));
 		}
 		List<SCR_icon> options = Options();
 		for (int i = 0; i < options.Count; i++)

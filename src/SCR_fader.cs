@@ -3,7 +3,8 @@ using UnityEngine;
 /// <summary>
 /// A full-screen colour over the scene. Fading in, it covers the screen over the given time and
 /// then reports fadeFinished, staying until FadeOut. Fading out, it holds the cover for the extra
-/// length, then clears over the given time and removes itself.
+/// length, then clears over the given time and removes itself. Its time is real time, so a fade
+/// asked for from the pause menu still runs.
 /// </summary>
 public class SCR_fader : MonoBehaviour {
 	
@@ -41,11 +42,11 @@ public class SCR_fader : MonoBehaviour {
 	void Update () {
 		
 		if(hold > 0){
-			hold = Mathf.MoveTowards(hold, 0, Time.deltaTime);
+			hold = Mathf.MoveTowards(hold, 0, Time.unscaledDeltaTime);
 			return;
 		}
 		
-		alpha = Mathf.MoveTowards(alpha, alphaTarget, speed * Time.deltaTime);
+		alpha = Mathf.MoveTowards(alpha, alphaTarget, speed * Time.unscaledDeltaTime);
 		DisplayAlpha();
 		
 		if(alpha == alphaTarget){

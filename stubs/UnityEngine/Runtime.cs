@@ -11,6 +11,8 @@ namespace UnityEngine
 	public static class Time
 	{
 		public static float deltaTime = Engine.Step;
+		// A frame's time whatever the time scale, so a fade still runs while the game is paused.
+		public static float unscaledDeltaTime { get { return Engine.Step; } }
 		public static float time;
 		public static float timeScale = 1;
 		public static int frameCount;
@@ -111,6 +113,7 @@ namespace UnityEngine
 			axes.Clear();
 			touchList.Clear();
 			acceleration = Vector3.zero;
+			Array.Clear(mouse, 0, mouse.Length);
 		}
 	}
 
