@@ -30,7 +30,6 @@ namespace UnityEngine
 			properties = new Dictionary<string, object>(source.properties);
 		}
 		public void SetColor(string property, Color value) { properties[property] = value; }
-		public Color GetColor(string property) { object v; return properties.TryGetValue(property, out v) ? (Color)v : color; }
 		public void SetFloat(string property, float value) { properties[property] = value; }
 		public void SetTexture(string property, Texture value)
 		{
@@ -107,7 +106,6 @@ namespace UnityEngine
 		public float minEmission, maxEmission;
 		public float minEnergy, maxEnergy;
 		public Vector3 localVelocity, rndVelocity, worldVelocity;
-		public void ClearParticles() { }
 		public void Emit() { }
 	}
 
@@ -122,8 +120,6 @@ namespace UnityEngine
 		public int timesPlayed;
 		public void Play() { isPlaying = true; timesPlayed++; }
 		public void Stop() { isPlaying = false; }
-		public void Pause() { isPlaying = false; }
-		public void PlayOneShot(AudioClip c) { timesPlayed++; }
 	}
 
 	public class Animation : Behaviour
@@ -147,7 +143,6 @@ namespace UnityEngine
 		public void CrossFade(string name, float transition) { state = name; }
 		public void CrossFade(string name, float transition, int layer) { state = name; }
 		public void SetFloat(string name, float value) { floats[name] = value; }
-		public float GetFloat(string name) { float v; return floats.TryGetValue(name, out v) ? v : 0; }
 		public void SetLayerWeight(int layer, float weight) { }
 	}
 

@@ -235,7 +235,6 @@ namespace UnityEngine
 		public static float Sign(float f) { return f >= 0 ? 1 : -1; }
 		public static float Floor(float f) { return (float)Math.Floor(f); }
 		public static int FloorToInt(float f) { return (int)Math.Floor(f); }
-		public static float Ceil(float f) { return (float)Math.Ceiling(f); }
 		public static float Round(float f) { return (float)Math.Round(f); }
 		public static int RoundToInt(float f) { return (int)Math.Round(f); }
 		public static float Clamp(float v, float min, float max) { return v < min ? min : v > max ? max : v; }
@@ -254,11 +253,6 @@ namespace UnityEngine
 			if (d > 180) d -= 360;
 			return d;
 		}
-		public static float MoveTowardsAngle(float current, float target, float maxDelta)
-		{
-			return MoveTowards(current, current + DeltaAngle(current, target), maxDelta);
-		}
-		public static float LerpAngle(float a, float b, float t) { return a + DeltaAngle(a, b) * Clamp01(t); }
 	}
 
 	public struct Color

@@ -147,11 +147,6 @@ namespace UnityEngine
 			Engine.Walk(transform, t => found.AddRange(t.gameObject.components.Where(c => !c.destroyed && type.IsInstanceOfType(c))));
 			return found.ToArray();
 		}
-		public T GetComponentInChildren<T>() where T : class
-		{
-			Component[] all = GetComponentsInChildren(typeof(T));
-			return all.Length > 0 ? all[0] as T : null;
-		}
 
 		public Renderer renderer { get { return GetComponent<Renderer>(); } }
 		public Rigidbody rigidbody { get { return GetComponent<Rigidbody>(); } }
@@ -197,7 +192,6 @@ namespace UnityEngine
 		public T GetComponent<T>() where T : class { return owner.GetComponent<T>(); }
 		public Component GetComponent(Type type) { return owner.GetComponent(type); }
 		public Component[] GetComponentsInChildren(Type type) { return owner.GetComponentsInChildren(type); }
-		public T GetComponentInChildren<T>() where T : class { return owner.GetComponentInChildren<T>(); }
 		public Renderer renderer { get { return owner.renderer; } }
 		public Rigidbody rigidbody { get { return owner.rigidbody; } }
 		public Collider collider { get { return owner.collider; } }

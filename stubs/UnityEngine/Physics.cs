@@ -19,7 +19,6 @@ namespace UnityEngine
 		public Vector3 velocity;
 		public RigidbodyInterpolation interpolation;
 		public void MovePosition(Vector3 position) { transform.position = position; }
-		public void MoveRotation(Quaternion rotation) { transform.rotation = rotation; }
 		public void AddForce(Vector3 force) { AddForce(force, ForceMode.Force); }
 		public void AddForce(Vector3 force, ForceMode mode)
 		{

@@ -56,12 +56,9 @@ namespace UnityEngine
 		public int tapCount;
 	}
 
-	public enum KeyCode { None, Space, Backspace, Escape, Return, LeftArrow, RightArrow, UpArrow, DownArrow }
-
 	public static class Input
 	{
 		static readonly HashSet<string> keys = new HashSet<string>();
-		static readonly HashSet<string> keysDown = new HashSet<string>();
 		static readonly Dictionary<string, float> axes = new Dictionary<string, float>();
 		static List<Touch> touchList = new List<Touch>();
 		public static Vector3 acceleration;
@@ -74,18 +71,14 @@ namespace UnityEngine
 		public static Touch[] touches { get { return touchList.ToArray(); } }
 		public static int touchCount { get { return touchList.Count; } }
 		public static bool GetKey(string name) { return keys.Contains(name); }
-		public static bool GetKey(KeyCode key) { return keys.Contains(key.ToString().ToLowerInvariant()); }
-		public static bool GetKeyDown(string name) { return keysDown.Contains(name); }
-		public static bool GetKeyDown(KeyCode key) { return keysDown.Contains(key.ToString().ToLowerInvariant()); }
 		public static float GetAxis(string name) { float v; return axes.TryGetValue(name, out v) ? v : 0; }
 		public static float GetAxisRaw(string name) { return GetAxis(name); }
-		public static bool GetMouseButton(int button) { return mouse[button]; }
 		public static bool GetMouseButtonDown(int button) { return mouseDown[button]; }
 
 		// The state's setters, for the host and the tests.
 		public static void SetKey(string name, bool down)
 		{
-			if (down && keys.Add(name)) keysDown.Add(name);
+			if (down) keys.Add(name);
 			if (!down) keys.Remove(name);
 		}
 		public static void SetAxis(string name, float value) { axes[name] = value; }
@@ -100,7 +93,6 @@ namespace UnityEngine
 		internal static void EndFrame()
 		{
 			inputString = string.Empty;
-			keysDown.Clear();
 			Array.Clear(mouseDown, 0, mouseDown.Length);
 			// A touch that began or ended lasts one frame in that phase.
 			touchList = touchList.Where(t => t.phase != TouchPhase.Ended && t.phase != TouchPhase.Canceled)
@@ -109,7 +101,6 @@ namespace UnityEngine
 		internal static void Clear()
 		{
 			keys.Clear();
-			keysDown.Clear();
 			axes.Clear();
 			touchList.Clear();
 			acceleration = Vector3.zero;
