@@ -2,9 +2,9 @@ using UnityEngine;
 
 /// <summary>
 /// Tutorial messages for the first play, added at run time to the menu and stage controllers. Each
-/// message shows once, in a message box that pauses a race until it is tapped; the control, rocket
-/// boost and menu messages come in pairs, the second when the first is closed. Closing the last
-/// rocket boost message finishes the tutorial.
+/// message shows once while the game runs, in a message box that pauses a race until it is tapped;
+/// the control, rocket boost and menu messages come in pairs, the second when the first is closed.
+/// Closing the last rocket boost message finishes the tutorial.
 /// </summary>
 public class SCR_firstPlay : MonoBehaviour {
 	
@@ -20,7 +20,7 @@ public class SCR_firstPlay : MonoBehaviour {
 	
 	private static Vector2[] messagePos = { new Vector2(0f, 0.25f), new Vector2(0f, -0.25f) };
 	
-	private bool[] shown = new bool[10];
+	private static bool[] shown = new bool[10];
 	private int messageCurrent = -1;
 	private int posCurrent;
 	

@@ -501,6 +501,8 @@ public class SCR_stage : MonoBehaviour
 				{
 					MKSingleton<MKPlayer>.Instance.TutorialStep = 1;
 					SCR_main.difficulty = SCR_main.DIFFICULTY_EASY;
+					MKSingleton<MKPlayerPreferences>.Instance.Save();
+					MKTaggedSingleton<MKGameDataSaver>.Instance.Save();
 				}
 			}
 			else if (SCR_main.raceMode == SCR_main.RACEMODE_TIMETRIAL)

@@ -165,6 +165,28 @@ public class RaceTests : RaceTest
 		string log = AnalyticsLog;
 		Assert.Contains("Tutorial:FirstPlayFirstControl", log);
 		Assert.Contains("Tutorial:FirstCoin", log);
+		// The step and the easy level are saved as the race ends, whatever the place.
+		Data.TutorialStep = 0;
+		Assert.True(Saver.Load());
+		Assert.Equal(1, Data.TutorialStep);
+		Assert.Equal(SCR_main.DIFFICULTY_EASY, PlayerPrefs.GetInt("CONST_PREF_DIFFICULTY"));
+
+		// The second race, in the same run, teaches the rocket boost and none of the tips already shown.
+		Tap("Continue");
+		Player.Run(3);
+		Tap("tick");
+		Player.Run(2);
+		Message("Well done! Spend your coins on new parts in My Kart.");
+		Message("Then pick a race and go!");
+		StartRace("VS Race");
+		RunUntilGo();
+		RunUntil(() => Time.timeScale == 0, 3);
+		Message("Tap the rocket button for a rocket boost.");
+		Message("You can buy more rockets in the shop.");
+		Drive(() => Time.timeScale == 0 || Kart.itemHandler.itemType >= 0, 10);
+		Assert.Equal(1f, Time.timeScale);
+		Assert.NotEqual(-1, Kart.itemHandler.itemType);
+		Assert.Single(AnalyticsLog.Split('\n'), l => l == "Tutorial:FirstCoin");
 	}
 
 	[Fact]
