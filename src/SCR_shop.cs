@@ -397,6 +397,11 @@ public class SCR_shop : MonoBehaviour
         Vector2 optionSpacing = SCR_gui.optionSpacing[0];
         backButtonRow = 58;
         CategorySetup(0);
+        if (itemCategory == CATEGORY_COIN)
+        {
+            MKEvent.TrackEvent(MKEvent.Store.OpenedInCategory("Coins"));
+        }
+
         itemTotal = 0;
         if (priceType == 0)
         {
@@ -640,7 +645,6 @@ public class SCR_shop : MonoBehaviour
                     {
                         if (itemCategory == CATEGORY_COIN)
                         {
-                            MKEvent.TrackEvent(MKEvent.Store.OpenedInCategory("Coins"));
                             if (numTabs == 0)
                             {
                                 if (IsItemCoinsDoubler(allItems[i]))
@@ -1290,9 +1294,9 @@ public class SCR_shop : MonoBehaviour
 
     private System.Collections.IEnumerator StoreFailed()
     {
+        yield return new WaitForSeconds(1.6f);
         if (IsOpened)
         {
-            yield return new WaitForSeconds(1.6f);
             HideStoreLoadDisplay();
             SCR_input.ResetOptions(0);
             PurchaseFail();

@@ -80,6 +80,15 @@ public class ShopTests : GameTest
 		Tap("1,000 Coins");
 		Tap("tick");
 		Assert.Contains("The purchase failed.", Player.Texts());
+		// Cancel leaves the menu as it was; else the shop goes back to its list.
+		Tap("Cancel");
+		Player.Run(2);
+		Assert.Contains("Single Player", Options);
+		Assert.DoesNotContain("Kart Bodies", Player.Texts());
+		Assert.Single(AnalyticsLog.Split('\n'), l => l == "Store:OpenedInCategory:Coins");
+		Tap("option_2");
+		Tap("1,000 Coins");
+		Tap("tick");
 		Player.Run(2);
 		Assert.Equal(850, Data.Coins);
 
