@@ -1422,6 +1422,12 @@ public class SCR_input : MonoBehaviour
 
     public void SwipeInput(int swipeX, int swipeY)
     {
+        // In a race a vertical swipe uses the held item: up fires it ahead, down behind.
+        if (stage && swipeY != 0)
+        {
+            stage.SwipeItem(swipeY);
+        }
+
         if (optionReady[0] == 2)
         {
             if (shop)

@@ -35,6 +35,29 @@ public class ItemTests : RaceTest
 	}
 
 	[Fact]
+	public void ASwipeDownThrowsTheLolFaceBehindAndDoesNothingWhilePausedOrWithNoItem()
+	{
+		SCR_vehicle rival = TakeItem(2, SCR_itemHandler.ITEM_LOL);
+		Player.Tap(Option("option_1"));
+		RunUntil(() => Time.timeScale == 0, 1);
+		Player.Swipe(0, -1);
+		Player.Tap(Option("option_1"));
+		RunUntil(() => Time.timeScale > 0, 1);
+		Assert.Equal(SCR_itemHandler.ITEM_LOL, Kart.itemHandler.itemType);
+
+		Player.Swipe(0, -1);
+		RunUntil(() => Find<SCR_projectile>() != null, 1);
+		SCR_projectile lol = Find<SCR_projectile>();
+		Assert.True(Vector3.Dot(lol.transform.forward, Kart.transform.forward) < 0);
+		Move(rival, lol.transform.position + lol.transform.forward * 10);
+		RunUntil(() => rival.invulnerable > 0, 1);
+		Assert.Equal(1, rival.invulnerable);
+		Player.Swipe(0, 1);
+		Player.Run(0.5f);
+		Assert.Single(AnalyticsLog.Split('\n'), l => l == "Race:PowerUpUsed:LOL");
+	}
+
+	[Fact]
 	public void APopTartCarriesTheKartFasterRammingKartsAsideForAWhile()
 	{
 		SCR_vehicle rival = TakeItem(6, SCR_itemHandler.ITEM_POPTART);
