@@ -132,8 +132,9 @@ public class MKGameDataSaver : MKTaggedSingleton<MKGameDataSaver>
         {
             try
             {
-                // An exception while reading or decoding is reported through OnErrorWhileLoading
-                // and leads to a false return.
+                // An exception while reading or decoding is reported through OnErrorWhileLoading;
+                // then the backup, the last good save, is brought back and loaded. A false return
+                // means the backup could not be read either.
                 LoadData(this.DataPath);
                 return true;
             }
@@ -141,7 +142,15 @@ public class MKGameDataSaver : MKTaggedSingleton<MKGameDataSaver>
             {
                 Debug.LogError("LOADING DATA: exception occurred" + exception);
                 this.Notify(OnErrorWhileLoading, exception);
-                return false;
+                try
+                {
+                    return RestoreBackupFile() && LoadData(this.DataPath);
+                }
+                catch (Exception backupException)
+                {
+                    BFDebug.NotUsed(backupException);
+                    return false;
+                }
             }
         }
         else

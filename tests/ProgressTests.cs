@@ -61,17 +61,29 @@ public class ProgressTests : GameTest
 	}
 
 	[Fact]
-	public void AnInvalidFileIsReportedAndLeavesTheData()
+	public void AnInvalidFileIsReportedAndTheBackupIsLoadedInItsPlace()
 	{
 		CreateSingletons();
+		string file = Path.Combine(dataPath, "GD.bake");
+		Data.Coins = 2345;
+		Saver.Save();
+		Saver.Save();
+		string good = File.ReadAllText(file);
 		Data.Coins = 321;
-		File.WriteAllText(Path.Combine(dataPath, "GD.bake"), "not base64 at all!");
+		File.WriteAllText(file, "not base64 at all!");
 		Exception reported = null;
 		Saver.OnErrorWhileLoading += e => reported = e;
 
-		Assert.False(Saver.Load());
-
+		Assert.True(Saver.Load());
 		Assert.NotNull(reported);
+		Assert.Equal(2345, Data.Coins);
+		Assert.Equal(good, File.ReadAllText(file));
+
+		// A backup that cannot be read either leaves the data.
+		File.WriteAllText(file + "BACKUP", "not base64 at all!");
+		File.WriteAllText(file, "not base64 at all!");
+		Data.Coins = 321;
+		Assert.False(Saver.Load());
 		Assert.Equal(321, Data.Coins);
 	}
 }
