@@ -116,12 +116,16 @@ public static class Player
 		}
 	}
 
-	// The texts that are on, top of the screen first.
+	// The texts that are on, top of the screen first. A text by an option that its label holds (the
+	// coins by the coin display, a course's name) is left to that option.
 	public static List<string> Texts()
 	{
-		HashSet<TextMesh> onOptions = new HashSet<TextMesh>(Options().Where(o => o.text).Select(o => o.text.GetComponent<TextMesh>()));
+		List<SCR_icon> options = Options();
+		HashSet<TextMesh> onOptions = new HashSet<TextMesh>(options.Where(o => o.text).Select(o => o.text.GetComponent<TextMesh>())
+			.Concat(options.Select(o => o.GetComponent<SCR_iconSlider>()).Where(s => s != null && s.text != null).SelectMany(s => s.text.Where(t => t).Select(t => t.GetComponent<TextMesh>()))));
 		return Engine.Objects.Select(o => o.GetComponent<TextMesh>())
-			.Where(t => t != null && !onOptions.Contains(t) && t.color.a > 0.05f && t.text.Trim().Length > 0 && t.renderer.enabled)
+			.Where(t => t != null && !onOptions.Contains(t) && t.color.a > 0.05f && t.text.Trim().Length > 0 && t.renderer.enabled
+				&& !options.Any(o => Distance(t, o) < 3 && Label(o).Contains(t.text.Replace("\n", " "))))
 			.OrderByDescending(t => Mathf.Round(t.transform.position.z * 10)).ThenBy(t => t.transform.position.x)
 			.Select(t => t.text.Replace("\n", " ")).ToList();
 	}
@@ -135,7 +139,10 @@ public static class Player
 			.OrderByDescending(i => Mathf.Round(i.transform.position.z * 10)).ThenBy(i => i.transform.position.x).ToList();
 	}
 
-	// An option's own text; else what it is, by its icon or by the text nearest to it.
+	// What an option is: its own text (a bare count with its picture); else its picture, a course
+	// by the course's name, an arrow with its direction and what it changes (the text on its row),
+	// anything else with the text by it. (locked) where the game refuses the tap: a carousel's side
+	// course is moved to instead.
 	public static string Label(SCR_icon option)
 	{
 		string label = option.text ? option.text.GetComponent<TextMesh>().text.Replace("\n", " ") : string.Empty;
@@ -145,23 +152,42 @@ public static class Player
 			label = string.Join(" ", slider.text.Where(t => t).Select(t => t.GetComponent<TextMesh>().text.Replace("\n", " ")));
 		}
 		if (label.Trim().Length == 0 && option.isBackButton) label = "Back";
+		if (label.Trim().Length > 0 && !label.Any(char.IsLetter)) label = Picture(option) + ": " + label;
 		if (label.Trim().Length == 0)
 		{
-			// What it is, and what is drawn by it: a text, or else a picture named after its texture.
-			TextMesh near = Engine.Objects.Select(o => o.GetComponent<TextMesh>()).Where(t => t != null && t.text.Trim().Length > 0 && t.color.a > 0.05f)
-				.OrderBy(t => Distance(t, option)).FirstOrDefault();
-			SCR_icon picture = Engine.Objects.Select(o => o.GetComponent<SCR_icon>()).Where(i => i != null && i.collider == null && i.renderer.enabled && i.renderer.material.mainTexture != null)
-				.OrderBy(i => Distance(i, option)).FirstOrDefault();
-			TextMesh row = Engine.Objects.Select(o => o.GetComponent<TextMesh>()).Where(t => t != null && t.text.Trim().Length > 0 && t.color.a > 0.05f
-				&& !Engine.Objects.Any(o => o.GetComponent<SCR_icon>() != null && o.GetComponent<SCR_icon>().text == t.GetComponent<SCR_text>()) && Mathf.Abs(t.transform.position.z - option.transform.position.z) < 0.3f).OrderBy(t => Distance(t, option)).FirstOrDefault();
-			label = Name(option.icon ? option.icon.gameObject : option.gameObject);
-			// An arrow says which way it points and what it changes: the text on its row.
-			if (option.isArrow && option.renderer.enabled && row != null) label += (option.scaleBase[0] < 0 ? " < " : " > ") + row.text.Replace("\n", " ");
-			else if (near != null && Distance(near, option) < 2.5f) label += ": " + near.text.Replace("\n", " ");
-			else if (picture != null && Distance(picture, option) < 0.5f) label += ": " + picture.renderer.material.mainTexture.name;
+			int course = option.icon ? Array.IndexOf(SCR_gui.courseIconTex, option.icon.renderer.material.mainTexture) : -1;
+			label = Picture(option);
+			if (course >= 0) label = Language.Get(SCR_courseData.courseName[course]) + (course == SCR_main.track && !option.mover ? " (chosen)" : string.Empty);
+			else if (label.EndsWith("Arrow")) label += (option.scaleBase[0] < 0 ? " <" : " >") + (option.isArrow ? Near(option, true) : string.Empty);
+			else label += Near(option, false);
 		}
-		if (option.locked > 0) label += " (locked)";
+		if (option.locked > 0 && !option.mover) label += " (locked)";
 		return label;
+	}
+
+	// An option's picture, named after its art: the icon on it, else its own; where that is a plain
+	// button (a hidden one over the coins or the kart, a box round a portrait), the picture at its
+	// place, a part of a model before a whole.
+	static string Picture(SCR_icon option)
+	{
+		Renderer art = option.icon ? option.icon.renderer : option.renderer;
+		if (art.material.mainTexture.name.StartsWith("TEX_option_"))
+		{
+			art = Engine.Objects.Select(o => o.GetComponent<Renderer>())
+				.Where(r => r != null && r.enabled && r.material != null && r.material.mainTexture != null && r.GetComponent<SCR_icon>() != option && (r.GetComponent<SCR_icon>() == null || r.collider == null) && Distance(r, option) < 5)
+				.OrderBy(r => Distance(r, option)).ThenBy(r => r.transform.parent == null).FirstOrDefault() ?? art;
+		}
+		return art.material.mainTexture.name.Replace("TEX_", string.Empty);
+	}
+
+	// The text by an option, or on its row (not another option's), as ": text" or " text".
+	static string Near(SCR_icon option, bool onRow)
+	{
+		TextMesh near = Engine.Objects.Select(o => o.GetComponent<TextMesh>()).Where(t => t != null && t.text.Trim().Length > 0 && t.color.a > 0.05f
+			&& (!onRow || Mathf.Abs(t.transform.position.z - option.transform.position.z) < 0.3f && !Engine.Objects.Any(o => o.GetComponent<SCR_icon>() != null && o.GetComponent<SCR_icon>().text == t.GetComponent<SCR_text>())))
+			.OrderBy(t => Distance(t, option)).FirstOrDefault();
+		if (near == null || (!onRow && Distance(near, option) >= 2.5f)) return string.Empty;
+		return (onRow ? " " : ": ") + near.text.Replace("\n", " ");
 	}
 
 	static float Distance(Component a, Component b)
@@ -169,8 +195,6 @@ public static class Player
 		Vector3 d = a.transform.position - b.transform.position;
 		return new Vector2(d.x, d.z).magnitude;
 	}
-
-	static string Name(GameObject go) { return go.name.Replace("(Clone)", string.Empty).Replace("OBJ_", string.Empty); }
 
 	public static string Screen()
 	{

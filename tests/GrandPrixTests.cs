@@ -81,7 +81,7 @@ public class GrandPrixTests : RaceTest
 		RunUntilGo();
 		Assert.Equal(SCR_courseData.COURSE_FOOD, SCR_main.track);
 
-		Tap("option_1");
+		Tap("pause");
 		Tap("Retry");
 		Player.Run(3);
 		RunUntilGo();

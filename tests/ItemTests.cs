@@ -10,7 +10,7 @@ public class ItemTests : RaceTest
 	public void ASadFrogIsDroppedBehindAndSpinsOutTheKartThatRunsIntoIt()
 	{
 		SCR_vehicle rival = TakeItem(0, SCR_itemHandler.ITEM_FROG);
-		Player.Tap(Option("itemDisplay"));
+		Player.Tap(Option("item_"));
 		RunUntil(() => Find<SCR_sadFrog>() != null, 1);
 		SCR_sadFrog frog = Find<SCR_sadFrog>();
 		Assert.True(Vector3.Dot(frog.transform.position - Kart.transform.position, Kart.transform.forward) < 0);
@@ -28,7 +28,7 @@ public class ItemTests : RaceTest
 	{
 		SCR_vehicle rival = TakeItem(2, SCR_itemHandler.ITEM_LOL);
 		Move(rival, Kart.transform.position + Kart.transform.forward * 25);
-		Player.Tap(Option("itemDisplay"));
+		Player.Tap(Option("item_"));
 		RunUntil(() => rival.invulnerable > 0, 1.5f);
 		Assert.Equal(1, rival.invulnerable);
 		Assert.Null(Find<SCR_projectile>());
@@ -38,10 +38,10 @@ public class ItemTests : RaceTest
 	public void ASwipeDownThrowsTheLolFaceBehindAndDoesNothingWhilePausedOrWithNoItem()
 	{
 		SCR_vehicle rival = TakeItem(2, SCR_itemHandler.ITEM_LOL);
-		Player.Tap(Option("option_1"));
+		Player.Tap(Option("pause"));
 		RunUntil(() => Time.timeScale == 0, 1);
 		Player.Swipe(0, -1);
-		Player.Tap(Option("option_1"));
+		Player.Tap(Option("pause"));
 		RunUntil(() => Time.timeScale > 0, 1);
 		Assert.Equal(SCR_itemHandler.ITEM_LOL, Kart.itemHandler.itemType);
 
@@ -61,7 +61,7 @@ public class ItemTests : RaceTest
 	public void APopTartCarriesTheKartFasterRammingKartsAsideForAWhile()
 	{
 		SCR_vehicle rival = TakeItem(6, SCR_itemHandler.ITEM_POPTART);
-		Player.Tap(Option("itemDisplay"));
+		Player.Tap(Option("item_"));
 		RunUntil(() => Kart.popTartOn, 1);
 		Assert.Equal(10, Kart.invulnerable);
 		Assert.Equal(0.31f, Kart.driveSpeedMult[3]);
@@ -83,7 +83,7 @@ public class ItemTests : RaceTest
 		// Fired as the far straight begins, with its length of road ahead.
 		Drive(() => Kart.transform.position.x > 45 && Kart.transform.position.z < 62, 15);
 		Bring(rival, Kart.pathfinder.path[0]);
-		Player.Tap(Option("itemDisplay"));
+		Player.Tap(Option("item_"));
 		RunUntil(() => Find<SCR_grenadeShell>() != null, 1);
 		Vector3 landed = Vector3.zero;
 		for (SCR_grenadeShell shell = Find<SCR_grenadeShell>(); shell != null; shell = Find<SCR_grenadeShell>())

@@ -32,7 +32,7 @@ public class RaceStartTests : GameTest
 		Player.Tap(new Vector2(Screen.width / 2, Screen.height / 2));
 		Player.Run(3);
 
-		Assert.Contains("1234", Player.Texts());
+		Assert.Contains("coin: 1234", Options);
 		Assert.Equal(SCR_input.CONTROL_TILT, SCR_input.controlType);
 	}
 
@@ -42,23 +42,24 @@ public class RaceStartTests : GameTest
 		Start(3);
 		Tap("Single Player");
 		Tap("VS Race");
-		Tap("option_5: troll");
+		Tap("troll");
 		Tap("Select and Go");
 		Player.Run(1);
 		Assert.Equal("Select Kart", Player.Texts()[0]);
 		Assert.Equal(5, Player.Screen().Split('\n').Count(l => l.StartsWith("bar ")));
-		Assert.DoesNotContain(Options, o => o.StartsWith("option_6"));
+		Assert.DoesNotContain(Options, o => o.StartsWith("partArrow"));
 		Tap("Go!");
 		Player.Run(1);
 
 		Assert.Contains("Grassy Hills", Player.Texts());
+		Assert.Equal(new[] { "Back", "coin: 850", "menuArrow <", "Outer Space", "Grassy Hills", "Food Land", "menuArrow >", "rocketButton: 4" }, Options);
 		Player.Swipe(-1, 0);
 		Player.Run(1);
 		Assert.Contains("Food Land", Player.Texts());
 		Tap("menuArrow");
 		Assert.Contains("Grassy Hills", Player.Texts());
 
-		Tap("courseIcon");
+		Tap("Grassy Hills");
 		Player.Run(2);
 		Assert.Equal("stage", Application.loadedLevelName);
 		Assert.Equal(SCR_partData.CHA_TROLL, SCR_main.pCharacter[0]);
@@ -78,7 +79,7 @@ public class RaceStartTests : GameTest
 		Tap("Select and Go");
 		Player.Run(1);
 
-		Assert.Equal(2, Options.Count(o => o.StartsWith("option_6")));
+		Assert.Equal(2, Options.Count(o => o.StartsWith("partArrow")));
 	}
 
 	[Fact]
@@ -96,8 +97,12 @@ public class RaceStartTests : GameTest
 		Tap("Go!");
 		Player.Run(1);
 
-		Assert.Contains("1.   1:01.50", Player.Texts());
-		Assert.Contains("1.   0:20.25", Player.Texts());
+		// Each course by its name, the chosen one marked; the best times in their own column.
+		Assert.Equal(new[] { "Back", "coin: 850", "Grassy Hills (chosen)", "Food Land", "Outer Space", "rocketButton: 4", "Go!" }, Options);
+		Assert.Equal(new[] { "Time Trial", "Best time", "1.   1:01.50", "2.   --------", "3.   --------", "Best lap time", "1.   0:20.25", "2.   --------", "3.   --------" }, Player.Texts());
+		Tap("Food Land");
+		Assert.Contains("Food Land (chosen)", Options);
+		Assert.Contains("1.   --------", Player.Texts());
 	}
 
 	[Fact]
@@ -106,7 +111,7 @@ public class RaceStartTests : GameTest
 		Start(3);
 		Tap("Single Player");
 		Tap("VS Race");
-		Tap("option_5: businessCat");
+		Tap("businessCat");
 		Assert.Contains("1200", Player.Texts());
 		Tap("Buy");
 		Assert.Contains("More Coins", Options);
@@ -115,7 +120,7 @@ public class RaceStartTests : GameTest
 		Data.Coins = 2000;
 		Tap("cross");
 		Player.Run(1);
-		Tap("option_5: businessCat");
+		Tap("businessCat");
 		Tap("Buy");
 		Tap("tick");
 		Player.Run(2);

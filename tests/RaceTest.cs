@@ -28,7 +28,7 @@ public abstract class RaceTest : GameTest
 		Tap("Go!");
 		Player.Run(1);
 		// A versus race starts on its course's icon; a time trial picks its course, then goes.
-		Tap(mode == "Time Trial" ? "Go!" : "courseIcon");
+		Tap(mode == "Time Trial" ? "Go!" : "Grassy Hills");
 		Player.Run(2);
 	}
 

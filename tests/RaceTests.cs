@@ -15,6 +15,7 @@ public class RaceTests : RaceTest
 		Assert.Equal(0, Kart.controlOn);
 
 		RunUntilGo();
+		Assert.Equal(new[] { "pause", "steeringArrow <", "steeringArrow >", "rocketButton: 4" }, Options);
 		Player.Hold(Arrow(1));
 		Player.Run(0.3f);
 		Player.Release();
@@ -50,21 +51,21 @@ public class RaceTests : RaceTest
 		RunUntilGo();
 		Player.Run(1);
 
-		Tap("option_1");
+		Tap("pause");
 		string time = Player.Texts().First(t => t.StartsWith("0:0"));
 		Player.Run(1);
 		Assert.Contains(time, Player.Texts());
 		Assert.Contains("Retry", Options);
-		Tap("option_1");
+		Tap("pause");
 		Assert.DoesNotContain(time, Player.Texts());
 		Assert.DoesNotContain("Retry", Options);
 
-		Tap("option_1");
+		Tap("pause");
 		Tap("Retry");
 		Player.Run(2);
 		Assert.Equal(0f, Stage.timer);
 		RunUntilGo();
-		Tap("option_1");
+		Tap("pause");
 		Tap("Quit");
 		Player.Run(2);
 		Assert.Equal("menu", Application.loadedLevelName);
@@ -88,16 +89,16 @@ public class RaceTests : RaceTest
 		Assert.Contains((coins + 2).ToString(), Player.Texts());
 		Drive(() => Kart.itemHandler.itemType >= 0, 3);
 		Player.Run(0.5f);
-		Assert.True(Option("itemDisplay").isActive);
+		Assert.True(Option("item_").isActive);
 
 		Drive(() => Kart.transform.position.x > 0 && Kart.transform.position.y > 1, 12);
 		Assert.False(Kart.grounded);
 		Drive(() => Kart.grounded, 3);
 
-		Tap("4");
+		Tap("rocketButton: 4");
 		Assert.Equal(3, Data.Nitros);
 		Assert.Equal(3, Kart.boostType);
-		Assert.Contains("3 (locked)", Options);
+		Assert.Contains("rocketButton_off: 3 (locked)", Options);
 	}
 
 	[Fact]

@@ -11,14 +11,14 @@ public class ShopTests : GameTest
 		Tap("My Kart");
 		Player.Run(1);
 		Assert.Contains("Standard Kart", Player.Texts());
-		Tap("option_6 > Standard Tires");
-		Tap("option_6 > No Accessory");
-		Tap("option_4");
+		Tap("partArrow > Standard Tires");
+		Tap("partArrow > No Accessory");
+		Tap("hull_0_0");
 		Assert.Contains("Rounded Tires", Player.Texts());
 		Assert.Contains("Glide Wing", Player.Texts());
-		Tap("option_6 > Standard Kart");
+		Tap("partArrow > Standard Kart");
 		Assert.Contains("Slipper", Player.Texts());
-		Tap("option_6 < Slipper");
+		Tap("partArrow < Slipper");
 		Tap("Back");
 		Player.Run(2);
 		Assert.Equal("menu", Application.loadedLevelName);
@@ -58,7 +58,7 @@ public class ShopTests : GameTest
 		Start(3, 1500);
 		Tap("My Kart");
 		Player.Run(1);
-		Tap("option_6 > Standard Kart");
+		Tap("partArrow > Standard Kart");
 		Tap("Buy");
 		Assert.Contains("1000 Coins", Player.Texts());
 		Tap("tick");
@@ -67,14 +67,14 @@ public class ShopTests : GameTest
 		Assert.Equal(500, Data.Coins);
 		Saver.Load();
 		Assert.Equal(1, Data.PartsOwned[SCR_partData.CATEGORY_KART][2]);
-		Assert.Contains("option_6 > Slipper", Options);
+		Assert.Contains("partArrow > Slipper", Options);
 	}
 
 	[Fact]
 	public void AStorePurchaseAnswersUnpaidUnlessTheStoreIsSetToPay()
 	{
 		Start(3);
-		Tap("option_2");
+		Tap("coin");
 		Assert.Contains("More Coins", Player.Texts());
 		Assert.Contains("1,000 Coins $0.99", Options);
 		Tap("1,000 Coins");
@@ -86,7 +86,7 @@ public class ShopTests : GameTest
 		Assert.Contains("Single Player", Options);
 		Assert.DoesNotContain("Kart Bodies", Player.Texts());
 		Assert.Single(AnalyticsLog.Split('\n'), l => l == "Store:OpenedInCategory:Coins");
-		Tap("option_2");
+		Tap("coin");
 		Tap("1,000 Coins");
 		Tap("tick");
 		Player.Run(2);
@@ -115,14 +115,14 @@ public class ShopTests : GameTest
 		Start(3);
 		BFStore.SharedInstance.PaysPurchases = true;
 		Tap("Single Player");
-		Tap("4");
+		Tap("rocketButton: 4");
 		Assert.Contains("Rocket Boosts", Player.Texts());
 		Tap("5 Rockets");
 		Tap("tick");
 		Player.Run(2);
 
 		Assert.Equal(9, Data.Nitros);
-		Assert.Contains("9 (locked)", Options);
+		Assert.Contains("rocketButton: 9 (locked)", Options);
 		Tap("Back");
 		Assert.Contains("VS Race", Options);
 	}
@@ -131,7 +131,7 @@ public class ShopTests : GameTest
 	public void RestoreFindsNothingPaidAndLosingTheNetworkLocksThePacks()
 	{
 		Start(3);
-		Tap("option_2");
+		Tap("coin");
 		Tap("Restore Purchases");
 		Assert.Contains("Purchases restored", Player.Texts());
 		Player.Run(2);
@@ -147,7 +147,7 @@ public class ShopTests : GameTest
 	{
 		BFStore.SharedInstance.NetworkAvailable = false;
 		Start(3);
-		Tap("option_2");
+		Tap("coin");
 
 		Assert.Contains("The store is offline. Please try again later.", Player.Texts());
 		Tap("Back");
