@@ -607,10 +607,10 @@ public class SCR_stage : MonoBehaviour
 
 	public void SwipeItem(int swipeDir)
 	{
-		if (vehicle[0].controlOn == 2 && Time.timeScale > 0f)
+		if (vehicleStatic[0].controlOn == 2 && Time.timeScale > 0f)
 		{
-			vehicle[0].character.fireDir = swipeDir;
-			vehicle[0].itemHandler.UseItem(true);
+			vehicleStatic[0].character.fireDir = swipeDir;
+			vehicleStatic[0].itemHandler.UseItem(true);
 		}
 	}
 

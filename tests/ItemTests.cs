@@ -38,6 +38,10 @@ public class ItemTests : RaceTest
 	public void ASwipeDownThrowsTheLolFaceBehindAndDoesNothingWhilePausedOrWithNoItem()
 	{
 		SCR_vehicle rival = TakeItem(2, SCR_itemHandler.ITEM_LOL);
+		// Another rival takes the lead, so the kart swipes from second place.
+		Move(Rivals.First(), Kart.transform.position + Kart.transform.forward * 20);
+		RunUntil(() => Kart.place == 1, 1);
+		Assert.Equal(1, Kart.place);
 		Player.Tap(Option("pause"));
 		RunUntil(() => Time.timeScale == 0, 1);
 		Player.Swipe(0, -1);
