@@ -114,7 +114,7 @@ public class MKGameDataSaver : MKTaggedSingleton<MKGameDataSaver>
         BFDebug.Log("LOADING DATA: decoded json data from file is: " + jsonData);
 
         // Deserializing into a throwaway component means a parse failure leaves the live data
-        // untouched. The temporary GameObject is never destroyed.
+        // untouched.
         GameObject tempGO = new GameObject();
         MKGameData tempData = tempGO.AddComponent<MKGameData>();
 
@@ -122,6 +122,7 @@ public class MKGameDataSaver : MKTaggedSingleton<MKGameDataSaver>
         BFDebug.Log("LOADING DATA: hidrated MKData from file is " + tempData);
 
         MKTaggedSingleton<MKGameData>.Instance.CopyInformationFrom(tempData);
+        GameObject.Destroy(tempGO);
 
         this.Notify(OnDataLoaded);
         return true;

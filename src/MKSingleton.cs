@@ -16,7 +16,7 @@ public abstract class MKSingleton<T> : UnityEngine.Object where T : UnityEngine.
     {
         get
         {
-            return (null != _SharedInstance);
+            return (null != (object)_SharedInstance);
         }
     }
 
@@ -24,7 +24,7 @@ public abstract class MKSingleton<T> : UnityEngine.Object where T : UnityEngine.
     {
         get
         {
-            if (null == _SharedInstance)
+            if (null == (object)_SharedInstance)
             {
                 _SharedInstance = new T();
             }

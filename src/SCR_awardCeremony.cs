@@ -318,10 +318,10 @@ public class SCR_awardCeremony : MonoBehaviour
 	int i;
 	
 	//get place
-	for(i=0;i<3;++i)
+	for(i=2;i>=0;--i)
 	{
-		// Ids below localPlayerTotal are local players; the loop leaves the last matching place,
-		// not the best one.
+		// Ids below localPlayerTotal are local players; the loop runs from third place to first,
+		// so it leaves the best one.
 		if(id[i] < SCR_main.localPlayerTotal) highestPlace = i;
 	}
 	

@@ -22,7 +22,7 @@ public class SCR_bitingPear : MonoBehaviour
 	{
 		transform.Find("MESH_bitingPear").renderer.material.mainTexture = Resources.Load("Textures/Track/TEX_bitingPear", typeof(Texture)) as Texture;
 		SetActionLimit();
-		animation.Play("bitingPear_yawn");
+		animation.Play("bitingPear_idle");
 	}
 	//-------------------------------------------------------------------------------------------------
 	

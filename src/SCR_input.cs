@@ -428,8 +428,8 @@ public class SCR_input : MonoBehaviour
             }
         }
 
-        // backOperated can only become true when optionReady is 1, so in this block it is always
-        // false.
+        // An icon's Cancel sets optionReady to 2, so after a cancel above this block runs with
+        // backOperated true and does not also press back.
         if (optionReady[i] == 2)
         {
             if (i == 0 && buttonInput == 2 && !backOperated)
@@ -1265,9 +1265,7 @@ public class SCR_input : MonoBehaviour
 
             if (com >= 20 && com < 25)
             {
-                // Unlike the other ranged actions, the index passed here is com minus 85, not
-                // minus 20, so actions 20 to 24 reach PartCategorySelected as -65 to -61.
-                customVehicle.PartCategorySelected(com - 85);
+                customVehicle.PartCategorySelected(com - 20);
             }
 
             if (com == 30)

@@ -620,7 +620,7 @@ public class SCR_main : MonoBehaviour {
 	{
 		difficulty++;
 		// Cycling stops at hard and wraps to easy, so first-play is never reached from here.
-		if(difficulty == 3)
+		if(difficulty >= 3)
 		{
 			difficulty = 0;
 		}

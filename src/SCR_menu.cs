@@ -416,6 +416,7 @@ public class SCR_menu : MonoBehaviour
                 oPos = oLayoutPos[0] + new Vector2(0f, -0.07f);
                 option = new SCR_icon[3];
                 
+                SCR_input.OptionGridSetup(0, 1, 3);
                 actionVal = new int[2] {5, 4};
                 optionText = new string[2] {"SETTINGS_CONTROL_TITLE_TYPE", "SETTINGS_CONTROL_TITLE_SENSITIVITY"};
                 for (int i = 0; i < 2; i++)
@@ -931,9 +932,9 @@ public class SCR_menu : MonoBehaviour
 	}
     public void UpdateCamSelect(int i)
     {
-        // Only rows 0 and 1 are character cells. Higher rows hold the extra buttons, so they leave
-        // the preview unchanged.
-        if (SCR_input.optionCurrent[i][0] < 2)
+        // Only the rows of cGrid are character cells. Higher rows hold the extra buttons, so they
+        // leave the preview unchanged.
+        if (SCR_input.optionCurrent[i][0] < cGrid.Length)
         {
             int chaNum = cGrid[SCR_input.optionCurrent[i][0]][SCR_input.optionCurrent[i][1]];
             camSelect[i].SetCharacter(chaNum);

@@ -139,7 +139,7 @@ public class SCR_shop : MonoBehaviour
     {
         get
         {
-            if (lastItemIndexDisplayed == itemCurrent)
+            if (lastItemIndexDisplayed == itemCategory * 20 + itemCurrent)
             {
                 // Give things a chance, items cache in other scenes not in order
                 if (_ItemBeingDisplayed == null)
@@ -162,7 +162,7 @@ public class SCR_shop : MonoBehaviour
             }
             else
             {
-                lastItemIndexDisplayed = itemCurrent;
+                lastItemIndexDisplayed = itemCategory * 20 + itemCurrent;
                 string itemId = null;
                 if (priceType == 1)
                 {
@@ -882,8 +882,8 @@ public class SCR_shop : MonoBehaviour
             }
             else
             {
-                HideStoreLoadDisplay();
-                PurchaseFail();
+                ShowStoreLoadDisplay();
+                StartCoroutine(CONST_ROUTINE_STORE_FAILED);
                 SetStoreLoadDisplayText("STORE_LABEL_OFFLINE_MESSAGE");
             }
         }
@@ -1240,14 +1240,14 @@ public class SCR_shop : MonoBehaviour
                 BFDebug.Log("Error " + error);
             }
 
-            if (loadingOn)
+            if (loadingOn && !storeWaiting)
             {
                 HideStoreLoadDisplay();
             }
 
             if (storeWaiting)
             {
-                storeWaiting = false;
+                HideStoreLoadDisplay();
                 FinishMenu();
                 ExitShop(false);
             }

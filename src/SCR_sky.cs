@@ -53,9 +53,7 @@ public class SCR_sky : MonoBehaviour {
 		if (texSpeed != 0 && Time.timeScale > 0) {
 			float amount = texSpeed * Time.deltaTime;
 			amount = Mathf.Clamp(amount, -1, 1);
-			// Adds texSpeed per frame, not the clamped per-second amount, so scroll rate follows
-			// frame rate.
-			texOffset += texSpeed;
+			texOffset += amount;
 			// Keeps the offset within 0..1 so the float does not grow without bound while the
 			// texture repeats.
 			if (texOffset >= 1) {

@@ -29,6 +29,7 @@ public class SCR_sound : MonoBehaviour {
 			// Eases towards the global pause volume at a rate from SCR_soundControl, scaled by
 			// SCR_main.counterMult.
 			soundPauseMult = Mathf.MoveTowards(soundPauseMult, SCR_soundControl.soundPauseVol , SCR_main.counterMult * SCR_soundControl.soundPauseSpeed);
+			UpdateVolume();
 
 		}
 

@@ -96,7 +96,7 @@ public class SCR_spriteAnimated : MonoBehaviour
             float amount = texScrollSpeed[i] * Time.deltaTime;
             amount = Mathf.Clamp(amount, -1, 1);
             // Wraps at plus or minus 1 so offsets stay small while the texture repeats.
-            texScroll[i] += texScrollSpeed[i] * Time.deltaTime;
+            texScroll[i] += amount;
             if (texScroll[i] >= 1)
             {
                 texScroll[i]--;
@@ -140,9 +140,9 @@ public class SCR_spriteAnimated : MonoBehaviour
             {
                 frameCounter++;
                 frame--;
-                // Reverse play ends on reaching frame 0, so frame 0 itself is not drawn before the
+                // Reverse play ends on passing frame 0, so frame 0 itself is drawn before the
                 // switch.
-                if (frame == 0)
+                if (frame == -1)
                 {
                     PlayAnim(loop[anim]);
                 }
@@ -179,15 +179,15 @@ public class SCR_spriteAnimated : MonoBehaviour
     void DrawFrame()
     {
         // animOffset lets several animations share one sheet by starting at a different cell.
-        int _frame = frame + animOffset[anim];
+        int _frame = animOn ? frame + animOffset[anim] : 0;
         float xOffset = texScroll[0];
         float yOffset = texScroll[1];
 
-        if (texScaleForced.x == 0)
+        if (animOn && texScaleForced.x == 0)
         {
             xOffset += _frame % rowSize[0] * texScale.x;
         }
-        if (texScaleForced.y == 0)
+        if (animOn && texScaleForced.y == 0)
         {
             // Rows count downward from the top of the texture; e.g. with scale 0.25, row 0 gives
             // -0.25 and row 1 gives -0.5.

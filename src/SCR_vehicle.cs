@@ -735,9 +735,9 @@ public class SCR_vehicle : MonoBehaviour
 	}
 	
 	public void BoostStart(int com){
-		// A new boost replaces the current one only when it is stronger and the current boost has
-		// begun to fade. Otherwise it adds its duration to the time already left.
-		if(boostType < com && boostSpeed[0] < 1){
+		// A new boost replaces the current one when it is stronger or the current boost has begun
+		// to fade. Otherwise it adds its duration to the time already left.
+		if(boostType < com || boostSpeed[0] < 1){
 			boostType = com;
 			boostSpeed = new float[]{ 1, 1 };
 			boostCounter = boostDuration[com];

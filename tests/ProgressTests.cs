@@ -54,8 +54,10 @@ public class ProgressTests : GameTest
 		Engine.Reset();
 		CreateSingletons();
 		Assert.True(Saver.Load());
+		Player.Run(Engine.Step);
 
 		Assert.Equal(saved, Data.SerializeToJSON());
+		Assert.Single(Engine.Objects, o => o.GetComponent<MKGameData>() != null);
 		Assert.Equal(61.25f, Data.BestTimes[1][0]);
 		Assert.Equal(float.MaxValue, Data.BestTimes[0][0]);
 	}

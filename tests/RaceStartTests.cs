@@ -109,11 +109,17 @@ public class RaceStartTests : GameTest
 	public void ALockedCharacterIsRefusedWithoutCoinsAndBoughtWithThem()
 	{
 		Start(3);
+		// A store product shown before, at the same place in its list, is not shown for the character.
+		Tap("coin");
+		Tap("12,000 Coins");
+		Tap("cross");
+		Tap("Back");
 		Tap("Single Player");
 		Tap("VS Race");
 		Tap("businessCat");
 		Assert.Contains("1200", Player.Texts());
 		Tap("Buy");
+		Assert.Contains("Business Cat", Player.Texts());
 		Assert.Contains("More Coins", Options);
 		Assert.Equal(0, Data.PartsOwned[SCR_partData.CATEGORY_CHARACTER][SCR_partData.CHA_BUSINESSCAT]);
 

@@ -99,6 +99,16 @@ public class RaceTests : RaceTest
 		Assert.Equal(3, Data.Nitros);
 		Assert.Equal(3, Kart.boostType);
 		Assert.Contains("rocketButton_off: 3 (locked)", Options);
+
+		// A second pad while the first pad's boost fades out boosts again.
+		RunUntil(() => Kart.controlOn == 2 && Kart.grounded && Kart.boostType == -1, 10);
+		Vector3 pad = GameObject.FindWithTag("BoostPad").transform.position;
+		Move(Kart, pad);
+		RunUntil(() => Kart.boostType == 2, 1);
+		RunUntil(() => Kart.boostSpeed[1] == 0, 2);
+		Move(Kart, pad);
+		Player.Run(Engine.Step * 2);
+		Assert.Equal(1, Kart.boostSpeed[1]);
 	}
 
 	[Fact]
