@@ -339,7 +339,7 @@ public class SCR_awardCeremony : MonoBehaviour
 		if(highestPlace == 0) sfx = 0;
 		else sfx = 1;
 	}
-	base.GetComponent<SCR_sound>().Play(sfx);
+	GetComponent<SCR_sound>().Play(sfx);
 	
 	//create victory
 	string[] txt = new string[]{"AWARD_LABEL_1ST", "AWARD_LABEL_2ND", "AWARD_LABEL_3RD", "AWARD_LABEL_FAIL"};

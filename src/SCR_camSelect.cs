@@ -15,7 +15,7 @@ public class SCR_camSelect : MonoBehaviour
 	private Vector3 posBase;
 	private SCR_text text;
 	public SCR_character character;
-	private int textScale;
+	private int fontStyle;
 	public SCR_vehicle vehicle;
 
 	//values
@@ -54,7 +54,7 @@ public class SCR_camSelect : MonoBehaviour
 			defaultOffset = new Vector2(-0.26f, -0.05f);
 			posX = 0;
 			posY = 0.12f;
-			textScale = 1;
+			fontStyle = 1;
 		}
 		else if (SCR_main.localPlayerTotal == 2)
 		{
@@ -75,9 +75,9 @@ public class SCR_camSelect : MonoBehaviour
 			posY = 0.120f;
 		}
 
-		// textScale is only set for a single player and otherwise keeps its earlier value,
+		// fontStyle is only set for a single player and otherwise keeps its earlier value,
 		// starting at 0.
-		if (textScale == 0)
+		if (fontStyle == 0)
 		{
 			textY = -0.01f;
 		}
@@ -89,7 +89,7 @@ public class SCR_camSelect : MonoBehaviour
 		// Spreads the viewports evenly around the centre: with two players and posX 0.5, id 0
 		// gives -0.25 and id 1 gives 0.25.
 		rectPosBase = new Vector2(id * posX - SCR_main.localPlayerTotal * posX * 0.5f + posX * 0.5f, posY) + defaultOffset;
-		text = SCR_gui.CreateText(string.Empty, new Vector2(rectPosBase.x, textY), rectAnchor, "orange", "middle", textScale, 150);
+		text = SCR_gui.CreateText(string.Empty, new Vector2(rectPosBase.x, textY), rectAnchor, "orange", "middle", fontStyle, 150);
 
 		SetScale();
 	}
@@ -170,18 +170,18 @@ public class SCR_camSelect : MonoBehaviour
 	{
 		// Shift so the placeholder id -1 picks column 0 and ids 0 to 4 pick columns 1 to 5;
 		// cCurrent must stay within -1..4 or the six-entry tables below overflow.
-		int com2 = cCurrent + 1;
+		int tableIndex = cCurrent + 1;
 	
 		float[] posY = new float[0];
 		float[] camZ = new float[0];
-		Vector3[] Rot = new Vector3[0];
+		Vector3[] rotEuler = new Vector3[0];
 		float[] fov = new float[0];
 
 		if (com)
 		{
 			posY = new float[6] {0,			1.17f,	1.1f,	0.67f,	0.61f,		1.025f};
 			camZ = new float[6] {0,			1.70f,	1.50f,	2f,		1.53f,		1.6f};
-			Rot = new Vector3[6] {new Vector3(0, 0, 0),
+			rotEuler = new Vector3[6] {new Vector3(0, 0, 0),
 							 new Vector3 (17.4f, 179, 0),
 							 new Vector3 (12.3f, 178.85f, 0),
 							 new Vector3 (353.5f, 192.80f, 0),
@@ -194,7 +194,7 @@ public class SCR_camSelect : MonoBehaviour
 		{
 			posY = new float[6] {0,			0.80f,	0.70f,	0.65f,	0.58f,		1.0f};
 			camZ = new float[6] {1.85f,		3,		2.75f,	2.54f,	2.45f,		2.85f};
-			Rot = new Vector3[6] {new Vector3(0, 0, 0),
+			rotEuler = new Vector3[6] {new Vector3(0, 0, 0),
 							 new Vector3 (355f, 203f, 0),
 							 new Vector3 (2.5f, 173.8f, 0),
 							 new Vector3 (355f, 207.2f, 0),
@@ -205,10 +205,10 @@ public class SCR_camSelect : MonoBehaviour
 			fov = new float[6] {35,		35,		35,		35,		35,		35};
 		}
 
-		pos[1] = posBase + Vector3.up * posY[com2];
-		rot[1] = Quaternion.Euler(Rot[com2]); 
-		this.camZ[1] = camZ[com2];
-		this.fov[1] = fov[com2];
+		pos[1] = posBase + Vector3.up * posY[tableIndex];
+		rot[1] = Quaternion.Euler(rotEuler[tableIndex]); 
+		this.camZ[1] = camZ[tableIndex];
+		this.fov[1] = fov[tableIndex];
 
 		//anim
 		if (character)

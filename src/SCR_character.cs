@@ -182,7 +182,7 @@ public class SCR_character : MonoBehaviour
 		if ( com == 2 ) // winner
 		{
 			PlayAnimInstant( 6 );
-			if ( id == (int) SCR_partData.CHA_COURAGEWOLF )
+			if ( id == SCR_partData.CHA_COURAGEWOLF )
 			{
 				transform.rotation = Quaternion.Euler( new Vector3( 0, 137f, 0 ) );
 			}
@@ -197,7 +197,7 @@ public class SCR_character : MonoBehaviour
 		{
 			PlayAnimInstant( 8 );
 			
-			if ( id == (int) SCR_partData.CHA_CTHULHU )
+			if ( id == SCR_partData.CHA_CTHULHU )
 			{
 				transform.rotation = Quaternion.Euler( new Vector3( 0, 208f, 0 ) );
 			}
@@ -229,28 +229,28 @@ public class SCR_character : MonoBehaviour
 		if ( useItemReady )
 		{
 			// Runs after animation so the item spawns from the hand pose of this frame.
-			Vector3 _pos = itemHeld.UseItem();
-			Vector3 _posVehicle = vehicle.transform.position;
+			Vector3 itemPos = itemHeld.UseItem();
+			Vector3 vehiclePos = vehicle.transform.position;
 
-			if ( itemHeld.id != 3 ) // 3 := rando item; nothing to spawn
+			if ( itemHeld.id != SCR_itemHandler.ITEM_NOOBTUBE ) // the noob tube fires itself; nothing to spawn
 			{	
 				GameObject itemObject;
-				itemObject = Instantiate( SCR_main.itemObj[itemHeld.id], _posVehicle, transform.rotation ) as GameObject;
+				itemObject = Instantiate( SCR_main.itemObj[itemHeld.id], vehiclePos, transform.rotation ) as GameObject;
 				
 				// Progress is refreshed just before the dropped item reads the lap progress.
 				vehicle.pathfinder.CalculateProgress( transform.position );
 				
-				if ( itemHeld.id == 0 )
+				if ( itemHeld.id == SCR_itemHandler.ITEM_FROG )
 				{
 					itemObject.GetComponent<SCR_sadFrog>().StartUp( vehicle.id, vehicle.rotX, vehicle.pathfinder.lapProgress );
 				}
 				
-				if ( itemHeld.id == 1 )
+				if ( itemHeld.id == SCR_itemHandler.ITEM_LOL )
 				{
-					itemObject.GetComponent<SCR_projectile>().StartUp( vehicle.id, vehicle.velMag, itemHeld.scaleDefault, _pos, vehicle.transform.rotation, fireDirStatic );
+					itemObject.GetComponent<SCR_projectile>().StartUp( vehicle.id, vehicle.velMag, itemHeld.scaleDefault, itemPos, vehicle.transform.rotation, fireDirStatic );
 				}
 				
-				if ( itemHeld.id == 2 )
+				if ( itemHeld.id == SCR_itemHandler.ITEM_POPTART )
 				{
 					vehicle.PopTartStart( itemObject.GetComponent<SCR_popTart>() );
 				}
@@ -300,7 +300,7 @@ public class SCR_character : MonoBehaviour
 			// 0.
 			vehicle.SetState( 0, false ); // release lock	
 			
-			if ( itemHeld.useRemaining > 0 && itemHeld.id != 3 ) // 3 := rando item; can't be used more than once
+			if ( itemHeld.useRemaining > 0 && itemHeld.id != SCR_itemHandler.ITEM_NOOBTUBE ) // the noob tube can't be used more than once
 			{
 				HoldItem( true );
 			}
@@ -321,12 +321,12 @@ public class SCR_character : MonoBehaviour
 	
 	public int ThrowItem ()
 	{
-		int _fail;
+		int stateResult;
 		// A result of 1 means the vehicle accepted the throw state; any other value leaves the
 		// throw unstarted and is handed back to the caller.
-		_fail = vehicle.SetState( 2, false );
+		stateResult = vehicle.SetState( 2, false );
 		
-		if ( _fail == 1 )
+		if ( stateResult == 1 )
 		{
 			HoldItem( false );
 			
@@ -361,7 +361,7 @@ public class SCR_character : MonoBehaviour
 			itemEffect = Instantiate( SCR_main.itemUseObj, hand.transform.position, Quaternion.identity ) as GameObject;
 			itemEffect.transform.parent = hand.transform;
 		}
-		return _fail;
+		return stateResult;
 	}
 	
 	private void SetExpression ( int com )
@@ -408,7 +408,7 @@ public class SCR_character : MonoBehaviour
 	{
 		GameObject newItem;
 		
-		if ( itemType != 3 ) // no body language needed for random item
+		if ( itemType != SCR_itemHandler.ITEM_NOOBTUBE ) // no body language needed for the noob tube
 		{
 			HoldItem( true );
 		}

@@ -132,16 +132,16 @@ public class SCR_icon : MonoBehaviour {
 		
 		if(str != null){
 			
-			string str1 = "middle";
-			int _char = 1;
+			string align = "middle";
+			int fontStyle = 1;
 			
-			// Messages get character 0 and a 28 character wrap limit instead of the default 1.
+			// Messages get font style 0 and a 28 character wrap limit instead of the default 1.
 			if(isMessage){
-				str1 = "middle";
-				_char = 0;
+				align = "middle";
+				fontStyle = 0;
 			}
 			
-			text = SCR_gui.CreateText(str, new Vector2(0, 0), new Vector2(0, 0), "white", str1, _char, 10);
+			text = SCR_gui.CreateText(str, new Vector2(0, 0), new Vector2(0, 0), "white", align, fontStyle, 10);
 			text.SetTarget();
 			
 			text.gameObject.layer = gameObject.layer;
@@ -616,7 +616,7 @@ public class SCR_icon : MonoBehaviour {
 	
 	public bool OptionSelect(){
 		
-		bool newTouch = false;
+		bool selected = false;
 		
 		if(isActive && locked == 0){
 			
@@ -668,7 +668,7 @@ public class SCR_icon : MonoBehaviour {
 				}
 			}
 			
-			newTouch = true;
+			selected = true;
 			
 			SCR_input.iconPressed = true;
 			
@@ -676,7 +676,7 @@ public class SCR_icon : MonoBehaviour {
 			
 		}
 		
-		return newTouch;
+		return selected;
 		
 	}
 	

@@ -10,7 +10,7 @@ public class SCR_iconSlider : MonoBehaviour {
 	
 	private int id;
 	
-	private int posOffset;
+	private int slot;
 	private Vector2 posBase;
 	private Vector2 spacing;
 	
@@ -41,17 +41,17 @@ public class SCR_iconSlider : MonoBehaviour {
 		
 	}
 	
-	public void SetPos(int _posOffset){
+	public void SetPos(int scrollOffset){
 		
 		// Slot is the entry's own index shifted by the scroll; an entry at id 3 with offset -2
 		// sits in slot 1.
-		posOffset = id + _posOffset;
+		slot = id + scrollOffset;
 		
-		pos[1] = posBase + posOffset * spacing;
+		pos[1] = posBase + slot * spacing;
 		
 		// Entries whose slot falls outside 0 up to itemDisplayLimit minus 1 fade out but keep
 		// moving with the list.
-		if(posOffset < 0 || posOffset >= itemDisplayLimit){
+		if(slot < 0 || slot >= itemDisplayLimit){
 			Appear(false);
 		}else{
 			Appear(true);

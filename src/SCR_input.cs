@@ -177,29 +177,29 @@ public class SCR_input : MonoBehaviour
         // rows.
         inputArray = new string[5][];
 
-        string[][] p1input = new string[6][];
-        p1input[0] = new string[] { "space", "button 0" };
-        p1input[1] = new string[] { "backspace", "button 1" };
-        p1input[2] = new string[] { "space", "button 0" };
-        p1input[3] = new string[] { "left shift", "button 1" };
-        p1input[4] = new string[] { "p", "button 3" };
-        p1input[5] = new string[] { "left ctrl", "button 2" };
+        string[][] defaultBindings = new string[6][];
+        defaultBindings[0] = new string[] { "space", "button 0" };
+        defaultBindings[1] = new string[] { "backspace", "button 1" };
+        defaultBindings[2] = new string[] { "space", "button 0" };
+        defaultBindings[3] = new string[] { "left shift", "button 1" };
+        defaultBindings[4] = new string[] { "p", "button 3" };
+        defaultBindings[5] = new string[] { "left ctrl", "button 2" };
 
-        for (int p2p4 = 0; p2p4 < inputArray.Length; p2p4++)
+        for (int row = 0; row < inputArray.Length; row++)
         {
-            inputArray[p2p4] = new string[6];
+            inputArray[row] = new string[6];
 
-            for (int i = 0; i < inputArray[p2p4].Length; i++)
+            for (int i = 0; i < inputArray[row].Length; i++)
             {
-                if (p2p4 == 0)
+                if (row == 0)
                 {
                     // Entries 0 and 2 share the same keys, so reading either gives the same
                     // result.
-                    inputArray[p2p4][i] = p1input[i][0];
+                    inputArray[row][i] = defaultBindings[i][0];
                 }
                 else
                 {
-                    inputArray[p2p4][i] = "joystick " + p2p4 + " " + p1input[i][1];
+                    inputArray[row][i] = "joystick " + row + " " + defaultBindings[i][1];
                 }
             }
         }
@@ -274,7 +274,7 @@ public class SCR_input : MonoBehaviour
     /// </summary>
     public int InputListen()
     {
-        int x = -1;
+        int heldRow = -1;
 
         for (int i = 0; i < inputArray.Length; i++)
         {
@@ -282,12 +282,12 @@ public class SCR_input : MonoBehaviour
             {
                 if (Input.GetKey(inputArray[i][j]))
                 {
-                    x = i;
+                    heldRow = i;
                 }
             }
         }
 
-        return x;
+        return heldRow;
     }
 
     void UpdateTouch()
@@ -453,13 +453,13 @@ public class SCR_input : MonoBehaviour
 
     void OptionSearch(int i, int dirX, int dirY)
     {
-        bool searchOn = false;
+        bool found = false;
 
         int[] currentOld = { optionCurrent[i][0], optionCurrent[i][1] };
 
         // This loop only ends when it lands on an existing cell whose locked value is below 2. A
         // grid with no such cell, or one reachable only through an empty row, never exits.
-        while (!searchOn)
+        while (!found)
         {
             optionCurrent[i][0] += dirY;
             optionCurrent[i][1] += dirX;
@@ -482,7 +482,7 @@ public class SCR_input : MonoBehaviour
             }
 
             bool findNext = true;
-            int find = optionCurrent[i][1];
+            int scanStart = optionCurrent[i][1];
             int foundAt = optionCurrent[i][1];
 
             // Scans rightwards along the new row, wrapping at the end, for the first filled cell.
@@ -503,7 +503,7 @@ public class SCR_input : MonoBehaviour
                     {
                         foundAt = 0;
                     }
-                    if (foundAt == find)
+                    if (foundAt == scanStart)
                     {
                         findNext = false;
                     }
@@ -516,7 +516,7 @@ public class SCR_input : MonoBehaviour
                 {
                     optionGrid[i][currentOld[0]][currentOld[1]].OptionHighlight(false);
                     optionGrid[i][optionCurrent[i][0]][optionCurrent[i][1]].OptionHighlight(true);
-                    searchOn = true;
+                    found = true;
                 }
             }
         }
@@ -959,9 +959,9 @@ public class SCR_input : MonoBehaviour
             // Shop item actions encode category and item as 10000 + category * 100 + item, so with
             // itemCategory 2, action 10207 selects item 7. The subtraction uses the current
             // itemCategory, so the category must be set before the button fires.
-            int j = com - ((shop.itemCategory * 100) + 10000);
+            int itemIndex = com - ((shop.itemCategory * 100) + 10000);
             shop.FinishMenu();
-            shop.itemCurrent = j;
+            shop.itemCurrent = itemIndex;
             shop.DisplayItem();
         }
 
@@ -1207,10 +1207,10 @@ public class SCR_input : MonoBehaviour
             // trackTotal opens menu 60 through action 17 instead of starting a race.
             if (com >= 200 && com < 250)
             {
-                int i = com - 200;
-                if (i < SCR_main.trackTotal)
+                int trackIndex = com - 200;
+                if (trackIndex < SCR_main.trackTotal)
                 {
-                    SCR_main.track = i;
+                    SCR_main.track = trackIndex;
                     OptionAction(18);
                 }
                 else
@@ -1324,7 +1324,7 @@ public class SCR_input : MonoBehaviour
             // 215 buys part 15 of group 1.
             if (com >= 100 && com < 1000)
             {
-                int[] partID = new int[2];
+                int[] partID;
 
                 if (com >= 100 && com < 200)
                 {

@@ -175,16 +175,16 @@ public class SCR_menu : MonoBehaviour
 		{
 			// Race mode 0 starts the race straight away with action 18. Mode 1 goes to course
 			// select (30) and mode 2 goes to time trial (6).
-			if(SCR_main.raceMode == 0)
+			if(SCR_main.raceMode == SCR_main.RACEMODE_GRANDPRIX)
 			{
 				SetState(0);
 				input.OptionAction(18);
 			}
-			else if(SCR_main.raceMode == 1)
+			else if(SCR_main.raceMode == SCR_main.RACEMODE_VS)
 			{
 				NewMenu(30);
 			}
-			else if(SCR_main.raceMode == 2)
+			else if(SCR_main.raceMode == SCR_main.RACEMODE_TIMETRIAL)
 			{
 				NewMenu(6);
 			}
@@ -203,18 +203,18 @@ public class SCR_menu : MonoBehaviour
 	{
 		if(SCR_input.optionReady[0] == 2)
 		{
-			int b = input.InputListen();
-			if(b >= 0)
+			int inputRow = input.InputListen();
+			if(inputRow >= 0)
 			{
-				bool a = true;
+				bool isNewInput = true;
 				for(int i = 0; i < inputListening; i++)
 				{
-					if(b == SCR_input.inputSlot[i])
+					if(inputRow == SCR_input.inputSlot[i])
 					{
-						a = false;
+						isNewInput = false;
 					}
 				}
-				if(a)
+				if(isNewInput)
 				{
 					// When the second player joins, the OK option becomes usable with action 16.
 					if(inputListening == 1)
@@ -226,7 +226,7 @@ public class SCR_menu : MonoBehaviour
 				   
 					SCR_soundControl.PlayMenuSound(2);
 					confirmText[inputListening].Kill();
-					SCR_input.inputSlot[inputListening] = b;
+					SCR_input.inputSlot[inputListening] = inputRow;
 					cSelect[inputListening][1].Revive();
 					cSelect[inputListening][2].Revive();
 					inputListening++;
@@ -251,7 +251,7 @@ public class SCR_menu : MonoBehaviour
 		{
 			if(mType < 50)
 			{
-                if (mType != 12)
+                if (mType != (int)MKGUI.MENU_PAGE.FIRST_PLAY)
                 {
 				    NewMenuLayout(0);
                 }
@@ -270,8 +270,8 @@ public class SCR_menu : MonoBehaviour
             Vector2[] pos;
             string[] optionText;
             int[] iTex;
-            int[] iVal;
-            int[] column;
+            int[] gridX;
+            int[] gridY;
             int[] actionVal;
 
             string title = string.Empty;
@@ -294,14 +294,14 @@ public class SCR_menu : MonoBehaviour
 
                 optionText = new string[4] {"GENERAL_BUTTON_SINGLEPLAYER", "GENERAL_BUTTON_MULTIPLAYER", "GENERAL_BUTTON_MYKART", "GENERAL_BUTTON_OPTIONS"};
                 iTex = new int[4] { 1, 2, 6, 5 };
-                iVal = new int[4] { 0, 1, 0, 1 };
-                column = new int[4] { 0, 0, 1, 1 };
+                gridX = new int[4] { 0, 1, 0, 1 };
+                gridY = new int[4] { 0, 0, 1, 1 };
                 // Actions 1, 10, 8 and 2 open single player, multiplayer, the kart screen and
                 // options, in that order.
                 actionVal = new int[4] { 1, 10, 8, 2 };
 				for(int i = 0; i < 4; i++)
 				{					
-                    option[i] = SCR_input.CreateOption(optionText[i], 3, 1, pos[i], oAnchor, actionVal[i], 0, iVal[i], column[i]);
+                    option[i] = SCR_input.CreateOption(optionText[i], 3, 1, pos[i], oAnchor, actionVal[i], 0, gridX[i], gridY[i]);
                     option[i].AddIcon(iTex[i]);
 
                     if (i < 2)
@@ -313,9 +313,9 @@ public class SCR_menu : MonoBehaviour
 					if(i == 1)
 					{
 						option[i].SetLock(2);
-                        SCR_text b = SCR_gui.CreateText("MENU_LABEL_COMINGSOON", pos[i] + new Vector2(0f, 0.03f), oAnchor, "red", "middle", 10, 100);
-                        b.SetCharacterLimit(6);
-                        b.SetScaleMult(0.7f);
+                        SCR_text comingSoonText = SCR_gui.CreateText("MENU_LABEL_COMINGSOON", pos[i] + new Vector2(0f, 0.03f), oAnchor, "red", "middle", 10, 100);
+                        comingSoonText.SetCharacterLimit(6);
+                        comingSoonText.SetScaleMult(0.7f);
                     }
                     
 				}
@@ -337,7 +337,7 @@ public class SCR_menu : MonoBehaviour
                     SCR_gui.CreateGuiTopCam();
                     gameObject.AddComponent<SCR_firstPlay>();
                     firstPlay = GetComponent<SCR_firstPlay>();
-                    firstPlay.CreateMessage(8, SCR_firstPlay.MESSAGE_POS_LOWER);  
+                    firstPlay.CreateMessage(SCR_firstPlay.MESSAGE_MENU_1, SCR_firstPlay.MESSAGE_POS_LOWER);  
                 }
 
                 CreateNitroButton(true);
@@ -365,8 +365,8 @@ public class SCR_menu : MonoBehaviour
                 option[3] = SCR_input.CreateOption(string.Empty, 0, 0, oPos, oAnchor, -1, 0, 0, 3);
                 option[3].SetOptionChanger(6);
                 option[3].SetFlashLimit(1);
-                SCR_text d = SCR_gui.CreateText("GENERAL_DIFFICULTY_TITLE", oPos + SCR_gui.optionDesOffset, oAnchor, "yellow", "left", 10, 100);
-                d.SetScaleMult(0.7f);
+                SCR_text difficultyLabel = SCR_gui.CreateText("GENERAL_DIFFICULTY_TITLE", oPos + SCR_gui.optionDesOffset, oAnchor, "yellow", "left", 10, 100);
+                difficultyLabel.SetScaleMult(0.7f);
 
                 CreateNitroButton(true);
                 backAction = 0;
@@ -386,12 +386,12 @@ public class SCR_menu : MonoBehaviour
 
                 optionText = new string[2] { "GENERAL_BUTTON_CONTROLS", "GENERAL_BUTTON_SOUND" };
                 iTex = new int[2] { 10, 11 };
-                iVal = new int[2] { 0, 1 };
-                column = new int[2] {0, 0};
+                gridX = new int[2] { 0, 1 };
+                gridY = new int[2] {0, 0};
                 actionVal = new int[2] {3, 4};
                 for (int i = 0; i < 2; i++)
 				{					
-                    option[i] = SCR_input.CreateOption(optionText[i], 3, 1, pos[i], oAnchor, actionVal[i], 0, iVal[i], column[i]);
+                    option[i] = SCR_input.CreateOption(optionText[i], 3, 1, pos[i], oAnchor, actionVal[i], 0, gridX[i], gridY[i]);
                     option[i].AddIcon(iTex[i]);
                     // When mouse control is off, the controls screen is locked.
                     if (!SCR_input.mouseControl && i == 0)
@@ -428,8 +428,8 @@ public class SCR_menu : MonoBehaviour
                     option[i].SetOptionChanger(actionVal[i]);
                     option[i].SetFlashLimit(1);
                    
-                    SCR_text d = SCR_gui.CreateText(optionText[i], oPos + SCR_gui.optionDesOffset, oAnchor, "yellow", "left", 10, 100);
-                    d.SetScaleMult(0.7f);
+                    SCR_text label = SCR_gui.CreateText(optionText[i], oPos + SCR_gui.optionDesOffset, oAnchor, "yellow", "left", 10, 100);
+                    label.SetScaleMult(0.7f);
                    
                     oPos.y -= 0.07f;
                     oPos += SCR_gui.optionSpacing[0];
@@ -499,9 +499,9 @@ public class SCR_menu : MonoBehaviour
                         oPos = new Vector2(0.1f, -0.015f);
                     offset = new Vector2(0f, -0.06f);
 
-                    string[] text = new string[2] {"TIMETRIAL_LABEL_BESTTIME", "TIMETRIAL_LABEL_BESTLAPTIME"};
-                    SCR_text a = SCR_gui.CreateText(text[j], oPos, oAnchor, "orange", "left", 10, 100);
-                    a.SetScaleMult(0.6f);
+                    string[] labelKeys = new string[2] {"TIMETRIAL_LABEL_BESTTIME", "TIMETRIAL_LABEL_BESTLAPTIME"};
+                    SCR_text bestLabel = SCR_gui.CreateText(labelKeys[j], oPos, oAnchor, "orange", "left", 10, 100);
+                    bestLabel.SetScaleMult(0.6f);
 
                     oPos += new Vector2(0f, -0.075f);
                     for (int i = 0; i < 3; i++)
@@ -596,21 +596,21 @@ public class SCR_menu : MonoBehaviour
                 SCR_input.OptionGridInitiate(0, true);
             }
             //CHARACTER SELECT WITH CAM
-            else if (mType == 12)
+            else if (mType == (int)MKGUI.MENU_PAGE.FIRST_PLAY)
             {
                 // The first-play screen shows a fixed character in a vehicle and one GO button
                 // with action 24. It has no title and no back button.
                 option = new SCR_icon[1];
                 camSelect = new SCR_camSelect[1];
 
-                GameObject a = Instantiate(SCR_gui.camObj[1],  Vector3.zero, Quaternion.identity) as GameObject;
-                camSelect[0] = a.GetComponent<SCR_camSelect>();
+                GameObject camSelectObj = Instantiate(SCR_gui.camObj[1],  Vector3.zero, Quaternion.identity) as GameObject;
+                camSelect[0] = camSelectObj.GetComponent<SCR_camSelect>();
                 camSelect[0].StartUpVehicle(0, new Vector2(0f, -0.35f), new Vector2(0.5f, 0.5f));
                 camSelect[0].SetVehicle(SCR_partData.CHA_RAPTORJESUS, 0);
 
                 SCR_input.OptionGridSetup(0, 1, 1);
-                SCR_text t = SCR_gui.CreateText("FIRSTPLAY_STARTRACE", new Vector2(0f, 0.35f), new Vector2(0.5f, 0.5f), "yellow", "middle", 0, 100);
-                t.SetCharacterLimit(32);
+                SCR_text startRaceText = SCR_gui.CreateText("FIRSTPLAY_STARTRACE", new Vector2(0f, 0.35f), new Vector2(0.5f, 0.5f), "yellow", "middle", 0, 100);
+                startRaceText.SetCharacterLimit(32);
                 
                 option[0] = SCR_input.CreateOption("GENERAL_BUTTON_GO", 0, 1, new Vector2(0f, -0.35f), new Vector2(0.5f, 0.5f), 24, 0, 0, 0);
                 
@@ -692,22 +692,22 @@ public class SCR_menu : MonoBehaviour
 			//Create Back Option
 			if(backAction >= 0)
 			{
-				// The back button always takes the last slot of option. Its grid column is the
-				// last column of player 0's option grid when there is more than one column, and
-				// column 0 otherwise.
-				int backColumn = option.Length - 1;
+				// The back button always takes the last slot of option. Its grid row is the last
+				// row of player 0's option grid when there is more than one row, and row 0
+				// otherwise.
+				int backSlot = option.Length - 1;
            
-				int backRow = 0;
-				int backValue = 0;
+				int backGridX = 0;
+				int backGridY = 0;
 				if(SCR_input.optionGrid[0].Length > 1)
 				{
-					backValue = SCR_input.optionGrid[0].Length - 1;
-					backRow = 0;
+					backGridY = SCR_input.optionGrid[0].Length - 1;
+					backGridX = 0;
 				}
 				
-				option[backColumn] = SCR_input.CreateOption(null, 2, 3, backButtonPos, backButtonAnchor, backAction, 0, backRow, backValue);
-				option[backColumn].AddIcon(0);
-                option[backColumn].isBackButton = true;
+				option[backSlot] = SCR_input.CreateOption(null, 2, 3, backButtonPos, backButtonAnchor, backAction, 0, backGridX, backGridY);
+				option[backSlot].AddIcon(0);
+                option[backSlot].isBackButton = true;
 			}
 		}
 	}
@@ -847,12 +847,12 @@ public class SCR_menu : MonoBehaviour
                 mouseExtra = 1;
 
 
-            // Player 1 gets one or two extra columns for the back button and, with the mouse, the
+            // Player 1 gets one or two extra rows for the back button and, with the mouse, the
             // select/buy button.
-            int[] controlCols = new int[4] { grid[1] + mouseExtra, grid[1], grid[1], grid[1] };
+            int[] gridRows = new int[4] { grid[1] + mouseExtra, grid[1], grid[1], grid[1] };
             for(int i = 0; i < SCR_main.localPlayerTotal; i++)
 			{
-                SCR_input.OptionGridSetup(i, grid[0], controlCols[i]);
+                SCR_input.OptionGridSetup(i, grid[0], gridRows[i]);
 			}
 
             int counter = 0;
@@ -882,8 +882,7 @@ public class SCR_menu : MonoBehaviour
                         }
 						// Each player's boxes sit a little further forward on z, so overlapping
 						// boxes of different players layer in a fixed order.
-						float d = -1f - i * 0.01f;
-						cSelect[i][counter].zDefault = d;
+						cSelect[i][counter].zDefault = -1f - i * 0.01f;
 						cSelect[i][counter].SetScale();
 						if(!SCR_input.mouseControl)
                         {
@@ -1078,9 +1077,9 @@ public class SCR_menu : MonoBehaviour
 			int vOwnedCounter = 0;
 			// Vehicle arrows appear only when more than one kart is owned, and option grows to
 			// make room for them.
-			for(int i = 0; i < MKTaggedSingleton<MKGameData>.Instance.PartsOwned[0].Length; i++)
+			for(int i = 0; i < MKTaggedSingleton<MKGameData>.Instance.PartsOwned[SCR_partData.CATEGORY_KART].Length; i++)
 			{
-				if(MKTaggedSingleton<MKGameData>.Instance.PartsOwned[0][i] == 1)
+				if(MKTaggedSingleton<MKGameData>.Instance.PartsOwned[SCR_partData.CATEGORY_KART][i] == 1)
 				{
 					vOwnedCounter++;
 				}
@@ -1101,8 +1100,8 @@ public class SCR_menu : MonoBehaviour
 			option[0].SetFlashLimit(1);
 			
 			Vector2 start = new Vector2(-0.25f, -0.33f);
-			float between = 0.29f;
-			int[] direct = new int[2] {-1, 1};
+			float arrowSpacing = 0.29f;
+			int[] arrowDir = new int[2] {-1, 1};
 			
             vehicleText = SCR_gui.CreateText(string.Empty, start, new Vector2(0.5f, 0.5f), "yellow", "middle", 1, 100);
 			if(optionChanger)
@@ -1110,9 +1109,9 @@ public class SCR_menu : MonoBehaviour
 				for(int i = 0; i < 2; i++)
 				{
                     int optionSlot = i + 1;
-                    option[optionSlot] = SCR_input.CreateOption(null, 6, 0, new Vector2(start.x + between * direct[i], start.y), new Vector2(0.5f, 0.5f), 400 + i, 0, i, 0);
-                    // direct flips the left arrow so the two arrows face outward.
-                    option[optionSlot].scaleBase[0] *= direct[i] * 0.7f;
+                    option[optionSlot] = SCR_input.CreateOption(null, 6, 0, new Vector2(start.x + arrowSpacing * arrowDir[i], start.y), new Vector2(0.5f, 0.5f), 400 + i, 0, i, 0);
+                    // arrowDir flips the left arrow so the two arrows face outward.
+                    option[optionSlot].scaleBase[0] *= arrowDir[i] * 0.7f;
                     option[optionSlot].scaleBase[1] *= 0.575f;
                     option[optionSlot].SetFlashLimit(1);
 					option[optionSlot].isArrow = true;
@@ -1146,10 +1145,10 @@ public class SCR_menu : MonoBehaviour
 	public void ChangeVehicle(int i, int dir)
 	{
 
-		bool carCounter = false;
+		bool ownedKartFound = false;
 		int vMax = SCR_partData.kartOrder.Length;
 		int[] vOrder = SCR_partData.kartOrder;
-		while(!carCounter)
+		while(!ownedKartFound)
 		{
 			vCurrent[i] += dir;
 			if(vCurrent[i] >= vMax)
@@ -1162,7 +1161,7 @@ public class SCR_menu : MonoBehaviour
 			}
 			if(MKTaggedSingleton<MKGameData>.Instance.PartsOwned[SCR_partData.CATEGORY_KART][vOrder[vCurrent[i]]] == 1)
 			{
-				carCounter = true;
+				ownedKartFound = true;
 			}
 		}
 		// Stores the index into kartOrder, not the kart part id, and saves it straight away.
@@ -1219,17 +1218,17 @@ public class SCR_menu : MonoBehaviour
     {
         SCR_statBar[] sb;
         float spacing = 0.065f;
-        string[] text = new string[5] {"GENERAL_STAT_TOPSPEED", "GENERAL_STAT_ACCELERATION", "GENERAL_STAT_HANDLING", "GENERAL_STAT_BOOST", "GENERAL_STAT_LUCK"};
-        sb = new SCR_statBar[text.Length];
+        string[] statKeys = new string[5] {"GENERAL_STAT_TOPSPEED", "GENERAL_STAT_ACCELERATION", "GENERAL_STAT_HANDLING", "GENERAL_STAT_BOOST", "GENERAL_STAT_LUCK"};
+        sb = new SCR_statBar[statKeys.Length];
         
         for (int i = 0; i < sb.Length; i++)
         {
             // Centres the five bars vertically on pos.y. With 0.065 spacing, they run from pos.y +
             // 0.13 down to pos.y - 0.13.
             float ypos = pos.y - spacing * i + spacing * sb.Length * 0.5f - spacing * 0.5f;
-            GameObject b = Instantiate(SCR_gui.statBarObj,  Vector3.zero, Quaternion.identity) as GameObject;
-            sb[i] = b.GetComponent<SCR_statBar>();
-            sb[i].StartUp(text[i], new Vector2(pos.x, ypos), anchor, com);
+            GameObject barObj = Instantiate(SCR_gui.statBarObj,  Vector3.zero, Quaternion.identity) as GameObject;
+            sb[i] = barObj.GetComponent<SCR_statBar>();
+            sb[i].StartUp(statKeys[i], new Vector2(pos.x, ypos), anchor, com);
         }
         return sb;
     }
@@ -1259,28 +1258,28 @@ public class SCR_menu : MonoBehaviour
 				icon[i].renderer.enabled = false;
 			}
 		}
-		float t = 0f;
-		string s = string.Empty;
+		float bestTime = 0f;
+		string timeText = string.Empty;
 		for(int i = 0; i < 2; i++)
 		{
 			for(int j = 0; j < 3; j++)
 			{
 				if(i == 0)
 				{
-                    // t comes from stored best times indexed by track and rank. Any value of 1000
-                    // or more shows as dashes.
-                    t = MKTaggedSingleton<MKGameData>.Instance.BestTimes[SCR_main.track][j];
+                    // bestTime comes from stored best times indexed by track and rank. Any value of
+                    // 1000 or more shows as dashes.
+                    bestTime = MKTaggedSingleton<MKGameData>.Instance.BestTimes[SCR_main.track][j];
 				}
 				else
 				{
-                    t = MKTaggedSingleton<MKGameData>.Instance.BestLapTimes[SCR_main.track][j];
+                    bestTime = MKTaggedSingleton<MKGameData>.Instance.BestLapTimes[SCR_main.track][j];
 				}
-				s = "--------";
-				if(t < 1000)
+				timeText = "--------";
+				if(bestTime < 1000)
 				{
-					s = SCR_gui.GetTimeStr(0, t);
+					timeText = SCR_gui.GetTimeStr(0, bestTime);
 				}
-				confirmText[j + i * 3].AlterText((j + 1).ToString() + ".   " + s);
+				confirmText[j + i * 3].AlterText((j + 1).ToString() + ".   " + timeText);
 			}
 		}
 	}
@@ -1351,20 +1350,20 @@ public class SCR_menu : MonoBehaviour
     public void BuyNitro()
     {
         Shop.PrepareToOpen();
-        Shop.itemCategoryFocus = 5;
+        Shop.itemCategoryFocus = SCR_shop.CATEGORY_ROCKET;
         Shop.itemCurrentFocus = -1;
         FinishMenu();
         // Saves this menu type after FinishMenu so that ReturnFromShop can rebuild the same
         // screen.
         menuReady = menuType;
-        Shop.CreateMenu(5);
+        Shop.CreateMenu(SCR_shop.CATEGORY_ROCKET);
     }
     public void BuyCharacter()
     {
         Shop.PrepareToOpen();
-        Shop.itemCategory = 3;
+        Shop.itemCategory = SCR_shop.CATEGORY_CHARACTER;
         Shop.itemCurrent = MKTaggedSingleton<MKGameData>.Instance.ChosenCharacterId;
-        Shop.itemCategoryFocus = 3;
+        Shop.itemCategoryFocus = SCR_shop.CATEGORY_CHARACTER;
         Shop.itemCurrentFocus = MKTaggedSingleton<MKGameData>.Instance.ChosenCharacterId;
         FinishMenu();
         menuReady = menuType;

@@ -22,7 +22,7 @@ public class SCR_menuCurve : MonoBehaviour {
 	
 	//BASIC RUNNING
 	void Awake () {
-	mesh = new Transform[]{base.transform.Find("curveLeft"), base.transform.Find("curveRight")};
+	mesh = new Transform[]{transform.Find("curveLeft"), transform.Find("curveRight")};
 	
 	Texture tex  = Resources.Load("Textures/Gui/TEX_menuCurve", typeof(Texture)) as Texture;
 	int[] dir = new int[]{-1, 1};
@@ -48,12 +48,12 @@ public class SCR_menuCurve : MonoBehaviour {
 		alpha[0] = Mathf.MoveTowards(alpha[0], alpha[1], Time.deltaTime * alpha[2]);
 	}
 	
-	float meshSync = meshSpeed * Time.deltaTime;
+	float scrollStep = meshSpeed * Time.deltaTime;
 	// Clamping the step to one scale length keeps a single wrap below enough to bring meshZ back
 	// into range after a long frame.
-	meshSync = Mathf.Clamp(meshSync, -meshScale, meshScale);
+	scrollStep = Mathf.Clamp(scrollStep, -meshScale, meshScale);
 	
-	meshZ += meshSync;
+	meshZ += scrollStep;
 	// meshZ wraps within (-meshScale, meshScale); texture offset and position repeat every
 	// meshScale, so the wrap is not visible.
 	if (meshZ >= meshScale) {

@@ -141,8 +141,8 @@ public class SCR_stage : MonoBehaviour
 	{
 		GameObject camObject = (GameObject)UnityEngine.Object.Instantiate(SCR_gui.camObj[0], new Vector3(0f, 100f, 0f), Quaternion.Euler(new Vector3(90f, 0f, 0f)));
 		BFDebug.NotUsed(camObject);
-		SCR_courseData courseData = base.GetComponent<SCR_courseData>();
-		SCR_courseSetup courseSetup = base.GetComponent<SCR_courseSetup>();
+		SCR_courseData courseData = GetComponent<SCR_courseData>();
+		SCR_courseSetup courseSetup = GetComponent<SCR_courseSetup>();
 		courseSetup.StartUp(SCR_main.track, true);
 		coin = MKSingleton<MKPlayer>.Instance.Coins;
 		int i = 0;
@@ -164,28 +164,28 @@ public class SCR_stage : MonoBehaviour
 		}
 		if (MKSingleton<MKPlayer>.Instance.TutorialStep == 0 || MKSingleton<MKPlayer>.Instance.TutorialStep == 2)
 		{
-			base.gameObject.AddComponent<SCR_firstPlay>();
-			firstPlay = base.GetComponent<SCR_firstPlay>();
+			gameObject.AddComponent<SCR_firstPlay>();
+			firstPlay = GetComponent<SCR_firstPlay>();
 		}
 		// startPoint_dir counts 45-degree steps around the vertical axis.
-		Quaternion vtor_rot = Quaternion.Euler(new Vector3(0f, (float)(courseData.startPoint_dir[0] * 45), 0f));
+		Quaternion startRot = Quaternion.Euler(new Vector3(0f, courseData.startPoint_dir[0] * 45, 0f));
 		vehicle = new SCR_vehicle[SCR_main.vehicleTotal];
 		player = new SCR_playerControl[SCR_main.localPlayerTotal];
 		cam = new SCR_camStage[player.Length];
 		GameObject navHolder = new GameObject("navHolder");
 		BFDebug.NotUsed(navHolder);
-		Vector3 vtor_pos = Vector3.zero;
+		Vector3 startPos = Vector3.zero;
 		for (i = 0; i < SCR_main.localPlayerTotal; i++)
 		{
 			if (SCR_main.raceMode == SCR_main.RACEMODE_GRANDPRIX)
 			{
-				vtor_pos = courseSetup.startPoint[SCR_main.gpPlace[i]];
+				startPos = courseSetup.startPoint[SCR_main.gpPlace[i]];
 			}
 			else
 			{
-				vtor_pos = courseSetup.startPoint[i];
+				startPos = courseSetup.startPoint[i];
 			}
-			vehicle[i] = SCR_main.CreateVehicle(SCR_main.pCharacter[i], SCR_customVehicle.vHull[SCR_main.pVehicle[i]], SCR_customVehicle.vTire[SCR_main.pVehicle[i]], SCR_customVehicle.vAccessory[SCR_main.pVehicle[i]], SCR_customVehicle.GetLevel(SCR_main.pVehicle[i]), SCR_customVehicle.vColour[SCR_main.pVehicle[i]], vtor_pos, vtor_rot);
+			vehicle[i] = SCR_main.CreateVehicle(SCR_main.pCharacter[i], SCR_customVehicle.vHull[SCR_main.pVehicle[i]], SCR_customVehicle.vTire[SCR_main.pVehicle[i]], SCR_customVehicle.vAccessory[SCR_main.pVehicle[i]], SCR_customVehicle.GetLevel(SCR_main.pVehicle[i]), SCR_customVehicle.vColour[SCR_main.pVehicle[i]], startPos, startRot);
 			vehicle[i].gameObject.AddComponent<SCR_playerControl>();
 			player[i] = vehicle[i].gameObject.GetComponent<SCR_playerControl>();
 			player[i].StartUp(i);
@@ -227,13 +227,13 @@ public class SCR_stage : MonoBehaviour
 		{
 			if (SCR_main.raceMode == SCR_main.RACEMODE_GRANDPRIX)
 			{
-				vtor_pos = courseSetup.startPoint[SCR_main.gpPlace[i]];
+				startPos = courseSetup.startPoint[SCR_main.gpPlace[i]];
 			}
 			else
 			{
-				vtor_pos = courseSetup.startPoint[i];
+				startPos = courseSetup.startPoint[i];
 			}
-			vehicle[i] = SCR_main.CreateVehicle(opponentCharacter[opponentIndex], SCR_main.opData[i][0], SCR_main.opData[i][1], SCR_main.opData[i][2], SCR_main.opLevel[i], SCR_main.opColour[i], vtor_pos, vtor_rot);
+			vehicle[i] = SCR_main.CreateVehicle(opponentCharacter[opponentIndex], SCR_main.opData[i][0], SCR_main.opData[i][1], SCR_main.opData[i][2], SCR_main.opLevel[i], SCR_main.opColour[i], startPos, startRot);
 			vehicle[i].gameObject.AddComponent<SCR_opponent>();
 			vehicle[i].StartUpRace(i);
 			opponent[opponentIndex] = vehicle[i].GetComponent<SCR_opponent>();
@@ -281,8 +281,8 @@ public class SCR_stage : MonoBehaviour
 
 	private void CreateProgressBar()
 	{
-		GameObject gameObject = (GameObject)UnityEngine.Object.Instantiate(SCR_gui.progressBarObj, Vector3.zero, Quaternion.identity);
-		progressBar = gameObject.GetComponent<SCR_progressBar>();
+		GameObject progressBarObj = (GameObject)UnityEngine.Object.Instantiate(SCR_gui.progressBarObj, Vector3.zero, Quaternion.identity);
+		progressBar = progressBarObj.GetComponent<SCR_progressBar>();
 	}
 
 	private void CreateCoinDisplay()
@@ -307,8 +307,8 @@ public class SCR_stage : MonoBehaviour
 		};
 		for (int i = 0; i < 2; i++)
 		{
-			GameObject gameObject = (GameObject)UnityEngine.Object.Instantiate(SCR_gui.steeringArrowObj, Vector3.zero, Quaternion.identity);
-			steeringArrow[i] = gameObject.GetComponent<SCR_icon>();
+			GameObject arrowObj = (GameObject)UnityEngine.Object.Instantiate(SCR_gui.steeringArrowObj, Vector3.zero, Quaternion.identity);
+			steeringArrow[i] = arrowObj.GetComponent<SCR_icon>();
 			if (i == 1)
 			{
 				steeringArrow[i].scaleBase[0] *= -1f;
@@ -325,8 +325,8 @@ public class SCR_stage : MonoBehaviour
 	private void CreateStageButtons()
 	{
 		stageButton = new SCR_icon[1];
-		GameObject gameObject = (GameObject)UnityEngine.Object.Instantiate(SCR_input.optionObj[1], Vector3.zero, Quaternion.identity);
-		stageButton[0] = gameObject.GetComponent<SCR_icon>();
+		GameObject buttonObj = (GameObject)UnityEngine.Object.Instantiate(SCR_input.optionObj[1], Vector3.zero, Quaternion.identity);
+		stageButton[0] = buttonObj.GetComponent<SCR_icon>();
 		stageButton[0].StartUpOption(null, 100, 0, 0);
 		stageButton[0].StartUp(new Vector2(0.1f, -0.1f), new Vector2(0f, 1f));
 		stageButton[0].SetFlashLimit(1);
@@ -337,9 +337,9 @@ public class SCR_stage : MonoBehaviour
 
 	private void SetupSound()
 	{
-		GameObject gameObject = (GameObject)UnityEngine.Object.Instantiate(SCR_soundControl.SND_splash, Vector3.zero, Quaternion.identity);
-		gameObject.transform.parent = base.transform;
-		SND_splash = gameObject.GetComponent<SCR_soundStack>();
+		GameObject splashSoundObj = (GameObject)UnityEngine.Object.Instantiate(SCR_soundControl.SND_splash, Vector3.zero, Quaternion.identity);
+		splashSoundObj.transform.parent = transform;
+		SND_splash = splashSoundObj.GetComponent<SCR_soundStack>();
 	}
 
 	public void UpdateProgress()
@@ -483,7 +483,7 @@ public class SCR_stage : MonoBehaviour
 			}
 		}
 		// Compared as a double because the literal has no f suffix.
-		if (state == 32 && stateCounter >= 2.6000000000000001)
+		if (state == 32 && stateCounter >= 2.6)
 		{
 			CamCycle(1);
 			SetState(0);
@@ -509,8 +509,7 @@ public class SCR_stage : MonoBehaviour
 			{
 				CreateResultTableOption(3);
 			}
-			bool flag = false;
-			UniRate.Instance.LogEvent(flag);
+			UniRate.Instance.LogEvent(false);
 			MKEvent.TrackEvent(MKEvent.Race.RaceType.Finished);
 			int place = PlayerVehicle.place;
 			string trackName = SCR_main.TrackName;
@@ -642,8 +641,8 @@ public class SCR_stage : MonoBehaviour
 		SetVehicleControl(2);
 		pauseAllowed = true;
 		raceOn = true;
-		base.StartCoroutine("ProgressCounter");
-		base.StartCoroutine("ShowTutorialStep");
+		StartCoroutine("ProgressCounter");
+		StartCoroutine("ShowTutorialStep");
 		for (int k = 0; k < vehicle.Length; k++)
 		{
 			vehicle[k].RaceStart();
@@ -657,9 +656,9 @@ public class SCR_stage : MonoBehaviour
 		{
 			if (com == 0)
 			{
-				GameObject gameObject = (GameObject)UnityEngine.Object.Instantiate(SCR_soundControl.SND_countDown, Vector3.zero, Quaternion.identity);
-				gameObject.transform.parent = base.transform;
-				SND_countDown = gameObject.GetComponent<SCR_soundStack>();
+				GameObject countDownSoundObj = (GameObject)UnityEngine.Object.Instantiate(SCR_soundControl.SND_countDown, Vector3.zero, Quaternion.identity);
+				countDownSoundObj.transform.parent = transform;
+				SND_countDown = countDownSoundObj.GetComponent<SCR_soundStack>();
 			}
 			SND_countDown.Play(0);
 		}
@@ -1045,7 +1044,7 @@ public class SCR_stage : MonoBehaviour
 		};
 		// Waits for the finish jingle (7.35 s for a top-three finish, 5.35 s otherwise) before
 		// showing results.
-		base.StartCoroutine("FinishMusic", musicWait[com]);
+		StartCoroutine("FinishMusic", musicWait[com]);
 	}
 
 	private IEnumerator FinishMusic(float musicWait)
@@ -1075,34 +1074,34 @@ public class SCR_stage : MonoBehaviour
 		}
 	}
 
-	public void UpdateLap(int l)
+	public void UpdateLap(int lapIndex)
 	{
 		// Only accepts a higher lap index than before, so a repeated report for the same lap is
 		// ignored.
-		if (SCR_main.raceMode == SCR_main.RACEMODE_TIMETRIAL && l > lapTimeTrial)
+		if (SCR_main.raceMode == SCR_main.RACEMODE_TIMETRIAL && lapIndex > lapTimeTrial)
 		{
-			UnityEngine.Debug.Log(l);
-			lapTimeTrial = l;
-			int prevLap = l;
-			// lapTime[l] first holds the total elapsed time, then has every earlier lap subtracted
-			// to leave this lap's own duration; e.g. timer 95 with laps 30 and 31 gives 34.
-			lapTime[l] = timer;
+			UnityEngine.Debug.Log(lapIndex);
+			lapTimeTrial = lapIndex;
+			int prevLap = lapIndex;
+			// lapTime[lapIndex] first holds the total elapsed time, then has every earlier lap
+			// subtracted to leave this lap's own duration; e.g. timer 95 with laps 30 and 31 gives 34.
+			lapTime[lapIndex] = timer;
 			while (prevLap > 0)
 			{
 				prevLap--;
-				lapTime[l] -= lapTime[prevLap];
+				lapTime[lapIndex] -= lapTime[prevLap];
 			}
-			SCR_main.CheckBestTime(1, lapTime[l], false);
+			SCR_main.CheckBestTime(1, lapTime[lapIndex], false);
 			Vector2 textPos = new Vector2(0.055f, -0.25f);
 			Vector2 lineOffset = new Vector2(0f, -0.065f);
-			lapText[l] = SCR_gui.CreateText(SCR_gui.GetTimeStr(0, lapTime[l]), textPos + lineOffset * (float)(lap - 1), new Vector2(0f, 1f), "white", "left", 0, 100);
+			lapText[lapIndex] = SCR_gui.CreateText(SCR_gui.GetTimeStr(0, lapTime[lapIndex]), textPos + lineOffset * (float)(lap - 1), new Vector2(0f, 1f), "white", "left", 0, 100);
 		}
 	}
 
 	private void RaceOver()
 	{
 		raceOn = false;
-		base.StopCoroutine("ProgressCounter");
+		StopCoroutine("ProgressCounter");
 		SetState(30);
 		VehicleCycle(1);
 		if (timeText)
@@ -1125,8 +1124,7 @@ public class SCR_stage : MonoBehaviour
 
 	private void UpdateTime()
 	{
-		string str = SCR_gui.GetTimeStr(0, timer);
-		timeText.AlterText(str);
+		timeText.AlterText(SCR_gui.GetTimeStr(0, timer));
 	}
 
 	private void CreateGui()
@@ -1203,7 +1201,7 @@ public class SCR_stage : MonoBehaviour
 			option = new SCR_icon[optionTotal];
 			string[] optionText;
 			int[] optionAction;
-			int[] optionType;
+			int[] optionSound;
 			// With mouse control the first two entries are setting changers for control type and
 			// sensitivity, not buttons, and Continue is left to the stage button.
 			if (SCR_input.mouseControl)
@@ -1223,7 +1221,7 @@ public class SCR_stage : MonoBehaviour
 					101,
 					102
 				};
-				optionType = new int[]
+				optionSound = new int[]
 				{
 					0,
 					0,
@@ -1245,7 +1243,7 @@ public class SCR_stage : MonoBehaviour
 					101,
 					102
 				};
-				optionType = new int[]
+				optionSound = new int[]
 				{
 					1,
 					1,
@@ -1254,7 +1252,7 @@ public class SCR_stage : MonoBehaviour
 			}
 			for (i = 0; i < option.Length; i++)
 			{
-				option[i] = SCR_input.CreateOption(optionText[i], 0, optionType[i], optionPos, pivot, optionAction[i], SCR_input.playerInput, 0, i);
+				option[i] = SCR_input.CreateOption(optionText[i], 0, optionSound[i], optionPos, pivot, optionAction[i], SCR_input.playerInput, 0, i);
 				if (SCR_input.mouseControl)
 				{
 					if (i == 0)
@@ -1301,8 +1299,8 @@ public class SCR_stage : MonoBehaviour
 	{
 		// Splashes are placed just above the water level, whatever the impact height.
 		splashPos = new Vector3(splashPos.x, fallLevel + 0.125f, splashPos.z);
-		GameObject gameObject = (GameObject)UnityEngine.Object.Instantiate(SCR_main.splashObj, splashPos, Quaternion.identity);
-		BFDebug.NotUsed(gameObject);
+		GameObject splash = (GameObject)UnityEngine.Object.Instantiate(SCR_main.splashObj, splashPos, Quaternion.identity);
+		BFDebug.NotUsed(splash);
 		SND_splash.SetSoundPos(new Vector2(splashPos.x, splashPos.z));
 		SND_splash.Play(splashType);
 	}
@@ -1310,17 +1308,17 @@ public class SCR_stage : MonoBehaviour
 	public static void CreateBash(Transform target, Vector3 contactPoint, Vector3 contactNormal, float bashSize)
 	{
 		Quaternion rotation = Quaternion.LookRotation(contactNormal);
-		GameObject gameObject = (GameObject)UnityEngine.Object.Instantiate(SCR_main.bashObj, contactPoint, rotation);
+		GameObject bash = (GameObject)UnityEngine.Object.Instantiate(SCR_main.bashObj, contactPoint, rotation);
 		// Particles are scaled by bashSize and parented to the target so they follow it.
-		gameObject.transform.position += Vector3.up * 0.5f;
-		ParticleEmitter emitter = gameObject.GetComponent<ParticleEmitter>();
-		ParticleRenderer particleRenderer = gameObject.GetComponent<ParticleRenderer>();
+		bash.transform.position += Vector3.up * 0.5f;
+		ParticleEmitter emitter = bash.GetComponent<ParticleEmitter>();
+		ParticleRenderer particleRenderer = bash.GetComponent<ParticleRenderer>();
 		emitter.localVelocity *= bashSize;
 		emitter.rndVelocity *= bashSize;
 		emitter.minSize *= bashSize;
 		emitter.maxSize *= bashSize;
 		particleRenderer.velocityScale *= bashSize;
-		gameObject.transform.parent = target.transform;
+		bash.transform.parent = target.transform;
 	}
 
 	public void CollectCoin()
