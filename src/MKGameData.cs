@@ -59,38 +59,38 @@ public class MKGameData : MKTaggedSingleton<MKGameData>, IJSONSerializable
     public void LoadDefaultData()
     {
         BFDebug.Log("Loading default data");
-        GameVersion = "1.0.25";
-        Coins = 850;
-        Nitros = 4;
-        CoinsMultiplier = 1;
-        TutorialStep = 0;
+        GameVersion = MKDefaults.CONST_BUNDLE_VERSION;
+        Coins = MKDefaults.CONST_INITIAL_COINS;
+        Nitros = MKDefaults.CONST_INITIAL_NITROS;
+        CoinsMultiplier = MKDefaults.CONST_INITIAL_COINS_MULTIPLIER;
+        TutorialStep = MKPlayer.CONST_TUTORIAL_STATE_1ST_RACE;
 
         SCR_partData.Initiate();
 
         // PartsOwned has four rows and PartsLevels has three, so the character category has
         // ownership but no level row. Index with the SCR_partData category constants.
-        this.PartsOwned = new int[4][];
+        this.PartsOwned = new int[MKDefaults.CONST_PARTS_CATEGORIES][];
         this.PartsOwned[SCR_partData.CATEGORY_KART] = new int[SCR_partData.kartOrder.Length];
         this.PartsOwned[SCR_partData.CATEGORY_KART][0] = 1;
 
         this.PartsOwned[SCR_partData.CATEGORY_TIRE] = new int[SCR_partData.tireOrder.Length];
-        this.PartsOwned[SCR_partData.CATEGORY_TIRE][SCR_partData.TIRE_LUMPY] = 0;
-        this.PartsOwned[SCR_partData.CATEGORY_TIRE][SCR_partData.TIRE_STANDARD] = 1;
-        this.PartsOwned[SCR_partData.CATEGORY_TIRE][SCR_partData.TIRE_ROUNDED] = 1;
-        this.PartsOwned[SCR_partData.CATEGORY_TIRE][SCR_partData.TIRE_SPIKED] = 0;
+        this.PartsOwned[SCR_partData.CATEGORY_TIRE][SCR_partData.TIRE_LUMPY] = MKDefaults.CONST_PART_INITIALLY_OWNED_TIRE_LUMPY;
+        this.PartsOwned[SCR_partData.CATEGORY_TIRE][SCR_partData.TIRE_STANDARD] = MKDefaults.CONST_PART_INITIALLY_OWNED_TIRE_STANDARD;
+        this.PartsOwned[SCR_partData.CATEGORY_TIRE][SCR_partData.TIRE_ROUNDED] = MKDefaults.CONST_PART_INITIALLY_OWNED_TIRE_ROUNDED;
+        this.PartsOwned[SCR_partData.CATEGORY_TIRE][SCR_partData.TIRE_SPIKED] = MKDefaults.CONST_PART_INITIALLY_OWNED_TIRE_SPIKED;
 
         this.PartsOwned[SCR_partData.CATEGORY_ACCESSORY] = new int[SCR_partData.accessoryOrder.Length];
-        this.PartsOwned[SCR_partData.CATEGORY_ACCESSORY][SCR_partData.ACCESSORY_NONE] = 1;
-        this.PartsOwned[SCR_partData.CATEGORY_ACCESSORY][SCR_partData.ACCESSORY_GLIDEWING] = 1;
-        this.PartsOwned[SCR_partData.CATEGORY_ACCESSORY][SCR_partData.ACCESSORY_DASHWING] = 0;
-        this.PartsOwned[SCR_partData.CATEGORY_ACCESSORY][SCR_partData.ACCESSORY_LEFACEFACE] = 0;
+        this.PartsOwned[SCR_partData.CATEGORY_ACCESSORY][SCR_partData.ACCESSORY_NONE] = MKDefaults.CONST_PART_INITIALLY_OWNED_ACCESSORY_NONE;
+        this.PartsOwned[SCR_partData.CATEGORY_ACCESSORY][SCR_partData.ACCESSORY_GLIDEWING] = MKDefaults.CONST_PART_INITIALLY_OWNED_ACCESSORY_GLIDEWING;
+        this.PartsOwned[SCR_partData.CATEGORY_ACCESSORY][SCR_partData.ACCESSORY_DASHWING] = MKDefaults.CONST_PART_INITIALLY_OWNED_ACCESSORY_DASHWING;
+        this.PartsOwned[SCR_partData.CATEGORY_ACCESSORY][SCR_partData.ACCESSORY_LEFACEFACE] = MKDefaults.CONST_PART_INITIALLY_OWNED_ACCESSORY_LEFACEFACE;
 
         this.PartsOwned[SCR_partData.CATEGORY_CHARACTER] = new int[SCR_partData.characterOrder.Length];
-        this.PartsOwned[SCR_partData.CATEGORY_CHARACTER][SCR_partData.CHA_RAPTORJESUS] = 1;
-        this.PartsOwned[SCR_partData.CATEGORY_CHARACTER][SCR_partData.CHA_TROLL] = 1;
-        this.PartsOwned[SCR_partData.CATEGORY_CHARACTER][SCR_partData.CHA_COURAGEWOLF] = 1;
-        this.PartsOwned[SCR_partData.CATEGORY_CHARACTER][SCR_partData.CHA_BUSINESSCAT] = 0;
-        this.PartsOwned[SCR_partData.CATEGORY_CHARACTER][SCR_partData.CHA_CTHULHU] = 0;
+        this.PartsOwned[SCR_partData.CATEGORY_CHARACTER][SCR_partData.CHA_RAPTORJESUS] = MKDefaults.CONST_PART_INITIALLY_OWNED_CHA_RAPTORJESUS;
+        this.PartsOwned[SCR_partData.CATEGORY_CHARACTER][SCR_partData.CHA_TROLL] = MKDefaults.CONST_PART_INITIALLY_OWNED_CHA_TROLL;
+        this.PartsOwned[SCR_partData.CATEGORY_CHARACTER][SCR_partData.CHA_COURAGEWOLF] = MKDefaults.CONST_PART_INITIALLY_OWNED_CHA_COURAGEWOLF;
+        this.PartsOwned[SCR_partData.CATEGORY_CHARACTER][SCR_partData.CHA_BUSINESSCAT] = MKDefaults.CONST_PART_INITIALLY_OWNED_CHA_BUSINESSCAT;
+        this.PartsOwned[SCR_partData.CATEGORY_CHARACTER][SCR_partData.CHA_CTHULHU] = MKDefaults.CONST_PART_INITIALLY_OWNED_CHA_CTHULHU;
 
         this.PartsLevels = new int[3][];
         this.PartsLevels[SCR_partData.CATEGORY_KART] = new int[SCR_partData.kartOrder.Length];
@@ -99,22 +99,22 @@ public class MKGameData : MKTaggedSingleton<MKGameData>, IJSONSerializable
 
         // The best-time tables are 3 by 3 and start at float.MaxValue, so any real time counts as
         // a new best.
-        BestTimes = new float[3][];
-        BestLapTimes = new float[3][];
-        for (int i = 0; i < 3; i++)
+        BestTimes = new float[MKDefaults.CONST_NUMBER_OF_TRACKS][];
+        BestLapTimes = new float[MKDefaults.CONST_NUMBER_OF_TRACKS][];
+        for (int i = 0; i < MKDefaults.CONST_NUMBER_OF_TRACKS; i++)
         {
-            BestTimes[i] = new float[3];
-            BestLapTimes[i] = new float[3];
-            for (int j = 0; j < 3; j++)
+            BestTimes[i] = new float[MKDefaults.CONST_NUMBER_OF_TIME_RECORDS];
+            BestLapTimes[i] = new float[MKDefaults.CONST_NUMBER_OF_TIME_RECORDS];
+            for (int j = 0; j < MKDefaults.CONST_NUMBER_OF_TIME_RECORDS; j++)
             {
                 BestTimes[i][j] = float.MaxValue;
                 BestLapTimes[i][j] = float.MaxValue;
             }
         }
 
-        this.ChosenCharacterId = 0;
-        this.ChosenVehicleId = 0;
-        this.ChosenCourseId = 0;
+        this.ChosenCharacterId = MKDefaults.CONST_INITIAL_CHARACTER_ID;
+        this.ChosenVehicleId = MKDefaults.CONST_INITIAL_VEHICLE_ID;
+        this.ChosenCourseId = MKDefaults.CONST_INITIAL_COURSE_ID;
 
         CoinPurchasesCount = 0;
 

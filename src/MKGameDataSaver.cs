@@ -26,7 +26,7 @@ public class MKGameDataSaver : MKTaggedSingleton<MKGameDataSaver>
     {
         get
         {
-            return Application.persistentDataPath + "/GD.bake";
+            return Application.persistentDataPath + "/" + MKDefaults.CONST_GAME_DATA_FILENAME;
         }
     }
 
@@ -174,11 +174,11 @@ public class MKGameDataSaver : MKTaggedSingleton<MKGameDataSaver>
     {
         get
         {
-            // This is true only when a version is set and differs from "1.0.25". LoadDefaultData
-            // sets exactly that value, so this stays false unless GameVersion is changed
-            // elsewhere.
+            // This is true only when a version is set and differs from CONST_BUNDLE_VERSION.
+            // LoadDefaultData sets exactly that value, so this stays false unless GameVersion is
+            // changed elsewhere.
             bool hasPropValue = !string.IsNullOrEmpty(MKTaggedSingleton<MKGameData>.Instance.GameVersion);
-            bool propvalueMatches = hasPropValue && MKTaggedSingleton<MKGameData>.Instance.GameVersion.Equals("1.0.25");
+            bool propvalueMatches = hasPropValue && MKTaggedSingleton<MKGameData>.Instance.GameVersion.Equals(MKDefaults.CONST_BUNDLE_VERSION);
             bool result = hasPropValue && !propvalueMatches;
             return hasPropValue && result && HasSavedData;
         }

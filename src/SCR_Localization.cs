@@ -183,8 +183,8 @@ public struct SCR_Localization
 	public const string MYKART_UPGRADE_UPGRADED = "MYKART_UPGRADE_UPGRADED";
 
 	/// <summary>
-	/// Store price and ownership labels. PURCHASEFOR and COINS are presumably combined with a price
-	/// number in the UI.
+	/// Store price and ownership labels. COINS follows a price number, and PURCHASEFOR is the label
+	/// shown with that price (SCR_shop.DisplayItem).
 	/// </summary>
 	public const string STORE_LABEL_PURCHASEFOR = "STORE_LABEL_PURCHASEFOR";
 	public const string STORE_LABEL_COINS = "STORE_LABEL_COINS";

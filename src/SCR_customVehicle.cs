@@ -249,31 +249,31 @@ public class SCR_customVehicle : MonoBehaviour
 	{
 		// com -1 gives five zero bonuses, clearing the bonus marks. Any other value outside 0..2
 		// leaves an empty array, and the loop below then goes out of range.
-		int[] part = new int[0];
+		int[] bonus = new int[0];
 
 		if (com == -1)
 		{
-			part = new int[5];
+			bonus = new int[5];
 		}
 
 		if (com == 0)
 		{
-			part = SCR_partData.GetStatsKart(1, vHull[vCurrent]);
+			bonus = SCR_partData.GetStatsKart(1, vHull[vCurrent]);
 		}
 
 		if (com == 1)
 		{
-			part = SCR_partData.GetStatsTire(1, vTire[vCurrent]);
+			bonus = SCR_partData.GetStatsTire(1, vTire[vCurrent]);
 		}
 
 		if (com == 2)
 		{
-			part = SCR_partData.GetStatsAccessory(1, vAccessory[vCurrent]);
+			bonus = SCR_partData.GetStatsAccessory(1, vAccessory[vCurrent]);
 		}
 
 		for (int n = 0; n < statBar.Length; n++)
 		{
-			statBar[n].SetStatBonus(part[n]);
+			statBar[n].SetStatBonus(bonus[n]);
 		}
 	}
 
@@ -287,7 +287,7 @@ public class SCR_customVehicle : MonoBehaviour
 		menuType = mType;
 		int n = 0;
 		int m = 0;
-		Vector2 offset = new Vector2(0.5f, 0.5f);
+		Vector2 anchor = new Vector2(0.5f, 0.5f);
 
 		if (com == 0)// background
 		{
@@ -325,38 +325,38 @@ public class SCR_customVehicle : MonoBehaviour
 				float x = -0.275f;
 				float arrowX = 0.3f;
 				int[] mult = new int[2] { -1, 1 };
-				int[] o = new int[3] { 1, 3, 5 };
-				int[] type = new int[3] { 0, 30, 32 };
+				int[] leftArrowSlot = new int[3] { 1, 3, 5 };
+				int[] arrowAction = new int[3] { 0, 30, 32 };
 				partNameText = new SCR_text[6];
 				n = 0;
 				while (n < 3)
 				{
-					partNameText[n] = SCR_gui.CreateText(string.Empty, new Vector2(x, menuY[n]), offset, "yellow", "middle", 1, 100);
-					partNameText[n + 3] = SCR_gui.CreateText(string.Empty, new Vector2(0.35f, menuY[n]), offset, "white", "right", 0, 100);
+					partNameText[n] = SCR_gui.CreateText(string.Empty, new Vector2(x, menuY[n]), anchor, "yellow", "middle", 1, 100);
+					partNameText[n + 3] = SCR_gui.CreateText(string.Empty, new Vector2(0.35f, menuY[n]), anchor, "white", "right", 0, 100);
 
 					m = 0;
 					while (m < 2)
 					{
-						// Arrow index: row n uses o[n] for the left arrow and o[n]+1 for the
-						// right, so row 2 gets 5 and 6.
-						int c = o[n] + m;
-						option[c] = SCR_input.CreateOption(null, 6, 0, new Vector2(x + arrowX * mult[m], menuY[n]), offset, type[n] + m, 0, m, n + 1);
+						// Arrow index: row n uses leftArrowSlot[n] for the left arrow and
+						// leftArrowSlot[n]+1 for the right, so row 2 gets 5 and 6.
+						int arrowSlot = leftArrowSlot[n] + m;
+						option[arrowSlot] = SCR_input.CreateOption(null, 6, 0, new Vector2(x + arrowX * mult[m], menuY[n]), anchor, arrowAction[n] + m, 0, m, n + 1);
 						// A negative X scale on the left arrow (mult -1) mirrors the same sprite.
-						option[c].scaleBase[0] *= mult[m] * 0.7f;
-						option[c].scaleBase[1] *= 0.575f;
-						option[c].SetFlashLimit(1);
-						option[c].isArrow = true;
+						option[arrowSlot].scaleBase[0] *= mult[m] * 0.7f;
+						option[arrowSlot].scaleBase[1] *= 0.575f;
+						option[arrowSlot].SetFlashLimit(1);
+						option[arrowSlot].isArrow = true;
 						m++;
 					}
 
-					icon[n] = SCR_gui.CreateIcon(15, new Vector2(0, menuY[n]), offset);
+					icon[n] = SCR_gui.CreateIcon(15, new Vector2(0, menuY[n]), anchor);
 					icon[n].scaleBase[1] = 12.5f;
 					icon[n].alphaMult = 0.75f;
 					icon[n].SetScale();
 					n++;
 				}
 
-				option[10] = SCR_input.CreateOption(null, 4, 0, new Vector2(-0.23f, 0), offset, 51, 0, 0, 2);
+				option[10] = SCR_input.CreateOption(null, 4, 0, new Vector2(-0.23f, 0), anchor, 51, 0, 0, 2);
 				option[10].isArrow = true;
 				option[10].SetScaleMult(1.75f);
 				option[10].SetFlashLimit(1);
@@ -386,8 +386,8 @@ public class SCR_customVehicle : MonoBehaviour
 
 				if (!SCR_input.mouseControl)
 				{
-					SCR_text p = SCR_gui.CreateText("Press ENTER to confirm", iconPos + new Vector2(0, -0.215f), new Vector2(0.5f, 0.5f), "yellow", "left", 1, 100);
-					p.SetGlower();
+					SCR_text confirmHint = SCR_gui.CreateText("Press ENTER to confirm", iconPos + new Vector2(0, -0.215f), new Vector2(0.5f, 0.5f), "yellow", "left", 1, 100);
+					confirmHint.SetGlower();
 				}
 			}
 
@@ -423,18 +423,18 @@ public class SCR_customVehicle : MonoBehaviour
 				text[2] = GetLevelStr(lvl, partType);
 				text[0] = SCR_gui.GetLocalizationText("MYKART_UPGRADE_0") + " " + SCR_gui.GetLocalizationText(partName);
 				text[1] = SCR_gui.GetLocalizationText("MYKART_UPGRADE_1") + " " + SCR_gui.GetLocalizationText(text[2]) + SCR_gui.GetLocalizationText("MYKART_UPGRADE_2");
-				SCR_gui.CreateText(text[0], new Vector2(-0.55f, -0.15f), offset, "yellow", "left", 1, 100);
-				SCR_gui.CreateText(text[1], new Vector2(-0.55f, -0.24f), offset, "yellow", "left", 1, 100);
+				SCR_gui.CreateText(text[0], new Vector2(-0.55f, -0.15f), anchor, "yellow", "left", 1, 100);
+				SCR_gui.CreateText(text[1], new Vector2(-0.55f, -0.24f), anchor, "yellow", "left", 1, 100);
 
 				// An upgrade costs a quarter of the part price, rounded. For example, a price of
 				// 1000 gives 250.
 				upgradeCost = (int)Mathf.Round(SCR_partData.partCost[partType][current] * 0.25f);
 
 				icon = new SCR_icon[1];
-				icon[0] = SCR_gui.CreateIcon(16, new Vector2(-0.46f, -0.35f), offset);
-				SCR_gui.CreateText(upgradeCost.ToString(), new Vector2(-0.365f, -0.35f), offset, "orange", "left", 10, 100);
+				icon[0] = SCR_gui.CreateIcon(16, new Vector2(-0.46f, -0.35f), anchor);
+				SCR_gui.CreateText(upgradeCost.ToString(), new Vector2(-0.365f, -0.35f), anchor, "orange", "left", 10, 100);
 
-				option[1] = SCR_input.CreateOption(null, 4, 2, new Vector2(0.475f, -0.345f), offset, 7, 0, 0, 0);
+				option[1] = SCR_input.CreateOption(null, 4, 2, new Vector2(0.475f, -0.345f), anchor, 7, 0, 0, 0);
 				option[1].AddIcon(14);
 
 				// The confirm button stays locked when coins are short; the cost is still shown.
@@ -443,7 +443,7 @@ public class SCR_customVehicle : MonoBehaviour
 					option[1].SetLock(2);
 				}
 
-				option[2] = SCR_input.CreateOption(null, 4, 3, new Vector2(0.2f, -0.345f), offset, 8, 0, 1, 0);
+				option[2] = SCR_input.CreateOption(null, 4, 3, new Vector2(0.2f, -0.345f), anchor, 8, 0, 1, 0);
 				option[2].AddIcon(15);
 
 				UpdateStatBonus(partType);
@@ -656,13 +656,13 @@ public class SCR_customVehicle : MonoBehaviour
 	public void ChangeTire(int dir)
 	{
 		int n = 0;
-		int[] tire = SCR_partData.tireOrder;
+		int[] tireOrder = SCR_partData.tireOrder;
 
 		// Finds the current tyre's position in tireOrder. If none matches, it starts from position
 		// 0.
-		for (int t = 0; t < tire.Length; t++)
+		for (int t = 0; t < tireOrder.Length; t++)
 		{
-			if (vTire[vCurrent] == tire[t])
+			if (vTire[vCurrent] == tireOrder[t])
 			{
 				n = t;
 			}
@@ -670,16 +670,16 @@ public class SCR_customVehicle : MonoBehaviour
 
 		n += dir;
 
-		if (n >= tire.Length)
+		if (n >= tireOrder.Length)
 		{
 			n = 0;
 		}
 		if (n < 0)
 		{
-			n = tire.Length - 1;
+			n = tireOrder.Length - 1;
 		}
 
-		vTire[vCurrent] = tire[n];
+		vTire[vCurrent] = tireOrder[n];
 
 		// Only save if the tire is owned
 		if (MKTaggedSingleton<MKGameData>.Instance.PartsOwned[SCR_partData.CATEGORY_TIRE][vTire[vCurrent]] == 1)
@@ -701,11 +701,11 @@ public class SCR_customVehicle : MonoBehaviour
 	public void ChangeAccessory(int dir)
 	{
 		int n = 0;
-		int[] accessory = SCR_partData.accessoryOrder;
+		int[] accessoryOrder = SCR_partData.accessoryOrder;
 
-		for (int a = 0; a < accessory.Length; a++)
+		for (int a = 0; a < accessoryOrder.Length; a++)
 		{
-			if (vAccessory[vCurrent] == accessory[a])
+			if (vAccessory[vCurrent] == accessoryOrder[a])
 			{
 				n = a;
 			}
@@ -713,16 +713,16 @@ public class SCR_customVehicle : MonoBehaviour
 
 		n += dir;
 
-		if (n >= accessory.Length)
+		if (n >= accessoryOrder.Length)
 		{
 			n = 0;
 		}
 		if (n < 0)
 		{
-			n = accessory.Length - 1;
+			n = accessoryOrder.Length - 1;
 		}
 
-		vAccessory[vCurrent] = accessory[n];
+		vAccessory[vCurrent] = accessoryOrder[n];
 
 		// Only save if the accessory is owned
 		if (MKTaggedSingleton<MKGameData>.Instance.PartsOwned[SCR_partData.CATEGORY_ACCESSORY][vAccessory[vCurrent]] == 1)
@@ -742,38 +742,38 @@ public class SCR_customVehicle : MonoBehaviour
 
 	private void UpdateTypeText(int com)
 	{
-		int n = 0;
+		int part = 0;
 		// Buy/upgrade button slot is 7 + category; the level text sits at partNameText[category +
 		// 3].
-		int o = 7 + com;
-		int p = com + 3;
+		int buyOptionSlot = 7 + com;
+		int levelTextIndex = com + 3;
 		bool showUpgrade = true;
 
-		if (option[o])
+		if (option[buyOptionSlot])
 		{
-			SCR_menu.RemoveBuyOption(com, option[o], true);
-			option[o].Kill();
-			option[o] = null;
+			SCR_menu.RemoveBuyOption(com, option[buyOptionSlot], true);
+			option[buyOptionSlot].Kill();
+			option[buyOptionSlot] = null;
 		}
 
 		if (com == SCR_partData.CATEGORY_KART)
 		{
-			n = vHull[vCurrent];
+			part = vHull[vCurrent];
 		}
 
 		if (com == SCR_partData.CATEGORY_TIRE)
 		{
-			n = vTire[vCurrent];
+			part = vTire[vCurrent];
 		}
 
 		if (com == SCR_partData.CATEGORY_ACCESSORY)
 		{
-			n = vAccessory[vCurrent];
+			part = vAccessory[vCurrent];
 		}
 
-		partNameText[com].AlterText(SCR_gui.GetLocalizationText(SCR_partData.GetPartName(0, com, n)));
+		partNameText[com].AlterText(SCR_gui.GetLocalizationText(SCR_partData.GetPartName(0, com, part)));
 
-		if (com == SCR_partData.CATEGORY_ACCESSORY && n == SCR_partData.ACCESSORY_NONE)
+		if (com == SCR_partData.CATEGORY_ACCESSORY && part == SCR_partData.ACCESSORY_NONE)
 		{
 			showUpgrade = false;
 		}
@@ -790,29 +790,27 @@ public class SCR_customVehicle : MonoBehaviour
 		if (com == SCR_partData.CATEGORY_KART)
 		{
 			bool owned = true;
-			if (MKTaggedSingleton<MKGameData>.Instance.PartsOwned[SCR_partData.CATEGORY_KART][n] == 0)
+			if (MKTaggedSingleton<MKGameData>.Instance.PartsOwned[SCR_partData.CATEGORY_KART][part] == 0)
 			{
 				owned = false;
 			}
-			int p1 = 3;
-			int p2 = 6;
 			// Locks all tyre and accessory arrows (options 3..6) on unowned karts.
-			for (int p3 = p1; p3 <= p2; p3++)
+			for (int arrowSlot = 3; arrowSlot <= 6; arrowSlot++)
 			{
 				if (owned)
 				{
-					option[p3].SetLock(0);
+					option[arrowSlot].SetLock(0);
 				}
 				else
 				{
-					option[p3].SetLock(2);
+					option[arrowSlot].SetLock(2);
 				}
 			}
 		}
 
-		if (MKTaggedSingleton<MKGameData>.Instance.PartsOwned[com][n] == 1)
+		if (MKTaggedSingleton<MKGameData>.Instance.PartsOwned[com][part] == 1)
 		{
-			partNameText[p].AlterText(GetLevelStr(vLevel[com], com));
+			partNameText[levelTextIndex].AlterText(GetLevelStr(vLevel[com], com));
 			partNameText[com].SetColour("yellow");
 
 			// Upgrade cap: karts and tyres stop at level 4, accessories at level 2.
@@ -826,27 +824,27 @@ public class SCR_customVehicle : MonoBehaviour
 			{
 				if (showUpgrade)
 				{
-					option[o] = SCR_input.CreateOption(null, 2, 2, new Vector2(0.5f, menuY[com]), new Vector2(0.5f, 0.5f), 10 + com, 0, 0, 0);
+					option[buyOptionSlot] = SCR_input.CreateOption(null, 2, 2, new Vector2(0.5f, menuY[com]), new Vector2(0.5f, 0.5f), 10 + com, 0, 0, 0);
 
-					option[o].AddIcon(13);
-					option[o].icon.scaleBase = new float[2] { 8.5f, 8.5f };
-					option[o].icon.iconOffset = new float[2];
-					option[o].icon.UpdatePos(option[o]);
+					option[buyOptionSlot].AddIcon(13);
+					option[buyOptionSlot].icon.scaleBase = new float[2] { 8.5f, 8.5f };
+					option[buyOptionSlot].icon.iconOffset = new float[2];
+					option[buyOptionSlot].icon.UpdatePos(option[buyOptionSlot]);
 				}
 				else
 				{
-					partNameText[p].AlterText(string.Empty);
+					partNameText[levelTextIndex].AlterText(string.Empty);
 				}
 			}
 		}
 		else
 		{
-			partNameText[p].AlterText(string.Empty);
+			partNameText[levelTextIndex].AlterText(string.Empty);
 			partNameText[com].SetColour("red");
-			option[o] = SCR_input.CreateOption(string.Empty, 0, 1, new Vector2(0.36f, menuY[com]), new Vector2(0.5f, 0.5f), 5, 0, 1, com + 1);
+			option[buyOptionSlot] = SCR_input.CreateOption(string.Empty, 0, 1, new Vector2(0.36f, menuY[com]), new Vector2(0.5f, 0.5f), 5, 0, 1, com + 1);
 			// Buy id encodes category and part: 100 + category*100 + part. For example, tyre 3
 			// gives 203.
-			SCR_menu.SetBuyOption(com, option[o], com * 100 + 100 + n, SCR_partData.partCost[com][n]);
+			SCR_menu.SetBuyOption(com, option[buyOptionSlot], com * 100 + 100 + part, SCR_partData.partCost[com][part]);
 		}
 	}
 
@@ -857,16 +855,16 @@ public class SCR_customVehicle : MonoBehaviour
 
 	public static int GetVehicleTotal()
 	{
-		int current = 0;
+		int ownedTotal = 0;
 		for (int n = 0; n < MKTaggedSingleton<MKGameData>.Instance.PartsOwned[SCR_partData.CATEGORY_KART].Length; n++)
 		{
 			if (MKTaggedSingleton<MKGameData>.Instance.PartsOwned[SCR_partData.CATEGORY_KART][n] == 1)
 			{
-				current++;
+				ownedTotal++;
 			}
 		}
 
-		return current;
+		return ownedTotal;
 	}
 
 	public void GotoUpgradeScreen(int com)
@@ -887,9 +885,9 @@ public class SCR_customVehicle : MonoBehaviour
 		GetComponent<SCR_sound>().Play(0);
 		FinishMenu(1);
 		string text = SCR_gui.GetLocalizationText(partName) + " " + SCR_gui.GetLocalizationText("MYKART_UPGRADE_UPGRADED");
-		SCR_text t = SCR_gui.CreateText(text, new Vector2(0, -0.33f), new Vector2(0.5f, 0.5f), "yellow", "middle", 2, 100);
-		t.SetLifespan(1.0f);
-		t.ScaleSetup(5.0f, 1.0f, 5.0f);
+		SCR_text upgradedText = SCR_gui.CreateText(text, new Vector2(0, -0.33f), new Vector2(0.5f, 0.5f), "yellow", "middle", 2, 100);
+		upgradedText.SetLifespan(1.0f);
+		upgradedText.ScaleSetup(5.0f, 1.0f, 5.0f);
 		// Coins are taken before the level rises; the button was locked earlier if coins were
 		// short.
 		MKSingleton<MKPlayer>.Instance.UseCoins(upgradeCost);
@@ -923,15 +921,15 @@ public class SCR_customVehicle : MonoBehaviour
 		SetState(30);
 	}
 
-	public static int[] GetLevel(int v)
+	public static int[] GetLevel(int kart)
 	{
-		int[] n = new int[3];
+		int[] level = new int[3];
 		// Levels belong to the part, not the kart, so two karts with the same tyre share its
 		// level.
-		n[SCR_partData.CATEGORY_KART] = MKTaggedSingleton<MKGameData>.Instance.PartsLevels[SCR_partData.CATEGORY_KART][vHull[v]];
-		n[SCR_partData.CATEGORY_TIRE] = MKTaggedSingleton<MKGameData>.Instance.PartsLevels[SCR_partData.CATEGORY_TIRE][vTire[v]];
-		n[SCR_partData.CATEGORY_ACCESSORY] = MKTaggedSingleton<MKGameData>.Instance.PartsLevels[SCR_partData.CATEGORY_ACCESSORY][vAccessory[v]];
-		return n;
+		level[SCR_partData.CATEGORY_KART] = MKTaggedSingleton<MKGameData>.Instance.PartsLevels[SCR_partData.CATEGORY_KART][vHull[kart]];
+		level[SCR_partData.CATEGORY_TIRE] = MKTaggedSingleton<MKGameData>.Instance.PartsLevels[SCR_partData.CATEGORY_TIRE][vTire[kart]];
+		level[SCR_partData.CATEGORY_ACCESSORY] = MKTaggedSingleton<MKGameData>.Instance.PartsLevels[SCR_partData.CATEGORY_ACCESSORY][vAccessory[kart]];
+		return level;
 	}
 
 	public void BuyPart(int itemCategory, int itemCurrent)
@@ -952,12 +950,12 @@ public class SCR_customVehicle : MonoBehaviour
 		if (purchaseSuccess)
 		{
 			// A successful buy makes the browsed tyre or accessory the one kept by SaveVehicle.
-			if (Shop.itemCategoryFocus == 1)
+			if (Shop.itemCategoryFocus == SCR_shop.CATEGORY_TIRES)
 			{
 				vTirePrevious[vCurrent] = vTire[vCurrent];
 			}
 
-			if (Shop.itemCategoryFocus == 2)
+			if (Shop.itemCategoryFocus == SCR_shop.CATEGORY_ACCESSORY)
 			{
 				vAccessoryPrevious[vCurrent] = vAccessory[vCurrent];
 			}

@@ -51,16 +51,16 @@ public class SCR_gui : MonoBehaviour
 		statBarObj=Resources.Load("Objects/Gui/OBJ_statBar", typeof(GameObject)) as GameObject;
 		itemIconHolderObj=Resources.Load("Objects/Gui/OBJ_itemIconHolder", typeof(GameObject)) as GameObject;
 		shopObj=Resources.Load("Objects/Gui/OBJ_shop", typeof(GameObject)) as GameObject;
-		string obj="Objects/Control/OBJ_cam";
+		string camPath="Objects/Control/OBJ_cam";
 		// Switches every camera prefab path to its "Effect_" variant, e.g.
 		// "Objects/Control/OBJ_camEffect_Gui".
 		if (SCR_main.eOn)
 		{
-			obj+="Effect_";
+			camPath+="Effect_";
 		}
 		// Slot order matters: CreateGuiCam and CreateGuiTopCam pick prefabs by index, with slot 3
 		// being GuiTop.
-		camObj=new GameObject[] {Resources.Load(obj+"Gui", typeof(GameObject)) as GameObject, Resources.Load(obj+"Select", typeof(GameObject)) as GameObject, Resources.Load(obj+"Stage", typeof(GameObject)) as GameObject, Resources.Load(obj+"GuiTop", typeof(GameObject)) as GameObject};
+		camObj=new GameObject[] {Resources.Load(camPath+"Gui", typeof(GameObject)) as GameObject, Resources.Load(camPath+"Select", typeof(GameObject)) as GameObject, Resources.Load(camPath+"Stage", typeof(GameObject)) as GameObject, Resources.Load(camPath+"GuiTop", typeof(GameObject)) as GameObject};
 		cupObj=Resources.Load("Objects/Gui/OBJ_cup", typeof(GameObject)) as GameObject;
 		string pathStr="Objects/Gui/Icon/OBJ_";
 		// Callers pick prefabs by index here: CreateDimmer uses 14 (dimmer) and CreateCoin uses 16
@@ -70,26 +70,26 @@ public class SCR_gui : MonoBehaviour
 		courseIconTex=new Texture[3];
 		for (i=0; i<courseIconTex.Length; i++)
 		{
-			string iS=string.Empty;
+			string indexStr=string.Empty;
 			// Indices are zero-padded to two digits, so slot 0 loads "TEX_courseIcon_00". Indices
 			// of 100 or more would get no padding.
 			if (i<10)
 			{
-				iS+="0";
+				indexStr+="0";
 			}
-			iS+=i.ToString();
-			courseIconTex[i]=Resources.Load(texPath+iS, typeof(Texture)) as Texture;
+			indexStr+=i.ToString();
+			courseIconTex[i]=Resources.Load(texPath+indexStr, typeof(Texture)) as Texture;
 		}
 		menuCurveObj=Resources.Load("Objects/Gui/OBJ_menuCurve", typeof(GameObject)) as GameObject;
 		string sPath="Objects/Gui/Stationary/OBJ_";
 		stationaryObj=new GameObject[] {Resources.Load(sPath+"displaySurface", typeof(GameObject)) as GameObject};
 		progressBarObj=Resources.Load("Objects/Gui/OBJ_progressBar", typeof(GameObject)) as GameObject;
 		string iPath="Textures/Gui/ItemIcon/TEX_item_";
-		string[] exArray=new string[] {"sadFrogSingle",  "sadFrogDouble",  "sadFrogTriple",  "lolSingle",  "lolDouble",  "lolTriple",  "noobTubeSingle",  "noobTubeDouble",  "noobTubeTriple",  "popTart"};
-		itemIconTex=new Texture[exArray.Length];
+		string[] itemIconNames=new string[] {"sadFrogSingle",  "sadFrogDouble",  "sadFrogTriple",  "lolSingle",  "lolDouble",  "lolTriple",  "noobTubeSingle",  "noobTubeDouble",  "noobTubeTriple",  "popTart"};
+		itemIconTex=new Texture[itemIconNames.Length];
 		for (i=0; i<itemIconTex.Length; i++)
 		{
-			itemIconTex[i]=Resources.Load(iPath+exArray[i], typeof(Texture)) as Texture;
+			itemIconTex[i]=Resources.Load(iPath+itemIconNames[i], typeof(Texture)) as Texture;
 		}
 		string[] fontStrArray=new string[] {"Fonts/font_","Fonts/MAT_font_"};
 		font=new Font[3];
@@ -140,13 +140,13 @@ public class SCR_gui : MonoBehaviour
 		// One unit per 1000 pixels of height, e.g. 1080 gives 1.08.
 		resMult=screenSize[1]*0.001f;
 		aspectShrink=(float)screenSize[1]/(float)screenSize[0];
-		GameObject[] textObj=GameObject.FindGameObjectsWithTag("Text");
-		foreach (GameObject obj in textObj)
+		GameObject[] textObjs=GameObject.FindGameObjectsWithTag("Text");
+		foreach (GameObject obj in textObjs)
 		{
 			obj.GetComponent<SCR_text>().SetScale();
 		}
-		GameObject[] iconObj=GameObject.FindGameObjectsWithTag("Icon");
-		foreach (GameObject obj in iconObj)
+		GameObject[] iconObjs=GameObject.FindGameObjectsWithTag("Icon");
+		foreach (GameObject obj in iconObjs)
 		{
 			// Objects tagged "Icon" are expected to hold either SCR_icon or SCR_statBar; one with
 			// neither throws here.
@@ -206,8 +206,8 @@ public class SCR_gui : MonoBehaviour
 	//remove text by a specific class of text
 	public static void RemoveText(int com)
 	{
-		GameObject[] textObj=GameObject.FindGameObjectsWithTag("Text");
-		foreach (GameObject obj in textObj)
+		GameObject[] textObjs=GameObject.FindGameObjectsWithTag("Text");
+		foreach (GameObject obj in textObjs)
 		{
 			SCR_text text=obj.GetComponent<SCR_text>();
 			// com 0 removes every text object, whatever its id.
@@ -220,17 +220,17 @@ public class SCR_gui : MonoBehaviour
 	
 	public static Vector3 GetTextColour(string _colour)
 	{
-		Vector3 vec=Vector3.zero;
+		Vector3 rgb=Vector3.zero;
 		// An unknown name returns black (zero vector). If a name appears twice, the last match
 		// wins.
 		for (int i=0; i<colourArray.Length; i++)
 		{
 			if (_colour==colourStrArray[i])
 			{
-				vec=colourArray[i];
+				rgb=colourArray[i];
 			}
 		}
-		return vec;
+		return rgb;
 	}
 	
 	public static SCR_icon CreateIcon(int iconSlot, Vector2 pos, Vector2 anchor)
@@ -277,7 +277,7 @@ public class SCR_gui : MonoBehaviour
 	
 	public static SCR_fader CreateFade(int com)
 	{
-		SCR_fader fad;
+		SCR_fader fader;
 		float depth=100f;
 		bool fadeIn=false;
 		float time=0.5f;
@@ -308,9 +308,9 @@ public class SCR_gui : MonoBehaviour
 			time=0.1f;
 		}
 		GameObject obj=Instantiate(faderObj, new Vector3(0,0,depth), Quaternion.identity) as GameObject;
-		fad=obj.GetComponent<SCR_fader>();
-		fad.StartUp(colour, fadeIn, time, exLength);
-		return fad;
+		fader=obj.GetComponent<SCR_fader>();
+		fader.StartUp(colour, fadeIn, time, exLength);
+		return fader;
 	}
 	
 	public static string GetTimeStr(int com, float timer)
@@ -322,19 +322,19 @@ public class SCR_gui : MonoBehaviour
 		int fraction=(int)((timer-sec)*100);
 		int min=(int)Mathf.Floor(sec*(1/60f));
 		sec-=min*60;
-		int[] compareArray=new int[] {9,99};
+		int[] maxMinutes=new int[] {9,99};
 		// adjust for minute. use 00:00.00 format
 		if (com==1 && min<10)
 		{
 			str+="0";
 		}
-		// compareArray[com] caps the minutes; com must be 0 or 1, other values throw. Past the cap
+		// maxMinutes[com] caps the minutes; com must be 0 or 1, other values throw. Past the cap
 		// the time is shown as the largest value, e.g. com 0 with 12 minutes gives "9:59.99".
-		if (min>compareArray[com])
+		if (min>maxMinutes[com])
 		{
 			fraction=99;
 			sec=59;
-			min=compareArray[com];
+			min=maxMinutes[com];
 		}
 		str+=min.ToString()+":";
 		if (sec<10)

@@ -342,7 +342,7 @@ public class SCR_main : MonoBehaviour {
 		
 		// On the first tutorial step the menu opens on the first-play page and difficulty is
 		// forced to the first-play value before being applied.
-		if (MKSingleton<MKPlayer>.Instance.IsOnTutorialStep(0))
+		if (MKSingleton<MKPlayer>.Instance.IsOnTutorialStep(MKPlayer.CONST_TUTORIAL_STATE_1ST_RACE))
 		{
 			SCR_menu.menuReady = (int)MKGUI.MENU_PAGE.FIRST_PLAY;
 			difficulty = DIFFICULTY_FIRSTPLAY;
@@ -356,9 +356,7 @@ public class SCR_main : MonoBehaviour {
 	
 	public static float GetAngle(Vector2 startPos, Vector2 targetPos)
 	{
-		float temp;
-		temp = Mathf.Atan2(targetPos.y - startPos.y, targetPos.x - startPos.x)*Mathf.Rad2Deg;
-		return temp;
+		return Mathf.Atan2(targetPos.y - startPos.y, targetPos.x - startPos.x)*Mathf.Rad2Deg;
 	}
 	
 	public static float DistancePointLine (Vector3 point, Vector3 lineStart, Vector3 lineEnd) {
@@ -398,21 +396,18 @@ public class SCR_main : MonoBehaviour {
 		if (chaType >= 0)
 		{
 			GameObject characterPartObj = Instantiate(characterObj[chaType], Vector3.zero, Quaternion.identity) as GameObject;
-			Transform tran0 = characterPartObj.transform;
-			tran0.parent = holderObj.transform;
+			characterPartObj.transform.parent = holderObj.transform;
 			characterPartObj.name = "character";
 		}
 		
 		//Karts
 		GameObject kartPartObj = Instantiate(hullObj[hullType], Vector3.zero, Quaternion.identity) as GameObject;
-		Transform tran1 = kartPartObj.transform;
-		tran1.parent = holderObj.transform;
+		kartPartObj.transform.parent = holderObj.transform;
 		kartPartObj.name = "hull";
 		
 		//Tire
 		GameObject tirePartObj = Instantiate(tireObj[tireType], Vector3.zero, Quaternion.identity) as GameObject;
-		Transform tran2 = tirePartObj.transform;
-		tran2.parent = holderObj.transform;
+		tirePartObj.transform.parent = holderObj.transform;
 		tirePartObj.name = "tires";
 		
 		////////////
@@ -432,10 +427,10 @@ public class SCR_main : MonoBehaviour {
 		
 		//Vehicle
 		vehicleObj.AddComponent<SCR_vehicle>();
-		SCR_vehicle vehilce = vehicleObj.GetComponent<SCR_vehicle>();
-		vehilce.StartUp(holderObj.transform, hullType, tireType, accessoryType, partLevel, colour);
+		SCR_vehicle vehicle = vehicleObj.GetComponent<SCR_vehicle>();
+		vehicle.StartUp(holderObj.transform, hullType, tireType, accessoryType, partLevel, colour);
 		
-		return vehilce;
+		return vehicle;
 	}
 	
 	public static int[] GetStats(int hullType, int tireType, int accessoryType, int[] partLevel)
@@ -507,12 +502,12 @@ public class SCR_main : MonoBehaviour {
 		
 		// Starting places are filled in reverse, so vehicle 0 starts last and the last vehicle
 		// starts first.
-		int num = vehicleTotal - 1;
+		int startPlace = vehicleTotal - 1;
 		
 		for(int j = 0; j < vehicleTotal; j++)
 		{
-			gpPlace[j] = num;
-			num--;
+			gpPlace[j] = startPlace;
+			startPlace--;
 		}
 	}
 	
@@ -543,7 +538,7 @@ public class SCR_main : MonoBehaviour {
 		bool newRecord = false;
 		List <float> recordVal = new List<float>();
 		
-		for(int i = 0; i < 3; i++)
+		for(int i = 0; i < MKDefaults.CONST_NUMBER_OF_TIME_RECORDS; i++)
 		{
 			if(com == 0)
 			{
@@ -571,7 +566,7 @@ public class SCR_main : MonoBehaviour {
 		// is a query with no side effects.
 		if(updateTime)
 		{
-			for(int i = 0; i < 3; i++)
+			for(int i = 0; i < MKDefaults.CONST_NUMBER_OF_TIME_RECORDS; i++)
 			{
 				if (com == 0)
 				{
@@ -620,9 +615,9 @@ public class SCR_main : MonoBehaviour {
 	{
 		difficulty++;
 		// Cycling stops at hard and wraps to easy, so first-play is never reached from here.
-		if(difficulty >= 3)
+		if(difficulty > DIFFICULTY_HARD)
 		{
-			difficulty = 0;
+			difficulty = DIFFICULTY_EASY;
 		}
 		SetDifficulty(difficulty);
 	}

@@ -14,7 +14,7 @@ public class SCR_shop : MonoBehaviour
 
     private int lastItemIndexDisplayed;
 
-    private string[] LOCALIZED_CATEGORY_NAMES;
+    private string[] categoryTitleKeys;
 
     private float[] wordScaleX = new float[]
     {
@@ -194,7 +194,7 @@ public class SCR_shop : MonoBehaviour
     {
         SCR_gui.CreateGuiTopCam();
         GameObject.FindWithTag("Main").GetComponent<SCR_input>().shop = this;
-        LOCALIZED_CATEGORY_NAMES = new string[]
+        categoryTitleKeys = new string[]
         {
             "STORE_LABEL_CATEGORY_BODIES", "STORE_LABEL_CATEGORY_TIRES",
             "STORE_LABEL_CATEGORY_ACCESSORIES", "STORE_LABEL_CATEGORY_CHARACTERS",
@@ -391,11 +391,11 @@ public class SCR_shop : MonoBehaviour
         menuType = com;
         itemOffset = 0;
         int i = 0;
-        int backButtonRow = -1;
+        int backButtonAction = -1;
         Vector2 optionStart = new Vector2(0f, 0f);
         Vector2 optionAnchor = new Vector2(0.5f, 0.5f);
         Vector2 optionSpacing = SCR_gui.optionSpacing[0];
-        backButtonRow = 58;
+        backButtonAction = 58;
         CategorySetup(0);
         if (itemCategory == CATEGORY_COIN)
         {
@@ -452,35 +452,35 @@ public class SCR_shop : MonoBehaviour
                 SCR_text[] text = new SCR_text[2];
                 Vector2[] textPos = new Vector2[2];
                 textPos[0] = new Vector2(2.5f, 0f);
-                SCR_icon[] iconTemp = new SCR_icon[1];
+                SCR_icon[] rowIcons = new SCR_icon[1];
                 Vector2[] iconPos = new Vector2[1];
-                iconTemp[0] = SCR_gui.CreateIcon(10, new Vector2(0f, optionStart.y + optionSpacing.y * i),
+                rowIcons[0] = SCR_gui.CreateIcon(10, new Vector2(0f, optionStart.y + optionSpacing.y * i),
                     optionAnchor);
                 iconPos[0] = new Vector2(0.45f, 0f);
                 text[0] = SCR_gui.CreateText(name, position + new Vector2(0.125f, 0f), optionAnchor, "yellow", "left", 0,
                     90);
                 text[0].SetTarget();
-                string style = "orange";
+                string priceColour = "orange";
                 if (priceType == 0)
                 {
                     textPos[1] = new Vector2(17.5f, 0f);
                     if (MKSingleton<MKPlayer>.Instance.Coins < this.price[i])
                     {
-                        style = "red";
+                        priceColour = "red";
                     }
                 }
                 else
                 {
-                    style = "white";
+                    priceColour = "white";
                     textPos[1] = new Vector2(19.400002f, 0f);
                     option[i].SetLock(2);
                 }
 
-                text[1] = SCR_gui.CreateText(price, position + new Vector2(0.875f, 0f), optionAnchor, style, "right",
+                text[1] = SCR_gui.CreateText(price, position + new Vector2(0.875f, 0f), optionAnchor, priceColour, "right",
                     10, 90);
                 text[1].SetTarget();
                 option[i].GetComponent<SCR_iconSlider>().AddText(text, textPos);
-                option[i].GetComponent<SCR_iconSlider>().AddIcon(iconTemp, iconPos);
+                option[i].GetComponent<SCR_iconSlider>().AddIcon(rowIcons, iconPos);
                 option[i].GetComponent<SCR_iconSlider>().SetPos(0);
                 i++;
             }
@@ -525,14 +525,13 @@ public class SCR_shop : MonoBehaviour
                 "middle", 10, 90);
         }
 
-        SCR_gui.CreateText(LOCALIZED_CATEGORY_NAMES[com], SCR_menu.titlePos, SCR_menu.titleAnchor, "yellow", "middle",
+        SCR_gui.CreateText(categoryTitleKeys[com], SCR_menu.titlePos, SCR_menu.titleAnchor, "yellow", "middle",
             1, 90);
-        if (backButtonRow >= 0)
+        if (backButtonAction >= 0)
         {
             int optionBackIndex = option.Length - 1;
-            int option_back = optionBackIndex;
             option[optionBackIndex] = SCR_input.CreateOption(null, 2, 3, SCR_menu.backButtonPos,
-                SCR_menu.backButtonAnchor, backButtonRow, 0, 0, option_back);
+                SCR_menu.backButtonAnchor, backButtonAction, 0, 0, optionBackIndex);
             option[optionBackIndex].AddIcon(0);
             option[optionBackIndex].isBackButton = true;
         }
@@ -632,20 +631,20 @@ public class SCR_shop : MonoBehaviour
             if (com == 0)
             {
                 itemList = new System.Collections.Generic.List<PurchasableItem>();
-                int doublerTabs = 1;
+                int passTotal = 1;
                 if (itemCategory == CATEGORY_COIN)
                 {
-                    // Need 2 tabs available
-                    doublerTabs = 2;
+                    // A second pass adds the coin packs after the doubler.
+                    passTotal = 2;
                 }
 
-                for (int numTabs = 0; numTabs < doublerTabs; numTabs++)
+                for (int pass = 0; pass < passTotal; pass++)
                 {
                     for (i = 0; i < allItems.Length; i++)
                     {
                         if (itemCategory == CATEGORY_COIN)
                         {
-                            if (numTabs == 0)
+                            if (pass == 0)
                             {
                                 if (IsItemCoinsDoubler(allItems[i]))
                                 {
@@ -670,8 +669,8 @@ public class SCR_shop : MonoBehaviour
 
                 if (itemCategory == CATEGORY_ROCKET)
                 {
-                    SCR_icon skyNitro_icon = SCR_menu.CreateNitroButton(true);
-                    skyNitro_icon.SetLock(1);
+                    SCR_icon nitroButton = SCR_menu.CreateNitroButton(true);
+                    nitroButton.SetLock(1);
                 }
             }
             else
@@ -788,7 +787,7 @@ public class SCR_shop : MonoBehaviour
     public void MoreCoins()
     {
         FinishMenu();
-        CreateMenu(4);
+        CreateMenu(CATEGORY_COIN);
     }
 
     private void ExitShop(bool purchaseSuccess)
@@ -894,12 +893,12 @@ public class SCR_shop : MonoBehaviour
     private int QuantityInItem(PurchasableItem obj)
     {
         char[] delimiter = {'.'};
-        string[] results = obj.Id.Split(delimiter);
-        string sequanceOfprevalenceNumbers = results[results.Length - 1];
-        int x = 0;
-        bool result = int.TryParse(sequanceOfprevalenceNumbers, out x);
-        BFDebug.Assert(result);
-        return x;
+        string[] idParts = obj.Id.Split(delimiter);
+        string quantityText = idParts[idParts.Length - 1];
+        int quantity = 0;
+        bool parsed = int.TryParse(quantityText, out quantity);
+        BFDebug.Assert(parsed);
+        return quantity;
     }
 
     private bool IsItemCoin(PurchasableItem obj)
@@ -1101,16 +1100,16 @@ public class SCR_shop : MonoBehaviour
 
     public void BuyCoins()
     {
-        if (state == 0 && menuType != 4)
+        if (state == 0 && menuType != CATEGORY_COIN)
         {
             if (menuType >= 0)
             {
                 FinishMenu();
             }
 
-            itemCategoryFocus = 4;
+            itemCategoryFocus = CATEGORY_COIN;
             itemCurrentFocus = -1;
-            CreateMenu(4);
+            CreateMenu(CATEGORY_COIN);
         }
     }
 
@@ -1129,7 +1128,7 @@ public class SCR_shop : MonoBehaviour
 
     private void OnDisable()
     {
-        BFDebug.Assert(Store as BFStore);
+        BFDebug.Assert(Store);
         if (BFStore.HasInstance)
         {
             Store.OnStoreDidConnect -= HandleOnStoreLoaded;
@@ -1156,7 +1155,7 @@ public class SCR_shop : MonoBehaviour
     public void Initialize()
     {
         Debug.LogWarning("Initializing shop");
-        BFDebug.Assert(Store as BFStore);
+        BFDebug.Assert(Store);
         if (!Store.IsOnline)
         {
             Store.Connect();
@@ -1165,7 +1164,7 @@ public class SCR_shop : MonoBehaviour
 
     private string ProductPrice(string productStr)
     {
-        BFDebug.Assert(Store as BFStore);
+        BFDebug.Assert(Store);
         string price = string.Empty;
         if (Store.IsOnline)
         {

@@ -16,8 +16,8 @@ public class SCR_title : MonoBehaviour
     {
         input = GameObject.FindWithTag("Main").GetComponent<SCR_input>();
 
-        GameObject temp2 = Instantiate(Resources.Load("Objects/Gui/OBJ_titleBackground", typeof(GameObject)), Vector3.zero, Quaternion.identity) as GameObject;
-        BFDebug.NotUsed(temp2);
+        GameObject background = Instantiate(Resources.Load("Objects/Gui/OBJ_titleBackground", typeof(GameObject)), Vector3.zero, Quaternion.identity) as GameObject;
+        BFDebug.NotUsed(background);
 
         string objPath = "Objects/Gui/Icon/OBJ_";
         titleObj = Resources.Load(objPath + "title", typeof(GameObject)) as GameObject;
@@ -59,8 +59,8 @@ public class SCR_title : MonoBehaviour
 		// Each step times from the last counter reset. The title appears at 0.12 s, then the
 		// prompt 0.08 s later, so input is read from about 0.2 s.
 		if (state == 1 && stateCounter > 0.12f) {
-			GameObject temp = Instantiate (titleObj, Vector3.zero, Quaternion.identity) as GameObject;
-			title = temp.GetComponent<SCR_icon> ();
+			GameObject titleInstance = Instantiate (titleObj, Vector3.zero, Quaternion.identity) as GameObject;
+			title = titleInstance.GetComponent<SCR_icon> ();
 			title.StartUp (new Vector2 (0.0f, 0.23f), new Vector2 (0.5f, 0.5f));
 			title.SetScaleSpeed (1.75f, 1.75f);
 			StateNext ();
@@ -76,8 +76,8 @@ public class SCR_title : MonoBehaviour
 			{
 				buttonNotice = "Press SPACE or a Gamepad button";
 			}
-            SCR_text butText = SCR_gui.CreateText(buttonNotice, new Vector2(0.0f, -0.20f), new Vector2(0.5f, 0.5f), "white", "middle", 1, 100);
-            butText.SetGlower();
+            SCR_text promptText = SCR_gui.CreateText(buttonNotice, new Vector2(0.0f, -0.20f), new Vector2(0.5f, 0.5f), "white", "middle", 1, 100);
+            promptText.SetGlower();
 			SetState (0);
 		}
     }
