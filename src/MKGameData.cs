@@ -232,18 +232,18 @@ public class MKGameData : MKTaggedSingleton<MKGameData>, IJSONSerializable
         BFDebug.Assert(json);
         // Counts of zero trip the asserts, so an empty matrix or a missing key does not round-trip
         // cleanly.
-        int t = json.ToInt(matrixName + CONST_PROPERTY_MATRIX_COUNT_SUFFIX);
-        BFDebug.Assert(t > 0);
-        T[][] matrix = new T[t][];
-        for (int i = 0; i < t; i++)
+        int rowCount = json.ToInt(matrixName + CONST_PROPERTY_MATRIX_COUNT_SUFFIX);
+        BFDebug.Assert(rowCount > 0);
+        T[][] matrix = new T[rowCount][];
+        for (int i = 0; i < rowCount; i++)
         {
-            int j = json.ToInt(matrixName + "_" + i + CONST_PROPERTY_MATRIX_COUNT_SUFFIX);
-            BFDebug.Assert(j > 0);
-            matrix[i] = new T[j];
-            for (int jj = 0; jj < j; jj++)
+            int columnCount = json.ToInt(matrixName + "_" + i + CONST_PROPERTY_MATRIX_COUNT_SUFFIX);
+            BFDebug.Assert(columnCount > 0);
+            matrix[i] = new T[columnCount];
+            for (int j = 0; j < columnCount; j++)
             {
-                string jsonField = matrixName + "_" + i + "_" + jj;
-                matrix[i][jj] = extractor(json, jsonField);
+                string jsonField = matrixName + "_" + i + "_" + j;
+                matrix[i][j] = extractor(json, jsonField);
             }
         }
         return matrix;

@@ -97,9 +97,9 @@ public class MKPlayer : MKSingleton<MKPlayer>
         AddCoins(quantity * CoinsMultiplier);
     }
 
-    public void ActivateCoinsMultiplier(int quantity)
+    public void ActivateCoinsMultiplier(int multiplier)
     {
-        CoinsMultiplier = quantity;
+        CoinsMultiplier = multiplier;
     }
 
     public bool HasCoinsDoubler
@@ -148,16 +148,16 @@ public class MKPlayer : MKSingleton<MKPlayer>
     /// The first argument is the category row and the second is the part index inside it. An index
     /// outside the array throws IndexOutOfRangeException.
     /// </summary>
-    public bool OwnsPartWithIndex(int j, int ii)
+    public bool OwnsPartWithIndex(int category, int partIndex)
     {
 
-        for (int i = 0; i < MKTaggedSingleton<MKGameData>.Instance.PartsOwned[j].Length; i++)
+        for (int i = 0; i < MKTaggedSingleton<MKGameData>.Instance.PartsOwned[category].Length; i++)
         {
-            BFDebug.Log("i = " + i + " PartsOwned [" + j + "]" + "+[" + (i) + "]=" + MKTaggedSingleton<MKGameData>.Instance.PartsOwned[j][i]);
+            BFDebug.Log("i = " + i + " PartsOwned [" + category + "]" + "+[" + (i) + "]=" + MKTaggedSingleton<MKGameData>.Instance.PartsOwned[category][i]);
         }
-        BFDebug.Log("part index is = " + ii + " PartsOwned[" + j + "][" + ii + "]=" + MKTaggedSingleton<MKGameData>.Instance.PartsOwned[j][ii]);
+        BFDebug.Log("part index is = " + partIndex + " PartsOwned[" + category + "][" + partIndex + "]=" + MKTaggedSingleton<MKGameData>.Instance.PartsOwned[category][partIndex]);
 
-        int ownedValue = MKTaggedSingleton<MKGameData>.Instance.PartsOwned[j][ii];
+        int ownedValue = MKTaggedSingleton<MKGameData>.Instance.PartsOwned[category][partIndex];
         BFDebug.Log("ownedValue");
         
         // Any nonzero value counts as owned.

@@ -29,14 +29,14 @@ public class MKPlayerPreferences : MKSingleton<MKPlayerPreferences>
 
 		// Each row i is one kart slot; its column j picks which part array the key belongs to, so
 		// row and column order must match the index constants below.
-		string[][] str = SCR_main.GetVehicleSettingStr();
-		for(int i = 0; i < str.Length; ++i)
+		string[][] settingKeys = SCR_main.GetVehicleSettingStr();
+		for(int i = 0; i < settingKeys.Length; ++i)
 		{
-			for(int j = 0; j < str[i].Length; ++j)
+			for(int j = 0; j < settingKeys[i].Length; ++j)
 			{
-				if(j == CONST_INDEX_TIRE) 		PlayerPrefs.SetInt(str[i][j], SCR_customVehicle.vTire[i]);
-				if(j == CONST_INDEX_ACCESORY) 	PlayerPrefs.SetInt(str[i][j], SCR_customVehicle.vAccessory[i]);
-				if(j == CONST_INDEX_COLOUR) 	PlayerPrefs.SetInt(str[i][j], SCR_customVehicle.vColour[i]);
+				if(j == CONST_INDEX_TIRE) 		PlayerPrefs.SetInt(settingKeys[i][j], SCR_customVehicle.vTire[i]);
+				if(j == CONST_INDEX_ACCESORY) 	PlayerPrefs.SetInt(settingKeys[i][j], SCR_customVehicle.vAccessory[i]);
+				if(j == CONST_INDEX_COLOUR) 	PlayerPrefs.SetInt(settingKeys[i][j], SCR_customVehicle.vColour[i]);
 			}
 		}
 
@@ -58,14 +58,14 @@ public class MKPlayerPreferences : MKSingleton<MKPlayerPreferences>
 	    if(PlayerPrefs.HasKey(CONST_PREF_CONTROL_TYPE)) 	SCR_input.controlType = PlayerPrefs.GetInt(CONST_PREF_CONTROL_TYPE);
 	    if(PlayerPrefs.HasKey(CONST_PREF_DIFFICULTY)) SCR_main.difficulty = PlayerPrefs.GetInt(CONST_PREF_DIFFICULTY);
     	
-		string[][] str = SCR_main.GetVehicleSettingStr();
-		for(int i = 0; i < str.Length; ++i)
+		string[][] settingKeys = SCR_main.GetVehicleSettingStr();
+		for(int i = 0; i < settingKeys.Length; ++i)
 		{
-			for(int j = 0; j < str[i].Length; ++j)
+			for(int j = 0; j < settingKeys[i].Length; ++j)
 			{
-				if(PlayerPrefs.HasKey(str[i][j]))
+				if(PlayerPrefs.HasKey(settingKeys[i][j]))
 				{
-					int id = PlayerPrefs.GetInt(str[i][j]);
+					int id = PlayerPrefs.GetInt(settingKeys[i][j]);
 					if(j == CONST_INDEX_TIRE) 
 					{
 						// A saved tire id is kept only if the player still owns it; otherwise slot

@@ -20,8 +20,8 @@ public abstract class MKTaggedSingleton<T> : MonoBehaviour where T : MonoBehavio
             GameObject go = TaggedGameObject();
             if (go != null)
             {
-                T compoment = go ? go.GetComponent<T>() : null;
-                return compoment != null;
+                T component = go ? go.GetComponent<T>() : null;
+                return component != null;
             }
             return false;
         }
@@ -35,9 +35,9 @@ public abstract class MKTaggedSingleton<T> : MonoBehaviour where T : MonoBehavio
         {
             GameObject go = TaggedGameObject();
             BFDebug.Assert(go != null);
-            T compoment = go ? go.GetComponent<T>() : null;
-            BFDebug.Assert(compoment != null);
-            return compoment;
+            T component = go ? go.GetComponent<T>() : null;
+            BFDebug.Assert(component != null);
+            return component;
         }
     }
 

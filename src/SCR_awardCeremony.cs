@@ -129,8 +129,8 @@ public class SCR_awardCeremony : MonoBehaviour
 			{
 				// The top three appear as characters on the stand, not karts; pos is scaled into
 				// world units.
-				GameObject tempObj = Instantiate(SCR_main.characterObj[characterType[i]], pos[i]*scale, rot[i]) as GameObject;
-				character[i] = tempObj.GetComponent<SCR_character>();
+				GameObject characterInstance = Instantiate(SCR_main.characterObj[characterType[i]], pos[i]*scale, rot[i]) as GameObject;
+				character[i] = characterInstance.GetComponent<SCR_character>();
 				if(i==0) character[i].StartUp(2, null);
 				else character[i].StartUp(4, null);
 			}
@@ -240,9 +240,9 @@ public class SCR_awardCeremony : MonoBehaviour
 					
 					//create coin count
 					float yPos = 0.375f;
-					SCR_text txt = SCR_gui.CreateText("AWARD_LABEL_BONUSCOINS", new Vector2(-0.60f,yPos), 
+					SCR_text bonusLabel = SCR_gui.CreateText("AWARD_LABEL_BONUSCOINS", new Vector2(-0.60f,yPos), 
 										new Vector2(0.50f, 0.50f), "blue", "left", 10, 100);
-					txt.SetScaleMult(0.80f);
+					bonusLabel.SetScaleMult(0.80f);
 					victoryCoinText = SCR_gui.CreateText(string.Empty, new Vector2(-0.10f,yPos), 
 										new Vector2(0.50f, 0.50f), "yellow", "left", 10, 100);
 					SCR_gui.CreateCoin(new Vector2(-0.085f, yPos-0.1f), new Vector2(0.50f, 0.50f), false);
@@ -331,8 +331,8 @@ public class SCR_awardCeremony : MonoBehaviour
 	float yPos = -0.335f;
 	if(highestPlace < 3)
 	{
-		GameObject cup2 = Instantiate(SCR_gui.cupObj, new Vector3(-6.16f, 0, -0.50f), Quaternion.identity) as GameObject;
-		cup2.GetComponent<SCR_cup>().StartUp(highestPlace);
+		GameObject cup = Instantiate(SCR_gui.cupObj, new Vector3(-6.16f, 0, -0.50f), Quaternion.identity) as GameObject;
+		cup.GetComponent<SCR_cup>().StartUp(highestPlace);
 		txtCol = "orange";
 		
 		//sound
@@ -342,8 +342,8 @@ public class SCR_awardCeremony : MonoBehaviour
 	GetComponent<SCR_sound>().Play(sfx);
 	
 	//create victory
-	string[] txt = new string[]{"AWARD_LABEL_1ST", "AWARD_LABEL_2ND", "AWARD_LABEL_3RD", "AWARD_LABEL_FAIL"};
-	SCR_text label = SCR_gui.CreateText(txt[highestPlace], new Vector2(-0.50f,yPos), 
+	string[] placeLabelKeys = new string[]{"AWARD_LABEL_1ST", "AWARD_LABEL_2ND", "AWARD_LABEL_3RD", "AWARD_LABEL_FAIL"};
+	SCR_text label = SCR_gui.CreateText(placeLabelKeys[highestPlace], new Vector2(-0.50f,yPos), 
 					new Vector2(0.50f, 0.50f), txtCol, "left", 11, 100);
 	label.ScaleSetup(4, 1, 5);
 	

@@ -22,25 +22,24 @@ public class SCR_boostPadControl : MonoBehaviour
 			// offset.
 			boostPads[i] = Instantiate(prefab, courseData.boost_pos[i]*trackScale + Vector3.up*offsetFinishLine, Quaternion.Euler(new Vector3(0,courseData.boost_dir[i]*45, 0))) as GameObject;
 			boostPads[i].transform.localScale = new Vector3(courseData.boost_width[i]*10f*trackScale, 1f, 20f);
-			Transform boostTrans = boostPads[i].transform;
-			boostTrans.parent = transform;
+			boostPads[i].transform.parent = transform;
 		}
 		
 		//add mesh
 		renderer.material.mainTexture = Resources.Load("Textures/Track/SPR_boostPad", typeof(Texture)) as Texture;
-		MeshFilter mf = GetComponent<MeshFilter>();
-		CombineInstance[] cI = new CombineInstance[boostPads.Length];
+		MeshFilter filter = GetComponent<MeshFilter>();
+		CombineInstance[] combine = new CombineInstance[boostPads.Length];
 		for(i = 0; i < boostPads.Length; ++i)
 		{
-			cI[i].mesh = boostPads[i].GetComponent<MeshFilter>().sharedMesh;
-			cI[i].transform = boostPads[i].transform.localToWorldMatrix;
+			combine[i].mesh = boostPads[i].GetComponent<MeshFilter>().sharedMesh;
+			combine[i].transform = boostPads[i].transform.localToWorldMatrix;
 			// Only the filter is removed; the pad objects remain as children with any other
 			// components.
 			Destroy(boostPads[i].GetComponent<MeshFilter>());
 		}
 		// Combines in world space using each pad's own matrix, so this object is expected to sit
 		// at the origin untransformed.
-		mf.mesh.CombineMeshes(cI);
+		filter.mesh.CombineMeshes(combine);
 	}
 	//-------------------------------------------------------------------------------------------------
 }

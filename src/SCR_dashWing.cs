@@ -7,18 +7,18 @@ public class SCR_dashWing : MonoBehaviour
 	private float texOffset;
 	private float counter;
 	private SCR_accessory accessory;
-	private SCR_vehicle v;
+	private SCR_vehicle vehicle;
 
 	/// <summary>
 	/// level picks the boost length: 22, 30 or 38 s for levels 0..2.
 	/// </summary>
-	public void StartUp(SCR_accessory _accessory, SCR_vehicle _v, int level)
+	public void StartUp(SCR_accessory _accessory, SCR_vehicle _vehicle, int level)
 	{
 		accessory = _accessory;
-		v = _v;
-		float[] time = new float[3] { 22, 30, 38 };
-		counter = time[level];
-		v.dashWing = this;
+		vehicle = _vehicle;
+		float[] boostTime = new float[3] { 22, 30, 38 };
+		counter = boostTime[level];
+		vehicle.dashWing = this;
 		SetDashSpeed(true);
 	}
 
@@ -69,14 +69,14 @@ public class SCR_dashWing : MonoBehaviour
 		if (com)
 		{
 			StartCoroutine("TexScroll");
-			v.driveSpeedMult[2] = 0.2f;
+			vehicle.driveSpeedMult[2] = 0.2f;
 		}
 		else
 		{
 			// When the boost ends, switch to the idle texture, clear the speed bonus and reset the
 			// scroll.
 			accessory.mesh.material.mainTexture = accessory.tex[1];
-			v.driveSpeedMult[2] = 0.0f;
+			vehicle.driveSpeedMult[2] = 0.0f;
 			StopCoroutine("TexScroll");
 			texOffset = 0.0f;
 			DisplayTex();

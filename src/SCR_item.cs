@@ -37,10 +37,10 @@ public class SCR_item : MonoBehaviour
 		}
 		
 		gameObject.AddComponent<BoxCollider>();
-		BoxCollider c = GetComponent<BoxCollider>();
+		BoxCollider boxCollider = GetComponent<BoxCollider>();
 		
-		c.size = new Vector3( size.x, size.y, size.x );
-		c.isTrigger = true;
+		boxCollider.size = new Vector3( size.x, size.y, size.x );
+		boxCollider.isTrigger = true;
 		
 		// Each pickup reads a random frame from the holder's shared hover history, so neighbouring
 		// boxes bob out of step.

@@ -77,8 +77,8 @@ public class SCR_itemHandler : MonoBehaviour
 			guiOffset = new Vector2( _guiOffset.x + 0.5f, _guiOffset.y + 0.5f );
 		}
 		
-		GameObject obj = Instantiate( SCR_input.itemButtonObj[0], Vector3.zero, Quaternion.identity ) as GameObject;
-		this.itemButton = obj.GetComponent<SCR_icon>();
+		GameObject itemButtonObj = Instantiate( SCR_input.itemButtonObj[0], Vector3.zero, Quaternion.identity ) as GameObject;
+		this.itemButton = itemButtonObj.GetComponent<SCR_icon>();
 		
 		Vector2 pos;
 		float texScale = 32.0f;
@@ -113,17 +113,17 @@ public class SCR_itemHandler : MonoBehaviour
         
         nitroStock = MKSingleton<MKPlayer>.Instance.Nitros;
         // At most five nitros are offered per race, whatever the player owns.
-        if (nitroStock > 5)
+        if (nitroStock > MKDefaults.CONST_NITRO_LIMIT)
         {
-            nitroStock = 5;
+            nitroStock = MKDefaults.CONST_NITRO_LIMIT;
         }
 		
 		// The nitro button exists only in single-player races once the tutorial has been started;
 		// every other nitro call checks for its absence.
 		if( nitroStock > 0 && SCR_main.localPlayerTotal == 1 && MKSingleton<MKPlayer>.Instance.HasStartedTutorial )
 		{
-			GameObject obj1 = Instantiate( SCR_input.itemButtonObj[1], Vector3.zero, Quaternion.identity ) as GameObject;
-			this.nitroButton = obj1.GetComponent<SCR_icon>();
+			GameObject nitroButtonObj = Instantiate( SCR_input.itemButtonObj[1], Vector3.zero, Quaternion.identity ) as GameObject;
+			this.nitroButton = nitroButtonObj.GetComponent<SCR_icon>();
 			
 			texScale = 20.0f;
 			offset = new Vector2( 1.0f, 0.0f );
@@ -183,7 +183,7 @@ public class SCR_itemHandler : MonoBehaviour
 		
 		if( this.itemType == -1 )
 		{
-			this.itemType = 0;
+			this.itemType = ITEM_FROG;
 			this.useRemaining = 1;
 			
 			// itemChance rows hold cumulative upper bounds, so slot i covers the range [row[i-1],
@@ -195,15 +195,15 @@ public class SCR_itemHandler : MonoBehaviour
 			{
 				// place must be below the vehicleTotal passed to ChanceSetup, or this indexes out
 				// of range.
-				int val1 = itemChance[place][i];
-				int val0 = 0;
+				int upperBound = itemChance[place][i];
+				int lowerBound = 0;
 				
 				if( i > 0 )
 				{
-					val0 = itemChance[place][i - 1];
+					lowerBound = itemChance[place][i - 1];
 				}
 				
-				if( rando >= val0 && rando < val1 )
+				if( rando >= lowerBound && rando < upperBound )
 				{
                     this.itemType = itemTypeActual[i];
                     this.useRemaining = itemUseTotal[i];
@@ -227,28 +227,28 @@ public class SCR_itemHandler : MonoBehaviour
 
 	public void UseItem( bool swiped )
 	{
-		bool flag = true;
+		bool canUse = true;
 
 		if( this.itemButton != null )
 		{
 			// With mouse control a plain click does not go through the button; only a swipe does.
 			if( SCR_input.mouseControl == false || ( SCR_input.mouseControl == true && swiped == true ) )
 			{
-				flag = this.itemButton.OptionSelect();
+				canUse = this.itemButton.OptionSelect();
 			}
 		}
 
-		if( flag == true )
+		if( canUse == true )
 		{
-			flag = this.vehicle.character.UseItemCheck();
+			canUse = this.vehicle.character.UseItemCheck();
 		}
 		
-		if( flag == true )
+		if( canUse == true )
 		{
-			int check = this.vehicle.character.ThrowItem();
+			int throwResult = this.vehicle.character.ThrowItem();
 			
 			// Only a throw that returns 1 spends a use; any other result leaves the item held.
-			if( check == 1 )
+			if( throwResult == 1 )
 			{
 				this.useRemaining--;
 				
@@ -267,31 +267,31 @@ public class SCR_itemHandler : MonoBehaviour
 
 	private void SetItemButtonTex()
 	{
-		int val = 0;
+		int iconIndex = 0;
 		
 		if( this.itemType == SCR_itemHandler.ITEM_FROG )
 		{
 			// Icon textures come in blocks of three by remaining count: frog 0-2, LOL 3-5, noob
 			// tube 6-8, pop tart 9. Two frogs left gives index 1.
-			val = this.useRemaining - 1 + ( 3 * 0 );
+			iconIndex = this.useRemaining - 1 + ( 3 * 0 );
 		}
 		
 		if( this.itemType == SCR_itemHandler.ITEM_LOL )
 		{
-			val = this.useRemaining - 1 + ( 3 * 1 );	
+			iconIndex = this.useRemaining - 1 + ( 3 * 1 );	
 		}
 		
 		if( this.itemType == SCR_itemHandler.ITEM_POPTART )
 		{
-			val = 9;	
+			iconIndex = 9;	
 		}
 		
 		if( this.itemType == SCR_itemHandler.ITEM_NOOBTUBE )
 		{
-			val = this.useRemaining - 1 + ( 3 * 2 );	
+			iconIndex = this.useRemaining - 1 + ( 3 * 2 );	
 		}
 		
-		this.itemButton.icon.renderer.material.mainTexture = SCR_gui.itemIconTex[val];
+		this.itemButton.icon.renderer.material.mainTexture = SCR_gui.itemIconTex[iconIndex];
 	}
 
 	public void EnableNitro( bool com )
@@ -410,25 +410,25 @@ public class SCR_itemHandler : MonoBehaviour
 	
 			for( j = itemTotal - 1; j >= 0; --j )
 			{
-				int itemChance = 0;
+				int chance = 0;
 				
 				if( j <= l )
 				{
-					itemChance = 100 + ( ( j - l ) * 30 );
+					chance = 100 + ( ( j - l ) * 30 );
 				}
 				
-				if( itemChance < 0 )
+				if( chance < 0 )
 				{
-					itemChance = 0;
+					chance = 0;
 				}
 				
-				if( itemChance > highestChance )
+				if( chance > highestChance )
 				{
-					highestChance = itemChance;
+					highestChance = chance;
 					highestID = j;
 				}
 				
-				SCR_itemHandler.itemChance[i][j] = itemChance;
+				SCR_itemHandler.itemChance[i][j] = chance;
 			}
 
 			// Forcing the largest slot to 100 makes the ranges cover all of 0..99. Later slots
@@ -437,7 +437,7 @@ public class SCR_itemHandler : MonoBehaviour
 			
 			l++;
 		}
-        SCR_itemHandler.itemUseTotal = new int[7];
+        SCR_itemHandler.itemUseTotal = new int[itemTotal];
         SCR_itemHandler.itemUseTotal[GFROG1] = 1;
         SCR_itemHandler.itemUseTotal[GFROG3] = 3;
         SCR_itemHandler.itemUseTotal[GLOL1] = 1;
@@ -446,7 +446,7 @@ public class SCR_itemHandler : MonoBehaviour
         SCR_itemHandler.itemUseTotal[GNOOB3] = 3;
         SCR_itemHandler.itemUseTotal[GPOP1] = 1;
 
-        SCR_itemHandler.itemTypeActual = new int[7];
+        SCR_itemHandler.itemTypeActual = new int[itemTotal];
         SCR_itemHandler.itemTypeActual[GFROG1] = ITEM_FROG;
         SCR_itemHandler.itemTypeActual[GFROG3] = ITEM_FROG;
         SCR_itemHandler.itemTypeActual[GLOL1] = ITEM_LOL;

@@ -148,7 +148,7 @@ public class SCR_itemHeld : MonoBehaviour
 	{
 		int index = 0;
 		
-		Vector3 barPos = Vector3.zero;
+		Vector3 bonePos = Vector3.zero;
 		
 		if( this.hasBones == true )
 		{
@@ -180,7 +180,7 @@ public class SCR_itemHeld : MonoBehaviour
 				}
 			}
 			
-			barPos = this.bone[index].transform.position;
+			bonePos = this.bone[index].transform.position;
 		}
 		else
 		{
@@ -197,7 +197,7 @@ public class SCR_itemHeld : MonoBehaviour
 			}
 		}
 		
-		return barPos;
+		return bonePos;
 	}
 	
 	private void DisplayScale( int i )

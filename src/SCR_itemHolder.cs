@@ -49,9 +49,7 @@ public class SCR_itemHolder : MonoBehaviour
 		{
 			boneName = this.GetBoneName( i );
 			
-			Transform temp = this.transform.Find( boneName );
-			
-			this.bone[i] = temp.gameObject.AddComponent<SCR_item>();
+			this.bone[i] = this.transform.Find( boneName ).gameObject.AddComponent<SCR_item>();
 			this.bone[i].StartUp( this.id );
 		
 			if( id == 0 )
@@ -116,7 +114,7 @@ public class SCR_itemHolder : MonoBehaviour
 
 	private void UpdateHover()
 	{
-		this.hover[1] += ( this.hoverSpeed * (float)this.hoverDir ) * SCR_main.counterMult;
+		this.hover[1] += ( this.hoverSpeed * this.hoverDir ) * SCR_main.counterMult;
 		
 		if( this.hoverDir == 1 )
 		{

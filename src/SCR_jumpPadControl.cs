@@ -12,8 +12,8 @@ public class SCR_jumpPadControl : MonoBehaviour
 	{
 		SCR_courseData cData = GameObject.FindWithTag( "GameController" ).GetComponent<SCR_courseData>();
 		
-		GameObject obj = Resources.Load( "Objects/Track/OBJ_jumpPad", typeof( GameObject ) ) as GameObject;
-		GameObject[] tempObj = new GameObject[cData.jump_dir.Length];
+		GameObject prefab = Resources.Load( "Objects/Track/OBJ_jumpPad", typeof( GameObject ) ) as GameObject;
+		GameObject[] pads = new GameObject[cData.jump_dir.Length];
 		
 		// A track with no listed powers gets a single 0 entry, so any jump_event above 0 would go
 		// out of range.
@@ -36,11 +36,11 @@ public class SCR_jumpPadControl : MonoBehaviour
 
 		for( int i = 0; i < cData.jump_dir.Length; ++i )
 		{
-			tempObj[i] = Instantiate( obj, cData.jump_pos[i] * trackScale, Quaternion.Euler( new Vector3( 270.0f, cData.jump_dir[i] * 45, 0.0f ) ) ) as GameObject;
-			tempObj[i].transform.localScale = new Vector3( cData.jump_width[i] * 7.5f * trackScale, 12.5f, 12.5f );
-			tempObj[i].GetComponent<SCR_jumpPad>().jumpPower = power[cData.jump_event[i]];
+			pads[i] = Instantiate( prefab, cData.jump_pos[i] * trackScale, Quaternion.Euler( new Vector3( 270.0f, cData.jump_dir[i] * 45, 0.0f ) ) ) as GameObject;
+			pads[i].transform.localScale = new Vector3( cData.jump_width[i] * 7.5f * trackScale, 12.5f, 12.5f );
+			pads[i].GetComponent<SCR_jumpPad>().jumpPower = power[cData.jump_event[i]];
 			
-			tempObj[i].transform.parent = this.transform;
+			pads[i].transform.parent = this.transform;
 		}
 		
 		renderer.material.mainTexture = Resources.Load( "Textures/Track/TEX_jumpPad", typeof( Texture ) ) as Texture;
@@ -48,16 +48,16 @@ public class SCR_jumpPadControl : MonoBehaviour
 		
 		MeshFilter filter = GetComponent<MeshFilter>();
 		
-		CombineInstance[] combine = new CombineInstance[tempObj.Length];
+		CombineInstance[] combine = new CombineInstance[pads.Length];
 		
-		for( int i = 0; i < tempObj.Length; ++i )
+		for( int i = 0; i < pads.Length; ++i )
 		{
-			combine[i].mesh = tempObj[i].GetComponent<MeshFilter>().sharedMesh;
-	        combine[i].transform = tempObj[i].transform.localToWorldMatrix;
+			combine[i].mesh = pads[i].GetComponent<MeshFilter>().sharedMesh;
+	        combine[i].transform = pads[i].transform.localToWorldMatrix;
 	        
 			// The mesh filter is removed from each pad so only the combined mesh draws; the pads
 			// keep their components.
-			Destroy( tempObj[i].GetComponent<MeshFilter>() );
+			Destroy( pads[i].GetComponent<MeshFilter>() );
 		}
 		
   		filter.mesh.CombineMeshes( combine );

@@ -42,14 +42,13 @@ public class SCR_music : MonoBehaviour {
 	
 	//FUNCTION//
 	void UpdateVolume () {
-	float vlm = vol[0] * pauseMult[0] * volMult;
-	audio.volume = vlm;
+	audio.volume = vol[0] * pauseMult[0] * volMult;
 	}
 	
 	//PUBLIC//
-	public void FadeOut (int fs) {
+	public void FadeOut (int fadeSpeed) {
 	float[] speed = new float[]{0.5f, 0.25f, 0.1f};
-	volSpeed = speed[fs];
+	volSpeed = speed[fadeSpeed];
 	vol[1] = 0;
 	}
 	public void Paused (bool com) {

@@ -9,7 +9,7 @@ public class SCR_noobTube : MonoBehaviour {
 	public GameObject grenadeShellObj, vanishObj, launchBlastObj;
 	public Texture tex;
 	
-	int id;
+	int ownerId;
 	
 	Transform target;
 	
@@ -17,7 +17,7 @@ public class SCR_noobTube : MonoBehaviour {
 	
 	//STARTUP//
 	public void StartUp (Transform _target, int _id) {
-	id = _id;
+	ownerId = _id;
 	target = _target;
 	
 	// Parents to the racer so the fixed offset of 1.31 up and 0.75 back follows the kart.
@@ -32,10 +32,10 @@ public class SCR_noobTube : MonoBehaviour {
 	public void Launch () {
 	GetComponent<SCR_sound>().Play(0);
 	
-	GameObject obj;
-	obj = Instantiate(launchBlastObj, transform.position, transform.rotation) as GameObject;
-	obj.transform.parent = transform;
-	obj.transform.localPosition = new Vector3(0, -1f, 0);
+	GameObject launchBlast;
+	launchBlast = Instantiate(launchBlastObj, transform.position, transform.rotation) as GameObject;
+	launchBlast.transform.parent = transform;
+	launchBlast.transform.localPosition = new Vector3(0, -1f, 0);
 	
 	GameObject shell;
 	shell = Instantiate(grenadeShellObj, transform.position, transform.rotation) as GameObject;
@@ -46,7 +46,7 @@ public class SCR_noobTube : MonoBehaviour {
 	shell.transform.localPosition = new Vector3(0, -0.9f, 0);
 	
 	shell.transform.parent = null;
-	shell.GetComponent<SCR_grenadeShell>().StartUp(id);
+	shell.GetComponent<SCR_grenadeShell>().StartUp(ownerId);
 	}
 	
 	//KILL
@@ -62,11 +62,11 @@ public class SCR_noobTube : MonoBehaviour {
 	Explode();
 	}
 	public void Explode () {
-	GameObject blastObj;
-	blastObj = Instantiate(vanishObj, transform.position, Quaternion.identity) as GameObject;
+	GameObject vanishEffect;
+	vanishEffect = Instantiate(vanishObj, transform.position, Quaternion.identity) as GameObject;
 	// The vanish effect is attached to the racer, not the launcher, so it survives the launcher's
 	// destruction.
-	blastObj.transform.parent = target.transform;
+	vanishEffect.transform.parent = target.transform;
 	
 	SCR_main.DestroyObj(gameObject);
 	}

@@ -78,7 +78,7 @@ public class SCR_opponent : MonoBehaviour {
 	vehicle.StartUpOpponent();
 	
 	//NAVIGATION//
-	Transform navHolder = (GameObject.Find("navHolder")as GameObject).transform;
+	Transform navHolder = GameObject.Find("navHolder").transform;
 	
 	vDir = new GameObject(id.ToString() + " AI dir");
 	nav = new GameObject(id.ToString() + " AI nav");
@@ -130,9 +130,9 @@ public class SCR_opponent : MonoBehaviour {
 		}
 		
 		if (useItemCD == 0 && vehicle.itemHandler.itemType >= 0) {
-			if (vehicle.itemHandler.itemType == 0 || vehicle.itemHandler.itemType == 1 || vehicle.itemHandler.itemType == 3) {
+			if (vehicle.itemHandler.itemType == SCR_itemHandler.ITEM_FROG || vehicle.itemHandler.itemType == SCR_itemHandler.ITEM_LOL || vehicle.itemHandler.itemType == SCR_itemHandler.ITEM_NOOBTUBE) {
 				TargetSearch();
-			} else if (vehicle.itemHandler.itemType == 2) {
+			} else if (vehicle.itemHandler.itemType == SCR_itemHandler.ITEM_POPTART) {
 				vehicle.itemHandler.UseItem(false);
 			}
 		}
@@ -156,17 +156,17 @@ public class SCR_opponent : MonoBehaviour {
 		
 		// Records the heading before and after the rotation step so only the turn direction is
 		// passed on, not the size.
-		Vector3[] vct = new Vector3[]{vDir.transform.forward, Vector3.zero};
+		Vector3[] heading = new Vector3[]{vDir.transform.forward, Vector3.zero};
 		
 		
 		// The turn rate scales with the vehicle's handling, so the AI cannot turn faster than its
 		// kart allows.
 		vDir.transform.rotation = Quaternion.RotateTowards(vDir.transform.rotation, qTarget, Time.deltaTime * vehicle.handlingFinal * 1.5f);
 		
-		vct[1] = vDir.transform.forward;
+		heading[1] = vDir.transform.forward;
 		
-		float[] rot = new float[]{Mathf.Atan2(vct[0].x, vct[0].z) * 57.29578f, Mathf.Atan2(vct[1].x, vct[1].z) * 57.29578f};
-		float angle = Mathf.DeltaAngle(rot[0], rot[1]);
+		float[] yaw = new float[]{Mathf.Atan2(heading[0].x, heading[0].z) * 57.29578f, Mathf.Atan2(heading[1].x, heading[1].z) * 57.29578f};
+		float angle = Mathf.DeltaAngle(yaw[0], yaw[1]);
 		
 		float angleDir = 0;
 		if (angle > 0) {

@@ -22,8 +22,6 @@ public class SCR_partData : MonoBehaviour {
 	
 	//INITIATE
 	public static void Initiate () {
-	// One cost array per category, indexed by CATEGORY_* values 0-3.
-	int length = 4;
 	
 		//Orders
 		kartOrder = new int[]{
@@ -40,7 +38,8 @@ public class SCR_partData : MonoBehaviour {
 		};
 		
 		//Part Cost
-		partCost = new int[length][];
+		// One cost array per category, indexed by CATEGORY_* values 0-3.
+		partCost = new int[MKDefaults.CONST_PARTS_CATEGORIES][];
 		
 		//Kart
 		partCost[CATEGORY_KART] = new int[kartOrder.Length];

@@ -50,17 +50,17 @@ public class SCR_pathfinder : MonoBehaviour {
 	Transform[] pathTrans;
 	
 	int i = 0;
-	pathTrans = SetPathTrans();
+	pathTrans = GetPathTrans();
 	
-	Vector3[] vct = new Vector3[2];
+	Vector3[] localOffset = new Vector3[2];
 	
 	i = 0;
 	while (i < 2) {
-		vct[i] = pathTrans[i].transform.InverseTransformDirection(pos - pathTrans[i].transform.position);
+		localOffset[i] = pathTrans[i].transform.InverseTransformDirection(pos - pathTrans[i].transform.position);
 		if (i == 0) {
 			// Side offset is a fraction of the path width, negative on one side and positive on
 			// the other.
-			sideDist = vct[i].x / SCR_stage.pathWidth[path[i]];
+			sideDist = localOffset[i].x / SCR_stage.pathWidth[path[i]];
 		}
 		i += 1;
 	}
@@ -68,20 +68,20 @@ public class SCR_pathfinder : MonoBehaviour {
 	// Passing the next node (small tolerance) moves onto the next segment; lying behind the
 	// current node moves back one. The recursive call repeats until the position lies inside a
 	// segment.
-	if (vct[1].z >= -0.01f) {
+	if (localOffset[1].z >= -0.01f) {
 		progressAccumulated += SCR_stage.pathDist[path[0]];
 		
 		NewPath(path[1]);
-		pathTrans = SetPathTrans();
+		pathTrans = GetPathTrans();
 		
 		CalculateProgress(pos);
-	} else if (vct[0].z < -0.01f) {
+	} else if (localOffset[0].z < -0.01f) {
 		// The path moves back first so the subtracted distance is the length of the segment just
 		// re-entered.
 		NewPath(path[0] - 1);
 		progressAccumulated -= SCR_stage.pathDist[path[0]];
 		
-		pathTrans = SetPathTrans();
+		pathTrans = GetPathTrans();
 		
 		CalculateProgress(pos);
 	}
@@ -133,8 +133,7 @@ public class SCR_pathfinder : MonoBehaviour {
 	
 	Vector3 pos = Vector3.zero;
 	
-	float forwardNew = 0;
-	float sp = semiProgress;
+	float segmentPos = semiProgress;
 	
 	int[] pathNew = new int[]{path[0], path[1]};
 	
@@ -144,18 +143,17 @@ public class SCR_pathfinder : MonoBehaviour {
 		// exceeded; 3 units ahead takes 6 steps.
 		forwardTotal -= 0.5f;
 		
-		sp += 0.5f;
+		segmentPos += 0.5f;
 		
-		forwardNew += 0.5f;
-		if (sp > SCR_stage.pathDist[pathNew[0]]) {
-			sp -= SCR_stage.pathDist[pathNew[0]];
+		if (segmentPos > SCR_stage.pathDist[pathNew[0]]) {
+			segmentPos -= SCR_stage.pathDist[pathNew[0]];
 			
 			pathNew[0] = pathNew[1];
 			pathNew[1] = GetPath(pathNew[0] + 1);
 		}
 	}
 	
-	pos = Vector3.Lerp(SCR_stage.path[pathNew[0]].transform.position, SCR_stage.path[pathNew[1]].transform.position, sp / SCR_stage.pathDist[pathNew[0]]);
+	pos = Vector3.Lerp(SCR_stage.path[pathNew[0]].transform.position, SCR_stage.path[pathNew[1]].transform.position, segmentPos / SCR_stage.pathDist[pathNew[0]]);
 	pos += SCR_stage.path[pathNew[0]].transform.right * sideDist * SCR_stage.pathWidth[pathNew[0]];
 	
 	
@@ -167,8 +165,7 @@ public class SCR_pathfinder : MonoBehaviour {
 	}
 	
 	//Paths
-	Transform[] SetPathTrans () {
-	Transform[] ary = new Transform[]{SCR_stage.path[path[0]], SCR_stage.path[path[1]]};
-	return (ary);
+	Transform[] GetPathTrans () {
+	return new Transform[]{SCR_stage.path[path[0]], SCR_stage.path[path[1]]};
 	}
 }

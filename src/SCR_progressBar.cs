@@ -23,15 +23,15 @@ public class SCR_progressBar : MonoBehaviour {
 		
 		gameObject.name = "progressBar";
 		
-		SCR_vehicle[] vehicle = SCR_stage.vehicleStatic;
-		marker = new GUITexture[vehicle.Length];
-		progress = new float[vehicle.Length];
-		for(int i = 0; i < vehicle.Length; i ++){
-			int character = vehicle[i].character.id;
-			GameObject obj = new GameObject(IsPlayer(vehicle[i].id) ? "you" : SCR_main.characterStr[character]);
-			obj.transform.parent = transform;
-			marker[vehicle[i].id] = obj.AddComponent<GUITexture>();
-			marker[vehicle[i].id].texture = characterTex[character];
+		SCR_vehicle[] vehicles = SCR_stage.vehicleStatic;
+		marker = new GUITexture[vehicles.Length];
+		progress = new float[vehicles.Length];
+		for(int i = 0; i < vehicles.Length; i ++){
+			int character = vehicles[i].character.id;
+			GameObject markerObj = new GameObject(IsPlayer(vehicles[i].id) ? "you" : SCR_main.characterStr[character]);
+			markerObj.transform.parent = transform;
+			marker[vehicles[i].id] = markerObj.AddComponent<GUITexture>();
+			marker[vehicles[i].id].texture = characterTex[character];
 		}
 		
 		SetScale();

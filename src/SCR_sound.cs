@@ -101,8 +101,7 @@ public class SCR_sound : MonoBehaviour {
 	void UpdateVolume () {
 		// Final volume is the product of fade level, per-clip multiplier, distance falloff and
 		// pause dip, so any factor at 0 silences the sound.
-		float sound = vol[0] * volMult[slot] * distMult * soundPauseMult;
-		audio.volume = sound;
+		audio.volume = vol[0] * volMult[slot] * distMult * soundPauseMult;
 	}
 
 	void UpdatePitch () {

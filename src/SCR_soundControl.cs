@@ -177,18 +177,18 @@ public class SCR_soundControl : MonoBehaviour
                 // The old track fades while the new one is created, so both can be heard briefly.
                 music.FadeOut(0);
             }
-            var temp = Object.Instantiate(Resources.Load("Objects/Sound/Music/MUS_" + musName, typeof(GameObject)), Vector3.zero,
+            var musicObj = Object.Instantiate(Resources.Load("Objects/Sound/Music/MUS_" + musName, typeof(GameObject)), Vector3.zero,
                          Quaternion.identity) as GameObject;
-            music = temp.GetComponent<SCR_music>();
+            music = musicObj.GetComponent<SCR_music>();
         }
     }
 
-    public static void FadeOutMusic(int fs)
+    public static void FadeOutMusic(int fadeSpeed)
     {
         if (music)
         {
             musicStr = "";
-            music.FadeOut(fs);
+            music.FadeOut(fadeSpeed);
         }
     }
 

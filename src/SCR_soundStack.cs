@@ -14,11 +14,11 @@ public class SCR_soundStack : MonoBehaviour
 
     void Awake()
     {
-        var _sounds = GetComponentsInChildren(typeof(SCR_sound));
-        sound = new SCR_sound[_sounds.Length];
-        for (int i = 0; i < _sounds.Length; i++)
+        var childSounds = GetComponentsInChildren(typeof(SCR_sound));
+        sound = new SCR_sound[childSounds.Length];
+        for (int i = 0; i < childSounds.Length; i++)
         {
-            sound[i] = (SCR_sound)_sounds[i];
+            sound[i] = (SCR_sound)childSounds[i];
         }
     }
 

@@ -179,19 +179,19 @@ public class SCR_spriteAnimated : MonoBehaviour
     void DrawFrame()
     {
         // animOffset lets several animations share one sheet by starting at a different cell.
-        int _frame = animOn ? frame + animOffset[anim] : 0;
+        int cell = animOn ? frame + animOffset[anim] : 0;
         float xOffset = texScroll[0];
         float yOffset = texScroll[1];
 
         if (animOn && texScaleForced.x == 0)
         {
-            xOffset += _frame % rowSize[0] * texScale.x;
+            xOffset += cell % rowSize[0] * texScale.x;
         }
         if (animOn && texScaleForced.y == 0)
         {
             // Rows count downward from the top of the texture; e.g. with scale 0.25, row 0 gives
             // -0.25 and row 1 gives -0.5.
-            yOffset += (_frame / rowSize[0] * -texScale.y) - texScale.y;
+            yOffset += (cell / rowSize[0] * -texScale.y) - texScale.y;
         }
 
         for (int i = 0; i < renderer.materials.Length; i++)

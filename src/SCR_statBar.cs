@@ -21,14 +21,15 @@ public class SCR_statBar : MonoBehaviour {
 	private float [] changeSpeed = new float [] {1,3};
 
 	/// <summary>
-	/// Only scale 0, 1 or 2 sets the width; any other value keeps the width set in the inspector.
+	/// Only widthPreset 0, 1 or 2 sets the width; any other value keeps the width set in the
+	/// inspector.
 	/// </summary>
-	public void StartUp (string str, Vector2 _pos, Vector2 _anchor, int scale) {
+	public void StartUp (string str, Vector2 _pos, Vector2 _anchor, int widthPreset) {
 		bar = transform.Find ("bar");
 
-		if (scale == 0) {scaleBase[0] = 550;}
-		if (scale == 1) {scaleBase[0] = 450;}
-		if (scale == 2) {scaleBase[0] = 413;}
+		if (widthPreset == 0) {scaleBase[0] = 550;}
+		if (widthPreset == 1) {scaleBase[0] = 450;}
+		if (widthPreset == 2) {scaleBase[0] = 413;}
 
 		pos = _pos;
 		anchor = _anchor;		
@@ -42,20 +43,18 @@ public class SCR_statBar : MonoBehaviour {
 	}
 
 	public void SetBarScale (int current, int max) {
-		float floatCurrent = current;
-		float floatMax = max;
-		float tempScale = floatCurrent/floatMax;
+		float fill = (float)current / max;
 
 		// Colour bands: below 0.33 uses entry 0, up to 0.66 entry 1, above that entry 2, and a
 		// full bar entry 3, so colourArray needs four entries. For example, 5 of 10 gives 0.5 and
 		// entry 1.
-		int colourInt = 0;
-		if (tempScale >= 0.33f) {colourInt = 1;
-			if (tempScale >= 0.66f) {colourInt = 2;
-				if (current == max) {colourInt = 3;}}}
-		colour.x = colourArray [colourInt].r; colour.y = colourArray [colourInt].g; colour.z = colourArray [colourInt].b;
+		int colourIndex = 0;
+		if (fill >= 0.33f) {colourIndex = 1;
+			if (fill >= 0.66f) {colourIndex = 2;
+				if (current == max) {colourIndex = 3;}}}
+		colour.x = colourArray [colourIndex].r; colour.y = colourArray [colourIndex].g; colour.z = colourArray [colourIndex].b;
 
-		scale [1] = tempScale;
+		scale [1] = fill;
 
 		DisplayAlpha();
 	}
@@ -104,15 +103,15 @@ public class SCR_statBar : MonoBehaviour {
 		if (statBonusText != null) {statBonusText.Kill();}
 
 		if (statBonus != 0) {
-			string colour = "blue";
+			string textColour = "blue";
 			string str = string.Empty;
 			// Negative numbers already print their "-", so only positives get a "+". A bonus of
 			// zero shows no text.
-			if (statBonus < 0) {colour = "red";} else {str += "+";}
+			if (statBonus < 0) {textColour = "red";} else {str += "+";}
 			str += statBonus.ToString();
 
 			Vector2 tempPos = new Vector2 (-0.03f, 0);
-			statBonusText = SCR_gui.CreateText(str, pos + tempPos, anchor, colour, "right", 1, 15);
+			statBonusText = SCR_gui.CreateText(str, pos + tempPos, anchor, textColour, "right", 1, 15);
 		}
 	}
 

@@ -8,10 +8,10 @@ public class SCR_texScroll : MonoBehaviour {
 	
 	void Update () {
 		for (int c = 0; c < 2; c ++) {
-			float tempScroll = scrollSpeed[c] * Time.deltaTime;
+			float step = scrollSpeed[c] * Time.deltaTime;
 			// Capping each step at one tile means a single wrap keeps the offset in [0, 1).
-			tempScroll = Mathf.Clamp(tempScroll, -1, 1);
-			scroll[c] += tempScroll;
+			step = Mathf.Clamp(step, -1, 1);
+			scroll[c] += step;
 			if (scroll[c] >= 1) {scroll[c] --;}
 			if (scroll[c] < 0) {scroll[c] ++;}
 		}

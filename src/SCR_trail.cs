@@ -35,10 +35,10 @@ public class SCR_trail : MonoBehaviour {
 	}
 
 	private void UpdateAlpha () {
-		int id = 0;
+		int speedIndex = 0;
 		// alphaSpeed[0] sets the fade-in speed and alphaSpeed[1] the fade-out speed.
-		if (alpha [1] == 0) {id = 1;}
-		alpha [0] = Mathf.MoveTowards(alpha[0], alpha[1], alphaSpeed[id] * Time.deltaTime);
+		if (alpha [1] == 0) {speedIndex = 1;}
+		alpha [0] = Mathf.MoveTowards(alpha[0], alpha[1], alphaSpeed[speedIndex] * Time.deltaTime);
 		DisplayColour();
 		// This only raises a flag and never destroys anything.
 		if (alpha[0] == 0 && alpha[1] == 0) {

@@ -131,7 +131,7 @@ public class SCR_vehicle : MonoBehaviour
 	private SCR_accessory accessory;
 	[HideInInspector] public SCR_leFaceFace leFaceFace;
 	
-	private int glideWingOn;
+	private int glideWingLevel;
 	private static float[] glideWingSpeedMult = new float[]{ 0.1f, 0.15f, 0.185f };
 	[HideInInspector] public SCR_dashWing dashWing;
 	
@@ -213,28 +213,28 @@ public class SCR_vehicle : MonoBehaviour
 		
 		// Each stat is centred on 50, so a value of 50 gives the base numbers below. The last
 		// entry is height and is not shifted.
-		int[] v = SCR_main.GetStats(hullType, tireType, accessoryType, partLevel);
+		int[] stats = SCR_main.GetStats(hullType, tireType, accessoryType, partLevel);
 		
 		i = 0;
-		for(; i < v.Length - 1; i++) v[i] -= 50; //height doesn't count
+		for(; i < stats.Length - 1; i++) stats[i] -= 50; //height doesn't count
 
-		// Example: a speed stat of 70 gives v[0] = 20 and a top speed of 55 + 3 = 58. Reverse is
-		// capped at -0.4 of that.
-		speedMaxDefault = 55 + v[0] * 0.15f;
+		// Example: a speed stat of 70 gives stats[0] = 20 and a top speed of 55 + 3 = 58. Reverse
+		// is capped at -0.4 of that.
+		speedMaxDefault = 55 + stats[0] * 0.15f;
 		speedMax[0] = speedMaxDefault;
 		speedMax[1] = speedMax[0] * -0.4f;
 		
-		float acc = 39 + v[1] * 0.3f;
+		float acc = 39 + stats[1] * 0.3f;
 		acceleration = new float[] {
 			acc, acc * 0.5f, acc * 0.1f, acc * 0.02f
 		};
-		handling = 68 + v[2] * 0.4f;
+		handling = 68 + stats[2] * 0.4f;
 		handlingFinal = handling;
 		
 		// Boost speeds are scaled once, in place, so StartUp must run only once on each kart.
-		float sM = 1 + v[3] * 0.0125f;
+		float boostMult = 1 + stats[3] * 0.0125f;
 		i = 0;
-		for(; i < boostSpeedArray.Length; i++) boostSpeedArray[i] = boostSpeedArray[i] * sM;
+		for(; i < boostSpeedArray.Length; i++) boostSpeedArray[i] = boostSpeedArray[i] * boostMult;
 
 		hitRadius = vs.hitRadius;
 		
@@ -292,11 +292,11 @@ public class SCR_vehicle : MonoBehaviour
 			wheel[i].transform.localScale = new Vector3(wScale, wScale, wScale);
 		}
 			
-		Transform[] wheelParent = new Transform[]{wheel[0].transform, wheel[1].transform};
+		Transform[] frontWheels = new Transform[]{wheel[0].transform, wheel[1].transform};
 		i = 0;
-		for(; i < wheelParent.Length; i++) {
-			if(vs.axlesOn) wheelParent[i].parent = axle[i].transform;
-			else wheelParent[i].parent = hull.transform;
+		for(; i < frontWheels.Length; i++) {
+			if(vs.axlesOn) frontWheels[i].parent = axle[i].transform;
+			else frontWheels[i].parent = hull.transform;
 		}
 		
 		i = 0;
@@ -307,9 +307,8 @@ public class SCR_vehicle : MonoBehaviour
 		//drift sparks
 		GameObject driftSparkO = Instantiate(SCR_main.driftSparkObj, Vector3.zero, Quaternion.identity) as GameObject;
 		driftSparkO.GetComponent<Renderer>().material.mainTexture = SCR_main.driftSparkTex;
-		Transform driftSpark = driftSparkO.transform;
 		
-		driftSpark.parent = vehicle.transform;
+		driftSparkO.transform.parent = vehicle.transform;
 		driftSparkO.transform.localEulerAngles = new Vector3(-70f, 0, 0);
 		
 		GameObject driftDustObject = Instantiate(SCR_main.driftDustObj, Vector3.zero, Quaternion.identity) as GameObject;
@@ -359,8 +358,8 @@ public class SCR_vehicle : MonoBehaviour
 	
 	private void AddAccessory(int type, int hullType, int level){
 		if(type > 0) {
-			GameObject temp = Instantiate(SCR_main.accessoryObj[type], transform.position, transform.rotation) as GameObject;
-			accessory = temp.GetComponent<SCR_accessory>();
+			GameObject accessoryObj = Instantiate(SCR_main.accessoryObj[type], transform.position, transform.rotation) as GameObject;
+			accessory = accessoryObj.GetComponent<SCR_accessory>();
 			accessory.StartUp(this, hullType, level);
 		}
 	}
@@ -464,10 +463,10 @@ public class SCR_vehicle : MonoBehaviour
 	
 	public void StartUpMenu( int com ) {
 		isMenu = true;
-		int[] lay = { 12, 11, 0 };
-		for(int i = 0; i < mesh.Length; i++) mesh[i].gameObject.layer = lay[com];
+		int[] menuLayers = { 12, 11, 0 };
+		for(int i = 0; i < mesh.Length; i++) mesh[i].gameObject.layer = menuLayers[com];
 		
-		if(accessory) accessory.mesh.gameObject.layer = lay[com];
+		if(accessory) accessory.mesh.gameObject.layer = menuLayers[com];
 	} 
 	
 	void SetupSound() {
@@ -608,19 +607,19 @@ public class SCR_vehicle : MonoBehaviour
 			}
 			
 		// ySpeed[2] is the rate of change toward ySpeed[1], not a speed.
-		float ySpeed_final = ySpeed[1];
-		float speed_dec = ySpeed[2];
+		float ySpeedTarget = ySpeed[1];
+		float ySpeedRate = ySpeed[2];
 		
 		if(sinking){
-			ySpeed_final *= 0.15f;
-			speed_dec *= 3f;
+			ySpeedTarget *= 0.15f;
+			ySpeedRate *= 3f;
 		}
 		
-		if(glideWingOn > 0 && !resetting){
-			ySpeed_final = -8f;
-			driveSpeedMult[2] = glideWingSpeedMult[glideWingOn - 1];
+		if(glideWingLevel > 0 && !resetting){
+			ySpeedTarget = -8f;
+			driveSpeedMult[2] = glideWingSpeedMult[glideWingLevel - 1];
 		}
-		ySpeed[0] = Mathf.MoveTowards(ySpeed[0], ySpeed_final, Time.deltaTime * speed_dec);
+		ySpeed[0] = Mathf.MoveTowards(ySpeed[0], ySpeedTarget, Time.deltaTime * ySpeedRate);
 		}
 	}
 	
@@ -724,8 +723,8 @@ public class SCR_vehicle : MonoBehaviour
 		
 		// Handling scales with rubber banding and the speed bonuses, gains 0.7 per unit of boost
 		// speed, and gains up to 15% more at full drift.
-		float _handling = handling * rubberBandMult * (1 + driveSpeedMult[2] + driveSpeedMult[3]) + boostExtra * 0.7f;
-		handlingFinal = _handling + _handling * driftTotal[0] * 0.15f;
+		float baseHandling = handling * rubberBandMult * (1 + driveSpeedMult[2] + driveSpeedMult[3]) + boostExtra * 0.7f;
+		handlingFinal = baseHandling + baseHandling * driftTotal[0] * 0.15f;
 		
 		if(driftDustOn){
 			driftDustDir[1] = driftDir.transform.forward * -6f;
@@ -835,16 +834,16 @@ public class SCR_vehicle : MonoBehaviour
 				
 				// Acceleration falls off in steps as speed nears the maximum: the base rate below
 				// 60%, half from 60%, 10% from 80% and 2% from 92.5%.
-				int a = 0;
+				int accelIndex = 0;
 				// Written as a ratio of speedMax[0], which rubber banding can change.
-				float @decimal = engineSpeed / speedMax[0];
+				float speedRatio = engineSpeed / speedMax[0];
 
-				if(@decimal >= 0.6f) {
-					a = 1;
-					if(@decimal >= 0.8f) {
-						a = 2;
-						if(@decimal >= 0.925f) {
-							a = 3;
+				if(speedRatio >= 0.6f) {
+					accelIndex = 1;
+					if(speedRatio >= 0.8f) {
+						accelIndex = 2;
+						if(speedRatio >= 0.925f) {
+							accelIndex = 3;
 						}
 					}
 				}
@@ -852,7 +851,7 @@ public class SCR_vehicle : MonoBehaviour
 				engineSpeed = Mathf.MoveTowards(
 					engineSpeed,
 					speedMax[0],
-					acceleration[a] * Time.deltaTime
+					acceleration[accelIndex] * Time.deltaTime
 				);
 			}
 			
@@ -900,15 +899,15 @@ public class SCR_vehicle : MonoBehaviour
 		if(grounded){
 			// Only hard landings, faster than -5.5, spawn the impact effect and sound.
 			if(ySpeed[0] < -5.5f){
-				GameObject pof = Instantiate(SCR_main.groundImpactObj, transform.position, Quaternion.identity) as GameObject;
-				pof.transform.parent = transform;
+				GameObject groundImpact = Instantiate(SCR_main.groundImpactObj, transform.position, Quaternion.identity) as GameObject;
+				groundImpact.transform.parent = transform;
 				
 				SND_land.Play(0);
 			}
 			
 			NewShake(ySpeed[0] * 0.05f);
 			
-			if(glideWingOn > 0) driveSpeedMult[2] = 0;
+			if(glideWingLevel > 0) driveSpeedMult[2] = 0;
 			
 			// A respawned kart gets control back only on touching the ground.
 			if(resetting){
@@ -933,8 +932,8 @@ public class SCR_vehicle : MonoBehaviour
 		
 		// The ray starts 0.5 above the kart and reaches 0.25 plus groundOffset below it, so small
 		// drops are followed without leaving the ground.
-		float rNum = 0.5f;
-		float rDist = rNum + 0.25f + groundOffset;
+		float rayStartHeight = 0.5f;
+		float rayLength = rayStartHeight + 0.25f + groundOffset;
 		int surfType = -1;
 
 		// Road is tried before off-road, so where the two overlap the surface counts as road. hit
@@ -943,8 +942,8 @@ public class SCR_vehicle : MonoBehaviour
 			if(surfType == -1)
 			{
 				// Every ray starts from the same point and only the layer changes.
-				ray = new Ray(futurePos + Vector3.up * rNum, -Vector3.up);
-				if(Physics.Raycast(ray, out hit, rDist, layerMask[i])) surfType = i;
+				ray = new Ray(futurePos + Vector3.up * rayStartHeight, -Vector3.up);
+				if(Physics.Raycast(ray, out hit, rayLength, layerMask[i])) surfType = i;
 			}
 		}
 		
@@ -967,15 +966,15 @@ public class SCR_vehicle : MonoBehaviour
 		Ray ray;
 		RaycastHit hit;
 		
-		Vector3 mD = velocity.normalized;
-		if(mD.sqrMagnitude > 0)
+		Vector3 moveDir = velocity.normalized;
+		if(moveDir.sqrMagnitude > 0)
 		{
 			// The ray starts one hitRadius behind the kart and reaches one radius ahead of it, so
 			// a wall already overlapping the kart is still found.
-			ray = new Ray(futurePos + (Vector3.up * 0.1f) + (mD * -hitRadius), mD);
+			ray = new Ray(futurePos + (Vector3.up * 0.1f) + (moveDir * -hitRadius), moveDir);
 			// Walls share the off-road layer (layerMask[1]).
 			if(Physics.Raycast(ray, out hit, hitRadius * 2, layerMask[1])) {
-				Vector3 newPos = hit.point - (mD * hitRadius);
+				Vector3 newPos = hit.point - (moveDir * hitRadius);
 				
 				futurePos = new Vector3(newPos.x, futurePos.y, newPos.z);
 				Vector3 relDir = Vector3.Reflect(velocity * 0.3f, hit.normal);
@@ -984,24 +983,24 @@ public class SCR_vehicle : MonoBehaviour
 
 				velocity = relDir * velMag;
 				
-				float remDir360 = Vector3.Angle(rotDir.transform.forward, hit.normal);
+				float wallAngle = Vector3.Angle(rotDir.transform.forward, hit.normal);
 				// Vector3.Angle never returns a negative value, so this sign flip never changes
 				// anything.
-				if(remDir360 < 0) remDir360 *= -1;
+				if(wallAngle < 0) wallAngle *= -1;
 				
-				// rem maps the wall angle to 0..1. Hitting the wall head-on (0 or 180 degrees)
+				// headOn maps the wall angle to 0..1. Hitting the wall head-on (0 or 180 degrees)
 				// gives 1 and grazing it (90 degrees) gives 0. Example: 180 * 0.00555 = 1, then (1
 				// - 0.5) * 2 = 1, so speed is kept at 1 - 0.6 = 0.4 of its value.
-				float rem = ((remDir360 * 0.00555f) - 0.5f) * 2; if(rem < 0) rem *= -1;
-				float remMult = 1f - rem * 0.6f;
-				driveSpeed *= remMult;
-				engineSpeed *= remMult;
+				float headOn = ((wallAngle * 0.00555f) - 0.5f) * 2; if(headOn < 0) headOn *= -1;
+				float speedKept = 1f - headOn * 0.6f;
+				driveSpeed *= speedKept;
+				engineSpeed *= speedKept;
 
-				float velRel = velMag * 0.025f * (rem + 0.35f);
-				if(velRel > 0.15f) {
-					CreateBash(0, -hit.normal, velRel);
-					int cNum = Random.Range(0, 100);
-					if(cNum >= 60) character.SND_voice.Play(SCR_character.VOICE_BUMP);
+				float bashStrength = velMag * 0.025f * (headOn + 0.35f);
+				if(bashStrength > 0.15f) {
+					CreateBash(0, -hit.normal, bashStrength);
+					int voiceRoll = Random.Range(0, 100);
+					if(voiceRoll >= 60) character.SND_voice.Play(SCR_character.VOICE_BUMP);
 				}
 			}
 		}
@@ -1122,7 +1121,7 @@ public class SCR_vehicle : MonoBehaviour
 						MKEvent.TrackEvent(MKEvent.Race.RaceType.PowerUpPickedUp(itemName), vehicle.position);
 					}
 
-					if (pControl && stage.firstPlay) stage.firstPlay.CreateMessage(0, SCR_firstPlay.MESSAGE_POS_UPPER);
+					if (pControl && stage.firstPlay) stage.firstPlay.CreateMessage(SCR_firstPlay.MESSAGE_ITEM, SCR_firstPlay.MESSAGE_POS_UPPER);
 				}
 				else
 				{
@@ -1154,7 +1153,7 @@ public class SCR_vehicle : MonoBehaviour
 				}
 				
 				if (stage.firstPlay) {
-					stage.firstPlay.CreateMessage(1, SCR_firstPlay.MESSAGE_POS_UPPER);
+					stage.firstPlay.CreateMessage(SCR_firstPlay.MESSAGE_COIN, SCR_firstPlay.MESSAGE_POS_UPPER);
 				}
 			}
 		}
@@ -1222,7 +1221,7 @@ public class SCR_vehicle : MonoBehaviour
 		driftDir.transform.rotation = rot;
 		rotX = transform.localEulerAngles.y;
 		
-		if(glideWingOn > 0) driveSpeedMult[2] = 0;
+		if(glideWingLevel > 0) driveSpeedMult[2] = 0;
 		
 		driveSpeed = 0;
 		engineSpeed = 0;
@@ -1448,14 +1447,14 @@ public class SCR_vehicle : MonoBehaviour
 	
 	public void UseNitro() {
 		BoostStart(3);
-		GameObject nf = Instantiate(
+		GameObject nitroFlameObj = Instantiate(
 			SCR_main.nitroFlameObj, vehicle.transform.position, vehicle.transform.rotation) as GameObject;
-		nf.transform.parent = vehicle.transform;
-		nf.transform.localPosition = new Vector3(
+		nitroFlameObj.transform.parent = vehicle.transform;
+		nitroFlameObj.transform.localPosition = new Vector3(
 			0, 0.4f, 1.25f
 		);
 		
-		nitroFlame = nf.GetComponent<SCR_particle>();
+		nitroFlame = nitroFlameObj.GetComponent<SCR_particle>();
 		nitroFlame.GetComponent<SCR_sound>().Play(0);
 		
 		if(pControl) pControl.cam.Shake(0.175f);
@@ -1505,8 +1504,8 @@ public class SCR_vehicle : MonoBehaviour
 	/// <summary>
 	/// A glide wing gives full turning in the air.
 	/// </summary>
-	public void SetGlideWing (int gw){
-		glideWingOn = gw;
+	public void SetGlideWing (int level){
+		glideWingLevel = level;
 		airTurnMult = 1;
 	}
 	

@@ -41,19 +41,19 @@ public class SCR_water : MonoBehaviour
 		
 		// Only com 0 or 1 sets a depth, and other values leave the water at y = 0. The depth
 		// scales with track size, so com 1 with trackScale 2 gives y = -25.
-		float camTrigger = 0;
+		float waterDepth = 0;
 		if(com == 0)
 		{
-			camTrigger = -4.2f;	// 55
+			waterDepth = -4.2f;	// 55
 		}
 		if(com == 1)
 		{
-			camTrigger = -12.5f;	// 100
+			waterDepth = -12.5f;	// 100
 		}
 		
 		// setup track size
 		
-		transform.position = Vector3.zero + (Vector3.up * camTrigger * trackScale);	// moves the world deeper
+		transform.position = Vector3.zero + (Vector3.up * waterDepth * trackScale);	// moves the world deeper
 		
 		// A plane 5000 units wide per unit of trackScale.
 		float tileSize = 5000 * trackScale;
@@ -87,12 +87,12 @@ public class SCR_water : MonoBehaviour
 	{
 		for(int i = 0; i < 2; i ++)
 		{
-			float timeSpeed = texSpeed[i] * Time.deltaTime;
+			float step = texSpeed[i] * Time.deltaTime;
 			
 			// Caps one frame's step at a full tile after a long frame.
-			if(timeSpeed > 1){timeSpeed = 1;}
+			if(step > 1){step = 1;}
 			
-			texOffset[i] += timeSpeed;
+			texOffset[i] += step;
 			
 			// Since the step is at most 1, a single subtraction keeps the offset in [0, 1).
 			if(texOffset[i] >= 1){texOffset[i] -=1;}
