@@ -356,7 +356,7 @@ public class SCR_menu : MonoBehaviour
                 actionVal = new int[3] { 11, 12, 13 };
                 for (int i = 0; i < 3; i++)
 				{					
-                    option[i] = SCR_input.CreateOption(optionText[i], 0, 1, oPos + SCR_gui.optionSpacing[0] * (float)i, oAnchor, actionVal[i], 0, 0, i);
+                    option[i] = SCR_input.CreateOption(optionText[i], 0, 1, oPos + SCR_gui.optionSpacing[0] * i, oAnchor, actionVal[i], 0, 0, i);
 				}
 
                 // The difficulty changer sits in column 3, under the three race modes. Its label
@@ -451,7 +451,7 @@ public class SCR_menu : MonoBehaviour
                 optionText = new string[2] {" ", " "};
                 for (int i = 0; i < 2; i++)
 				{
-                    option[i] = SCR_input.CreateOption(optionText[i], 0, 1, oPos + SCR_gui.optionSpacing[0] * (float)i, oAnchor, 2000, 0, 0, i);
+                    option[i] = SCR_input.CreateOption(optionText[i], 0, 1, oPos + SCR_gui.optionSpacing[0] * i, oAnchor, 2000, 0, 0, i);
                     option[i].SetOptionChanger(i + 2);
                     option[i].SetFlashLimit(1);
 				}
@@ -475,13 +475,13 @@ public class SCR_menu : MonoBehaviour
 				{
                     // Course buttons use actions 300 to 302, which match course ids 0 to 2. Each
                     // one shows that course's icon texture.
-                    option[i] = SCR_input.CreateOption(null, 3, 0, oPos + offset * (float)i, oAnchor, 300 + i, 0, 0, i);
+                    option[i] = SCR_input.CreateOption(null, 3, 0, oPos + offset * i, oAnchor, 300 + i, 0, 0, i);
                     option[i].AddIcon(18);
                     option[i].icon.renderer.material.mainTexture = SCR_gui.courseIconTex[i];
                     option[i].isArrow = true;
                     option[i].SetFlashLimit(1);
 
-                    SCR_gui.CreateText(SCR_courseData.courseName[i], oPos + offset * (float)i + new Vector2(-0.1f, -0.105f), oAnchor, "yellow", "left", 0, 100);
+                    SCR_gui.CreateText(SCR_courseData.courseName[i], oPos + offset * i + new Vector2(-0.1f, -0.105f), oAnchor, "yellow", "left", 0, 100);
                 
                     icon[i] = SCR_gui.CreateIcon(12, oPos + offset * i + new Vector2(0.15f, 0f), oAnchor);
                     icon[i].scaleBase = new float[2] {64f, 14f};
@@ -506,7 +506,7 @@ public class SCR_menu : MonoBehaviour
                     oPos += new Vector2(0f, -0.075f);
                     for (int i = 0; i < 3; i++)
                     {
-                        confirmText[i + j * 3] = SCR_gui.CreateText(string.Empty, oPos + offset * (float)i, oAnchor, "white", "left", 0, 100);
+                        confirmText[i + j * 3] = SCR_gui.CreateText(string.Empty, oPos + offset * i, oAnchor, "white", "left", 0, 100);
                     }
                 }
 
@@ -587,7 +587,7 @@ public class SCR_menu : MonoBehaviour
                 actionVal = new int[2] {11, 12};
                 for (int i = 0; i < 2; i++)
                 {
-                    option[i] = SCR_input.CreateOption(optionText[i], 0, 1, oPos + SCR_gui.optionSpacing[0] * (float)i, oAnchor, actionVal[i], 0, 0, i);
+                    option[i] = SCR_input.CreateOption(optionText[i], 0, 1, oPos + SCR_gui.optionSpacing[0] * i, oAnchor, actionVal[i], 0, 0, i);
                     if (i == 1)
                         option[i].SetLock(1);
                 }
@@ -629,7 +629,7 @@ public class SCR_menu : MonoBehaviour
                 for (int i = 0; i < 3; i++)
 				{
                     // Only the first cup is unlocked. Cups use actions 30 to 32.
-                    option[i] = SCR_input.CreateOption("CUP NAME", 3, 2, oPos + new Vector2(0.35f, 0f) * (float)i, oAnchor, 30 + i, 0, i, 0);
+                    option[i] = SCR_input.CreateOption("CUP NAME", 3, 2, oPos + new Vector2(0.35f, 0f) * i, oAnchor, 30 + i, 0, i, 0);
                     option[i].AddIcon(i + 7);
                     if(i > 0)
                     {

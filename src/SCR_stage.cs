@@ -712,10 +712,10 @@ public class SCR_stage : MonoBehaviour
 		textPos += new Vector2(0f, -0.075f);
 		for (int k = 0; k < lapTime.Length; k++)
 		{
-			SCR_gui.CreateText((k + 1).ToString() + ". " + SCR_gui.GetTimeStr(0, lapTime[k]), textPos + lineOffset * (float)k, pivot, "white", "left", 0, 100);
+			SCR_gui.CreateText((k + 1).ToString() + ". " + SCR_gui.GetTimeStr(0, lapTime[k]), textPos + lineOffset * k, pivot, "white", "left", 0, 100);
 			if (k == bestLap)
 			{
-				recordText[0] = SCR_gui.CreateText("TIMETRIAL_LABEL_NEWRECORD", textPos + lineOffset * (float)k + recordOffset, pivot, "red", "left", 0, 100);
+				recordText[0] = SCR_gui.CreateText("TIMETRIAL_LABEL_NEWRECORD", textPos + lineOffset * k + recordOffset, pivot, "red", "left", 0, 100);
 				recordText[0].SetGlower();
 			}
 		}
@@ -844,11 +844,11 @@ public class SCR_stage : MonoBehaviour
 					// down arrow; no arrow when unchanged or on the first race.
 					if (i < vehicle[i].gpPlace)
 					{
-						icon[2][i] = SCR_gui.CreateIcon(13, new Vector2(0.53f, rowY + (float)i * rowSpacing - 0.03425f), pivot);
+						icon[2][i] = SCR_gui.CreateIcon(13, new Vector2(0.53f, rowY + i * rowSpacing - 0.03425f), pivot);
 					}
 					else if (i > vehicle[i].gpPlace)
 					{
-						icon[2][i] = SCR_gui.CreateIcon(13, new Vector2(0.53f, rowY + (float)i * rowSpacing - 0.03425f), pivot);
+						icon[2][i] = SCR_gui.CreateIcon(13, new Vector2(0.53f, rowY + i * rowSpacing - 0.03425f), pivot);
 						icon[2][i].SetTexture(1);
 					}
 				}
@@ -862,10 +862,10 @@ public class SCR_stage : MonoBehaviour
 			// first.
 			if (vehicle[i].id < SCR_main.localPlayerTotal)
 			{
-				icon[1][i] = SCR_gui.CreateIcon(12, new Vector2(0f, rowY + (float)i * rowSpacing - 0.03425f), pivot);
+				icon[1][i] = SCR_gui.CreateIcon(12, new Vector2(0f, rowY + i * rowSpacing - 0.03425f), pivot);
 				icon[1][i].SetFrame(vehicle[i].id);
 			}
-			icon[0][i] = SCR_gui.CreateIcon(11, new Vector2(-0.31f, rowY + (float)i * rowSpacing - 0.03425f), pivot);
+			icon[0][i] = SCR_gui.CreateIcon(11, new Vector2(-0.31f, rowY + i * rowSpacing - 0.03425f), pivot);
 			icon[0][i].SetTexture(vehicle[i].character.id);
 		}
 		for (i = 0; i < columnTotal; i++)
@@ -994,7 +994,7 @@ public class SCR_stage : MonoBehaviour
 					// Pins a finisher's progress far above any racing value so later sorts keep
 					// finishers ahead of everyone still driving; 100000 - i keeps their order,
 					// e.g. first finisher 100000, second 99999.
-					v.pathfinder.progress = (float)(100000 - i);
+					v.pathfinder.progress = 100000 - i;
 				}
 			}
 			racerFinished[0]++;
@@ -1094,7 +1094,7 @@ public class SCR_stage : MonoBehaviour
 			SCR_main.CheckBestTime(1, lapTime[lapIndex], false);
 			Vector2 textPos = new Vector2(0.055f, -0.25f);
 			Vector2 lineOffset = new Vector2(0f, -0.065f);
-			lapText[lapIndex] = SCR_gui.CreateText(SCR_gui.GetTimeStr(0, lapTime[lapIndex]), textPos + lineOffset * (float)(lap - 1), new Vector2(0f, 1f), "white", "left", 0, 100);
+			lapText[lapIndex] = SCR_gui.CreateText(SCR_gui.GetTimeStr(0, lapTime[lapIndex]), textPos + lineOffset * (lap - 1), new Vector2(0f, 1f), "white", "left", 0, 100);
 		}
 	}
 
